@@ -418,6 +418,72 @@ namespace Indices_Selbero {
             return Sb.ToString();
 
         }
+        /// <summary>
+        /// Columnas de cada tabla, en orden: nombre, tipo (ENTERO, NUMEROLARGO, FECHA, CARACTER,
+        /// CARACTERLARGO, DECIMAL, BOOL, FOTO), largo para CARACTER y "NO" si no acepta nulos.
+        /// Una tabla no listada da un arreglo sin filas.
+        /// </summary>
+        public string[,] Campos(string Tabla) {
+            string[,] Cmp = new string[0, 4];
+            switch (Tabla) {
+                case "VtasProductosTram":
+                    Cmp = new string[,] { { "VtEmpresa", "ENTERO", "", "NO" }, { "VtCc", "ENTERO", "", "" }, { "VtFecha", "FECHA", "", "" },
+                    { "VtTipoVta", "CARACTER", "50", "" }, { "VtTipoDoc", "CARACTER", "50", "" }, { "VtTipoDocSii", "ENTERO", "", "" },
+                    { "VtNroDoc", "NUMEROLARGO", "", "" }, { "VtCodigo", "CARACTER", "30", "" }, { "VtCantidad", "NUMEROLARGO", "", "" },
+                    { "Vtprecio", "DECIMAL", "", "" }, { "VtTotal", "NUMEROLARGO", "", "" } };
+                    break;
+                case "ProdTram":
+                    Cmp = new string[,] { { "ProdEmpresa", "ENTERO", "", "NO" }, { "ProdCodigo", "CARACTER", "30", "" }, { "ProdFamilia", "CARACTER", "50", "" },
+                    { "ProdDescrip", "CARACTER", "100", "" }, { "ProdPrecio", "DECIMAL", "", "" }, { "ProdCosto", "DECIMAL", "", "" },
+                    { "ProdStock", "NUMEROLARGO", "", "" } };
+                    break;
+                case "StockTram":
+                    Cmp = new string[,] { { "ProdEmpresa", "ENTERO", "", "NO" }, { "ProdCc", "ENTERO", "", "" }, { "ProdCodigo", "CARACTER", "30", "" },
+                    { "ProdDescrip", "CARACTER", "100", "" }, { "ProdMes", "ENTERO", "", "" }, { "ProdAño", "ENTERO", "", "" },
+                    { "ProdPrecioVta", "DECIMAL", "", "" }, { "ProdPrecioCosto", "DECIMAL", "", "" }, { "ProdStock", "NUMEROLARGO", "", "" } };
+                    break;
+                case "PLCUENT":
+                    Cmp = new string[39, 4];
+                    string[,] Plan = { { "PCTCODI", "ENTERO", "", "NO" }, { "PCTNOMB", "CARACTER", "50", "" }, { "PCTTIPO", "ENTERO", "", "" },
+                    { "PCTDEBE", "NUMEROLARGO", "", "" }, { "PCTHABE", "NUMEROLARGO", "", "" }, { "PCTACIN", "ENTERO", "", "" },
+                    { "PCTAFUF", "ENTERO", "", "" }, { "PCTANAL", "ENTERO", "", "" }, { "PCTCIER", "FECHA", "", "" },
+                    { "PCTUSUA", "CARACTER", "20", "" }, { "PCTFEIN", "FECHA", "", "" }, { "PCTCLAS", "ENTERO", "", "" },
+                    { "PCTSII", "CARACTER", "20", "" }, { "PCTBCO", "ENTERO", "", "" }, { "PCTVEND", "ENTERO", "", "" } };
+                    Subruti Sub = new Subruti();
+                    for (int i = 0; i < Plan.GetLength(0); i++) {
+                        for (int j = 0; j < 4; j++) { Cmp[i, j] = Plan[i, j]; }
+                    }
+                    // Siguen los saldos mensuales PCTDE01..PCTDE12 y PCTHA01..PCTHA12.
+                    for (int Mes = 1; Mes <= 12; Mes++) {
+                        Cmp[14 + Mes, 0] = "PCTDE" + Sub.mesp(Mes); Cmp[14 + Mes, 1] = "NUMEROLARGO"; Cmp[14 + Mes, 2] = ""; Cmp[14 + Mes, 3] = "";
+                        Cmp[26 + Mes, 0] = "PCTHA" + Sub.mesp(Mes); Cmp[26 + Mes, 1] = "NUMEROLARGO"; Cmp[26 + Mes, 2] = ""; Cmp[26 + Mes, 3] = "";
+                    }
+                    break;
+                case "Region":
+                    Cmp = new string[,] { { "Region", "CARACTER", "10", "NO" }, { "Nombre", "CARACTER", "60", "" } };
+                    break;
+                case "Ciudad":
+                    Cmp = new string[,] { { "Ciudad", "CARACTER", "10", "NO" }, { "Nombre", "CARACTER", "60", "" }, { "Region", "CARACTER", "10", "" } };
+                    break;
+                case "Comuna":
+                    Cmp = new string[,] { { "Comuna", "CARACTER", "10", "NO" }, { "Nombre", "CARACTER", "60", "" }, { "Ciudad", "CARACTER", "10", "" } };
+                    break;
+                case "Clientes":
+                    Cmp = new string[,] { { "CRut", "ENTERO", "", "NO" }, { "CDv", "CARACTER", "1", "" }, { "CNombreRs", "CARACTER", "100", "" },
+                    { "CApPaterno", "CARACTER", "50", "" }, { "CApMaterno", "CARACTER", "50", "" } };
+                    break;
+                case "Empresas":
+                    Cmp = new string[,] { { "EmRut", "ENTERO", "", "NO" }, { "EmDv", "CARACTER", "1", "" }, { "EmNombreRs", "CARACTER", "100", "" },
+                    { "EmApPaterno", "CARACTER", "50", "" }, { "EmpMaterno", "CARACTER", "50", "" } };
+                    break;
+                case "CentroCosto":
+                    Cmp = new string[,] { { "CcCodigo", "ENTERO", "", "NO" }, { "CcNombre", "CARACTER", "50", "" }, { "CcEncargado", "CARACTER", "50", "" },
+                    { "CcCorreo", "CARACTER", "50", "" }, { "CcFamCodigo", "ENTERO", "", "" } };
+                    break;
+            }
+            return Cmp;
+        }
+
         //Llenar datos de DataTable faltantes
         public void LlenaRs(ref DataTable Dt, string CampoRut, string CampoRs) {
             // All clients are loaded once, and each row is then looked up in memory instead of

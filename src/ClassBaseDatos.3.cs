@@ -9,7 +9,7 @@ using System.Windows.Forms;
 
 namespace Indices_Selbero
 {
-    class ClassBaseDatos
+    partial class ClassBaseDatos
     {
         public int Folio(string Tabla, string WereF)
         {

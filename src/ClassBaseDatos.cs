@@ -326,7 +326,7 @@ namespace Indices_Selbero
 
            Subruti Sb = new Subruti();
 
-           StringBuilder SQL= new StringBuilder(Sb.SqlGraba(Tabla, new string[1, 0], TipoGrabacion.DELETE.ToString(),Were,false));           
+           StringBuilder SQL= new StringBuilder(SqlGraba(Tabla, new string[1, 0], TipoGrabacion.DELETE.ToString(),Were,false));           
 
            if (ClassParametros.BaseDatosDefecto == TipoBd.SqlServer.ToString())
            {
@@ -427,6 +427,39 @@ namespace Indices_Selbero
            else if (ClassParametros.BaseDatosDefecto == TipoBd.Access.ToString())
            {
                OleDbDataAdapter DtaTabla = new OleDbDataAdapter(SqlTotal,ClassParametros.ConexionSisconta);
+               DtaTabla.Fill(Dt);
+           }
+
+           return Dt;
+       }
+
+       /// <summary>
+       /// Como la anterior, con los valores de SQL pasados como parámetros ("?" en orden).
+       /// </summary>
+       public DataTable TablaConFiltro(StringBuilder SQL, object[] Valores)
+       {
+           DataTable Dt = new DataTable();
+
+           if (ClassParametros.BaseDatosDefecto == TipoBd.SqlServer.ToString())
+           {
+               string[] Partes = SQL.ToString().Split('?');
+               StringBuilder SqlServer = new StringBuilder(Partes[0]);
+               SqlDataAdapter DtaTabla = new SqlDataAdapter("", ClassParametros.ConexionSqlServer);
+               for (int i = 1; i < Partes.Length; i++)
+               {
+                   SqlServer.Append("@P" + i + Partes[i]);
+                   DtaTabla.SelectCommand.Parameters.AddWithValue("@P" + i, Valores[i - 1]);
+               }
+               DtaTabla.SelectCommand.CommandText = SqlServer.ToString();
+               DtaTabla.Fill(Dt);
+           }
+           else if (ClassParametros.BaseDatosDefecto == TipoBd.Access.ToString())
+           {
+               OleDbDataAdapter DtaTabla = new OleDbDataAdapter(SQL.ToString(), ClassParametros.ConexionSisconta);
+               foreach (object Valor in Valores)
+               {
+                   DtaTabla.SelectCommand.Parameters.AddWithValue("?", Valor);
+               }
                DtaTabla.Fill(Dt);
            }
 

@@ -226,7 +226,7 @@ namespace Indices_Selbero
             ExisteRegistro();
             Subruti Sbr = new Subruti();
             ClassBaseDatos Bd = new ClassBaseDatos();
-            StringBuilder SentenciaNueva = new StringBuilder(Sbr.SqlGraba(Tabla,ISqlStr(Tabla), InsUpd, Were, false));
+            StringBuilder SentenciaNueva = new StringBuilder(Bd.SqlGraba(Tabla,ISqlStr(Tabla), InsUpd, Were, false));
             Retorno = Bd.Graba(SentenciaNueva.ToString());
             return Retorno;
         }

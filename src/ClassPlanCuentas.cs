@@ -333,7 +333,7 @@ namespace Indices_Selbero
             ExisteRegistro();
             Subruti Sb = new Subruti();
             ClassBaseDatos Ca = new ClassBaseDatos();
-            Valor = Ca.Graba(Sb.SqlGraba(Tabla, ISqlStr(Tabla), InsUpd, Were, true));
+            Valor = Ca.Graba(Ca.SqlGraba(Tabla, ISqlStr(Tabla), InsUpd, Were, true));
             return Valor;
         }
 

@@ -13,9 +13,8 @@ namespace Indices_Selbero
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            // Form1 is the main window started here; this helper form is not the one opened at
-            // startup.
-            Application.Run(new Form1());
+            // FormComparaSelbero is the main window started here.
+            Application.Run(new FormComparaSelbero());
         }
     }
 }

@@ -1079,5 +1079,90 @@ namespace Indices_Selbero
             }
             return Retornar;
         }
+            /// <summary>
+        /// Mes con dos dígitos: 3 da "03", 12 da "12"; un número más largo queda igual.
+        /// </summary>
+        public string mesp(int Mes)
+        {
+            return Mes.ToString().PadLeft(2, '0');
+        }
+        public long Totmatriz(long[] Matriz)
+        {
+            long Total = 0;
+            for (int i = 0; i < Matriz.Length; i++)
+            {
+                Total += Matriz[i];
+            }
+            return Total;
+        }
+        /// <summary>
+        /// La columna 0 de Dt es el valor y la columna 1 lo que se muestra.
+        /// </summary>
+        public void LlenaCombo(ref ComboBox Combo, DataTable Dt)
+        {
+            Combo.DataSource = Dt;
+            Combo.ValueMember = Dt.Columns[0].ColumnName;
+            Combo.DisplayMember = Dt.Columns[1].ColumnName;
+        }
+        /// <summary>
+        /// Tipo que SqlGraba usa para armar el valor, desde el nombre del tipo .NET del campo.
+        /// </summary>
+        public string CampoTipo(string Tipo)
+        {
+            string Tipos = "";
+            switch (Tipo)
+            {
+                case "System.Int32":
+                case "System.Int64":
+                case "System.Double":
+                case "System.Decimal":
+                    Tipos = "Numero";
+                    break;
+                case "System.String":
+                    Tipos = "Caracter";
+                    break;
+                case "System.DateTime":
+                    Tipos = "Fecha";
+                    break;
+                case "System.Boolean":
+                    Tipos = "Boleano";
+                    break;
+            }
+            return Tipos;
+        }
+        public DataTable Tabla(string Tabla, string Were, string Conexion)
+        {
+            return this.Tabla(new StringBuilder("SELECT * FROM " + Tabla + Were), Conexion);
+        }
+        public DataTable Tabla(StringBuilder Sql, string Conexion)
+        {
+            DataTable Dt = new DataTable();
+            OleDbDataAdapter Da = new OleDbDataAdapter(Sql.ToString(), Conexion);
+            Da.Fill(Dt);
+            return Dt;
+        }
+        public string ConexionExcel(string Archivo)
+        {
+            return "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + Archivo + ";Extended Properties=\"Excel 12.0;HDR=YES\"";
+        }
+        /// <summary>
+        /// Hojas del libro; cada fila trae TABLE_NAME, por ejemplo "Hoja1$".
+        /// </summary>
+        public DataTable RecuperaEstruExcel(string Archivo)
+        {
+            OleDbConnection Cn = new OleDbConnection(ConexionExcel(Archivo));
+            Cn.Open();
+            DataTable Dt = Cn.GetOleDbSchemaTable(OleDbSchemaGuid.Tables, new object[] { null, null, null, "TABLE" });
+            Cn.Close();
+            return Dt;
+        }
+        public DataTable RecuperaHojaExcel(string Archivo, string Hoja)
+        {
+            return RecuperaHojaExcel(Archivo, Hoja, "");
+        }
+        public DataTable RecuperaHojaExcel(string Archivo, string Hoja, string Were)
+        {
+            return Tabla(new StringBuilder("SELECT * FROM [" + Hoja + "] " + Were), ConexionExcel(Archivo));
+        }
     }
 }

@@ -5,7 +5,7 @@ namespace Indices_Selbero
 	/// Holds the built-in client list. Nothing here reads a file or database, so the list only
 	/// changes by editing this class.
 	/// </summary>
-	public class Subruti
+	public partial class Subruti
 	{
 		/// <summary>
 		/// Builds and returns a new table on every call. Each caller gets its own instance, so

@@ -1,0 +1,43 @@
+using System;
+using System.Data;
+using System.Text;
+
+namespace Indices_Selbero
+{
+    /// <summary>
+    /// Centros de costo: tabla CentroCosto de la base de datos o CECOSTO.DBF de la carpeta de datos.
+    /// </summary>
+    class ClassCcosto
+    {
+        private string Tabla = Tablas.CentroCosto.ToString();
+        private DataTable CcDbf = new DataTable();
+
+        public string C_Tabla
+        {
+            get { return Tabla; }
+            set { Tabla = value; }
+        }
+        public DataTable CcDbf_
+        {
+            get { return CcDbf; }
+        }
+
+        /// <summary>
+        /// Todos los centros de costo; ParaAyuda trae solo código y nombre.
+        /// </summary>
+        public DataTable RecuperaToda(bool ParaAyuda)
+        {
+            ClassBaseDatos Bd = new ClassBaseDatos();
+            StringBuilder Sql = new StringBuilder("SELECT ");
+            Sql.Append(ParaAyuda ? "CcCodigo,CcNombre" : "*");
+            Sql.Append(" FROM " + Tabla + " ORDER BY CcCodigo");
+            return Bd.TablaConFiltro(Sql, "");
+        }
+
+        public void RecuperaDbf()
+        {
+            Subruti Sub = new Subruti();
+            CcDbf = Sub.Tabla("CECOSTO", " ORDER BY COSCODI", ClassParametros.ConexionDbf);
+        }
+    }
+}

@@ -1,0 +1,12 @@
+namespace Indices_Selbero
+{
+    /// <summary>
+    /// Libros de compras y ventas.
+    /// </summary>
+    class ClassFacturas
+    {
+        public ClassFacturas()
+        {
+        }
+    }
+}
