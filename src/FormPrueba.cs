@@ -181,16 +181,14 @@ namespace Indices_Selbero
                             switch (Cmp[i, 1])
                             {
                                 case "ENTERO":
-                                    // The "out Cmp[i, 0]" part is written literally into the
-                                    // output, not replaced by the column name, so it has to be
-                                    // edited after pasting.
-                                    sCampo.Append(@"Int32.TryParse(Dt.Rows[0][""" + Cmp[i, 0] + @"""].ToString(),out Cmp[i, 0]);");
+                                    // The value is parsed straight into the field of the same name.
+                                    sCampo.Append(@"Int32.TryParse(Dt.Rows[0][""" + Cmp[i, 0] + @"""].ToString(),out " + Cmp[i, 0] + ");");
                                     break;
                                 case "NUMEROLARGO":
-                                    sCampo.Append(@"Int64.TryParse(Dt.Rows[0][""" + Cmp[i, 0] + @"""].ToString(),out Cmp[i, 0]);");
+                                    sCampo.Append(@"Int64.TryParse(Dt.Rows[0][""" + Cmp[i, 0] + @"""].ToString(),out " + Cmp[i, 0] + ");");
                                     break;
                                 case "DECIMAL":
-                                    sCampo.Append(@"double.TryParse(Dt.Rows[0][""" + Cmp[i, 0] + @"""].ToString(),out Cmp[i, 0]);");
+                                    sCampo.Append(@"double.TryParse(Dt.Rows[0][""" + Cmp[i, 0] + @"""].ToString(),out " + Cmp[i, 0] + ");");
                                     break;
                                 case "FECHA":
                                     // The date, text and bool lines produce only a value

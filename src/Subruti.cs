@@ -1141,6 +1141,21 @@ namespace Indices_Selbero
             Da.Fill(Dt);
             return Dt;
         }
+        /// <summary>
+        /// Dígito verificador del RUT (módulo 11): "0" a "9" o "K". 12345678 da "5".
+        /// </summary>
+        public string validarut(int Rut)
+        {
+            int Suma = 0;
+            int Factor = 2;
+            for (int Resto = Math.Abs(Rut); Resto > 0; Resto /= 10)
+            {
+                Suma += (Resto % 10) * Factor;
+                Factor = Factor == 7 ? 2 : Factor + 1;
+            }
+            int Digito = 11 - (Suma % 11);
+            return Digito == 11 ? "0" : Digito == 10 ? "K" : Digito.ToString();
+        }
         public string ConexionExcel(string Archivo)
         {
             return "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + Archivo + ";Extended Properties=\"Excel 12.0;HDR=YES\"";
