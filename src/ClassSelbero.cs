@@ -92,9 +92,12 @@ namespace Indices_Selbero
 				for (int num3 = 0; num3 < dataTable2.Rows.Count; num3++)
 				{
 					t = new DateTime(1900, 1, 1);
-					DateTime.TryParse(dataTable2.Rows[num3]["FECHA"].ToString(), out t);
 					// Rows whose FECHA does not parse keep year 1900 and are ignored. Months from
 					// all years add into the same twelve columns.
+					if (!DateTime.TryParse(dataTable2.Rows[num3]["FECHA"].ToString(), out t))
+					{
+						t = new DateTime(1900, 1, 1);
+					}
 					if (t.Year != 1900)
 					{
 						// Fresh arrays per row so that values left over from an earlier row never
@@ -199,10 +202,10 @@ namespace Indices_Selbero
 						long.TryParse(dataTable2.Rows[cantArtic]["Total"].ToString(), out array[2]);
 						long.TryParse(dataTable2.Rows[cantArtic]["Totalc"].ToString(), out array[3]);
 						DataRow[] array2;
-						// Rank positions 0..CantArtic keep their own row, so up to CantArtic+1
+						// Rank positions 0..CantArtic-1 keep their own row, so the first CantArtic
 						// products are listed. Every later product is folded into a single "Otros"
 						// row.
-						if (cantArtic <= CantArtic)
+						if (cantArtic < CantArtic)
 						{
 							array2 = dataTable.Select("Producto='" + dataTable2.Rows[cantArtic]["Codigo"].ToString() + "'");
 						}
@@ -261,7 +264,7 @@ namespace Indices_Selbero
 						long.TryParse(dataTable2.Rows[cantArtic]["Total"].ToString(), out array[2]);
 						long.TryParse(dataTable2.Rows[cantArtic]["Totalc"].ToString(), out array[3]);
 						DataRow[] array4;
-						if (cantArtic <= CantArtic)
+						if (cantArtic < CantArtic)
 						{
 							array4 = dataTable.Select("Producto='" + dataTable2.Rows[cantArtic]["Codigo"].ToString() + "'");
 						}
@@ -335,7 +338,7 @@ namespace Indices_Selbero
 						long.TryParse(dataTable2.Rows[cantArtic]["Precio"].ToString(), out array[2]);
 						long.TryParse(dataTable2.Rows[cantArtic]["Totalc"].ToString(), out array[3]);
 						DataRow[] array7;
-						if (cantArtic <= CantArtic)
+						if (cantArtic < CantArtic)
 						{
 							array7 = dataTable.Select("Producto='" + dataTable2.Rows[cantArtic]["Codigo"].ToString() + "'");
 						}
@@ -454,9 +457,8 @@ namespace Indices_Selbero
 			Subruti subruti = new Subruti();
 			StringBuilder stringBuilder = new StringBuilder();
 			OleDbConnection connection = new OleDbConnection(subruti.ConexionExcel(ArchVtex));
-			// 'SKU Name' in single quotes is a literal string, not the column, so the names looked
-			// up later come from a column that may not exist under that name.
-			string selectCommandText = "select distinct ID_SKU,'SKU Name' FROM [" + Hoja + "]";
+			// [SKU Name] in brackets is the column whose names are looked up below.
+			string selectCommandText = "select distinct ID_SKU,[SKU Name] FROM [" + Hoja + "]";
 			OleDbDataAdapter oleDbDataAdapter = new OleDbDataAdapter(selectCommandText, connection);
 			DataTable dataTable = new DataTable();
 			DataTable dataTable2 = new DataTable();
@@ -518,7 +520,10 @@ namespace Indices_Selbero
 				{
 					t = new DateTime(1900, 1, 1);
 					// Rows with an unreadable Creation Date are grouped under 190001.
-					DateTime.TryParse(dataTable.Rows[i]["Creation Date"].ToString(), out t);
+					if (!DateTime.TryParse(dataTable.Rows[i]["Creation Date"].ToString(), out t))
+					{
+						t = new DateTime(1900, 1, 1);
+					}
 					array = new long[4];
 					long.TryParse(dataTable.Rows[i]["Quantity_SKU"].ToString(), out array[0]);
 					long.TryParse(dataTable.Rows[i]["SKU Total Price"].ToString(), out array[1]);
@@ -626,15 +631,15 @@ namespace Indices_Selbero
 							int.TryParse(R(s, 44, 45), out array[1]);
 							int.TryParse(R(s, 41, 42), out array[0]);
 							int.TryParse(R(s, 47, 50), out array[2]);
-							// Fecha and Venc fall back to the issue date; the second date from
-							// columns 41-50 replaces it only when its day, month and year are not
-							// all zero.
+							// Fecha is the issue date; Venc falls back to it, and the second date
+							// from columns 41-50 replaces it only when its day, month and year are
+							// not all zero.
 							array3[1] = array3[0];
 							if (array[0] + array[1] + array[2] > 0)
 							{
 								DateTime.TryParse(array[2].ToString() + "/" + array[1].ToString() + "/" + array[0].ToString(), out array3[1]);
 							}
-							dataRow["Fecha"] = array3[1];
+							dataRow["Fecha"] = array3[0];
 							// The raw substrings are stored in long columns, so DataTable converts
 							// them on assignment and throws when a field holds text that is not a
 							// number.
