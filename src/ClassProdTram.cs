@@ -113,7 +113,7 @@ namespace Indices_Selbero
             ExisteRegistro();
             Subruti Subr = new Subruti();
             ClassBaseDatos Clase = new ClassBaseDatos();
-            StringBuilder SqlString = new StringBuilder(Subr.SqlGraba(Tabla, ISqlStr(Tabla), this.InsUpd, Were, false));
+            StringBuilder SqlString = new StringBuilder(Clase.SqlGraba(Tabla, ISqlStr(Tabla), this.InsUpd, Were, false));
             Ret = Clase.Graba(SqlString.ToString());
             return Ret;
         }

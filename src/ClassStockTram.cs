@@ -126,7 +126,7 @@ namespace Indices_Selbero
             Subruti oSub = new Subruti();
 
             ClassBaseDatos oClaseBaseDatos = new ClassBaseDatos();
-            StringBuilder Sql = new StringBuilder(oSub.SqlGraba(Tabla, ISqlStr(Tabla), InsUpd, Were, false));
+            StringBuilder Sql = new StringBuilder(oClaseBaseDatos.SqlGraba(Tabla, ISqlStr(Tabla), InsUpd, Were, false));
             IsResult = oClaseBaseDatos.Graba(Sql.ToString());
             return IsResult;
         }

@@ -64,7 +64,7 @@ namespace Indices_Selbero
             
             if (InsUpd == TipoGrabacion.INSERT.ToString())
             {
-                StringBuilder SQLSt = new StringBuilder(Sub.SqlGraba(Tabla, ISqlStr(Tabla),InsUpd,Were,false));
+                StringBuilder SQLSt = new StringBuilder(BD.SqlGraba(Tabla, ISqlStr(Tabla),InsUpd,Were,false));
                 Resp = BD.Graba(SQLSt.ToString());
             }
           
@@ -241,12 +241,12 @@ namespace Indices_Selbero
             
             VtEmpresa = ClassParametros.RutCliente;
             VtCc = Convert.ToInt32(Cc);
-            // Clearing removes every stored row of this cost centre, whatever its client or date,
+            // Clearing removes every stored row of this client's cost centre, whatever its date,
             // before the new rows are inserted.
             if (Limpia)
             {
                 ClassBaseDatos cDatos = new ClassBaseDatos();
-                cDatos.Graba("delete from " + Tabla + " where VtCc=" + VtCc);
+                cDatos.Graba("delete from " + Tabla + " where VtEmpresa=" + VtEmpresa + " and VtCc=" + VtCc);
                 
 
             }
