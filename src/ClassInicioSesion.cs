@@ -387,17 +387,16 @@ namespace Indices_Selbero
 
                     if (CrearTabla)
                     {
-                        // This column list differs from the one ValidaCampos expects, so a fresh
-                        // CARPETAS gets its differences corrected by ValidaCampos on the next
-                        // start.
+                        // The same columns that ValidaCampos expects.
                         Comado.Append("CREATE TABLE " + Tabla + " (");
                         Comado.Append("CARPETADATOS CHAR(200),");
                         Comado.Append("BASEDATOS CHAR(200),");
                         Comado.Append("CONEXION CHAR(200),");
                         Comado.Append("DATOSORIGEN CHAR(200),");
                         Comado.Append("RUTEMPRESA INTEGER,");
+                        Comado.Append("CODIGOEMPRESA INTEGER,");
                         Comado.Append("SQLSERVIDOR CHAR(200),");
-                        Comado.Append("SQLSBASEDATOS CHAR(200),");
+                        Comado.Append("SQLBASEDATOS CHAR(200),");
                         Comado.Append("BDDEFECTO  CHAR(200),");
                         Comado.Append("CONEXDEFECTO  CHAR(200))");
                     }

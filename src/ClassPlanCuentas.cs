@@ -226,7 +226,11 @@ namespace Indices_Selbero
         public bool c_PctDobleMoneda
         {
             get { return BoolRetorna(PCTAFUF); }
-            set { this.PctDobleMOneda = value; }
+            set
+            {
+                PctDobleMOneda = value;
+                PCTAFUF = RetornaBoll(this.PctDobleMOneda);
+            }
         }
 
         public bool PctRut_

@@ -824,7 +824,7 @@ namespace Indices_Selbero
                     cadena = n.Substring(ParamDecena[0], ParamDecena[1]);
                     String.Remove(0, String.Length);
                     String.Append(Decuni(cadena, ""));
-                    if (Convert.ToInt32(cadena) == 1)
+                    if (Convert.ToInt32(n) == 1)
                     {
                         String.Append(" MILLON ");
                     }
@@ -839,7 +839,11 @@ namespace Indices_Selbero
                     LargStr.Insert(0, String);
                     if (Convert.ToInt32(cadena) > 30 && Convert.ToInt32(cadena) < 100)
                     {
-                        LargStr.Insert(0, Decena(cadena, "") + " Y ");
+                        if (cadena.Substring(1, 1) != "0")
+                        {
+                            LargStr.Insert(0, " Y ");
+                        }
+                        LargStr.Insert(0, Decena(cadena, ""));
                     }
                     if (n.Trim().Length > 2)
                     {

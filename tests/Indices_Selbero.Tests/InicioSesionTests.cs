@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Indices_Selbero;
 using Xunit;
@@ -18,34 +19,91 @@ namespace Indices_Selbero.Tests
             Bd.Graba(Bd.SqlGraba("Empresas", new string[,] { { "EmRut", "76543210", "Numero" }, { "EmNombreRs", "EMPRESA PRUEBA", "Caracter" }, { "EmApPaterno", "", "Caracter" }, { "EmpMaterno", "", "Caracter" } }, "INSERT", "", false));
             Prueba.Dbf(Path.Combine(Datos, "MAEP_10.DBF"), new[] { "MAEPRUT N 9" }, new object[] { 76543210 });
 
-            // La copia de ParametrosInicio.mdb del usuario, con una fila de CARPETAS que apunta a Datos; la que había se repone al final.
-            string Usuario = @"/:\SISCONTA\DATOS\" + Environment.UserName;
-            string Parametros = Usuario + @"\ParametrosInicio.mdb";
-            byte[] Anterior = File.Exists(Parametros) ? File.ReadAllBytes(Parametros) : null;
-            Directory.CreateDirectory(Usuario);
-            try
+            Prueba.ConParametros(Parametros =>
             {
-                File.WriteAllBytes(Parametros, new byte[0]);
-                ClassParametros.ConexionDefecto = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + Parametros;
-                Bd.Graba("CREATE TABLE CARPETAS (CARPETADATOS CHAR(200), BASEDATOS CHAR(200), CONEXION CHAR(200), DATOSORIGEN CHAR(200), RUTEMPRESA INTEGER, CODIGOEMPRESA INTEGER, SQLSERVIDOR CHAR(200), SQLBASEDATOS CHAR(200), BDDEFECTO CHAR(200), CONEXDEFECTO CHAR(200))");
-                Bd.Graba(Bd.SqlGraba("CARPETAS", new string[,] { { "CARPETADATOS", Datos, "Caracter" }, { "RUTEMPRESA", "76543210", "Numero" }, { "CODIGOEMPRESA", "7", "Numero" }, { "BDDEFECTO", "Access", "Caracter" } }, "INSERT", "", false));
+                Prueba.Carpetas(Parametros, Datos);
                 ClassParametros.BaseDatosDefecto = ClassParametros.ConexionSisconta = ClassParametros.CarpetaSistema = null;
-
                 new ClassInicioSesion();
-            }
-            finally
-            {
-                if (Anterior != null) File.WriteAllBytes(Parametros, Anterior); else File.Delete(Parametros);
-            }
+            });
 
             Assert.Equal(Datos, ClassParametros.CarpetaSistema);
             Assert.Equal("Access", ClassParametros.BaseDatosDefecto);
             Assert.EndsWith(Datos + @"\Sisconta.mdb", ClassParametros.ConexionSisconta);
             Assert.Equal(ClassParametros.ConexionSisconta, ClassParametros.ConexionDefecto);
-            Assert.Equal(76543210, ClassParametros.RutCliente);
+            Assert.Equal(Prueba.Rut, ClassParametros.RutCliente);
             Assert.Equal("3", ClassParametros.DigCliente);
             Assert.Equal(7, ClassParametros.CodigoCliente);
             Assert.Equal("EMPRESA PRUEBA", ClassParametros.RazonSocialCliente);
+        }
+
+        [Fact]
+        public void GrabarUnParametroLoGuardaYRecargaClassParametros()
+        {
+            string Otra = Prueba.NuevaBase();
+            Prueba.CreaTablas();
+            string Datos = Prueba.NuevaBase();
+            Prueba.CreaTablas();
+            Prueba.ConParametros(Parametros =>
+            {
+                Prueba.Carpetas(Parametros, Datos);
+                ClassInicioSesion Inicio = new ClassInicioSesion();
+                Inicio.RutEmpresa_ = 12345678;
+                Assert.True(Inicio.Graba("RUTEMPRESA"));
+                Assert.Equal(12345678, ClassParametros.RutCliente);
+                Assert.Equal("5", ClassParametros.DigCliente);
+                Inicio.CarpetaAlvevik_ = Otra;
+                Assert.True(Inicio.Graba("CARPETADATOS"));
+                Assert.Equal(Otra, ClassParametros.CarpetaSistema);
+                Assert.True(Inicio.Graba("DATOSORIGEN"));
+                Assert.Equal(Otra, new Subruti().Tabla("ULTIMOSINGRESOS", "", ClassParametros.ConexionInicio).Rows[0]["DATOSORIGEN"]);
+
+                ClassInicioSesion Leido = new ClassInicioSesion();
+                Assert.Equal(12345678, Leido.RutEmpresa_);
+                Assert.Equal(Otra, Leido.CarpetaAlvevik_);
+                Assert.Equal("Access|SqlServer", string.Join("|", Leido.TablaBdDefecto().Rows.Cast<DataRow>().Select(R => R["DES"])));
+            });
+        }
+
+        [Fact]
+        public void LaRevisionAgregaLasColumnasQueFaltanEnCarpetas()
+        {
+            Prueba.NuevaBase();
+            Prueba.CreaTablas();
+            string Comun = @"/:\SISCONTA\DATOS\ParametrosInicio.mdb";
+            Directory.CreateDirectory(Path.GetDirectoryName(Comun.Replace('\\', '/')));
+            byte[] Anterior = File.Exists(Comun) ? File.ReadAllBytes(Comun) : null;
+            try
+            {
+                File.WriteAllBytes(Comun, new byte[0]);
+                ClassBaseDatos Bd = new ClassBaseDatos();
+                ClassParametros.ConexionDefecto = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + Comun;
+                Bd.Graba("CREATE TABLE CARPETAS (CARPETADATOS CHAR(200))");
+                Prueba.ConParametros(Parametros =>
+                {
+                    Prueba.Carpetas(Parametros, ClassParametros.CarpetaSistema);
+                    new ClassInicioSesion().RevisaBaseDatosConfiguracion();
+                });
+                DataTable Carpetas = new Subruti().Tabla("CARPETAS", "", "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + Comun);
+                Assert.Equal(new[] { "CARPETADATOS", "SQLSERVIDOR", "SQLBASEDATOS", "BDDEFECTO" }, Carpetas.Columns.Cast<DataColumn>().Select(C => C.ColumnName));
+            }
+            finally
+            {
+                if (Anterior != null) File.WriteAllBytes(Comun, Anterior); else File.Delete(Comun);
+            }
+        }
+
+        [Fact]
+        public void UnaCarpetasNuevaTieneLasColumnasQueSeLeen()
+        {
+            Prueba.NuevaBase();
+            Prueba.ConParametros(Parametros =>
+            {
+                // Sin fila no hay empresa que cargar, pero la tabla queda creada.
+                Assert.ThrowsAny<Exception>(() => new ClassInicioSesion());
+                DataTable Carpetas = new Subruti().Tabla("CARPETAS", "", "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + Parametros);
+                Assert.Equal(new[] { "CARPETADATOS", "BASEDATOS", "CONEXION", "DATOSORIGEN", "RUTEMPRESA", "CODIGOEMPRESA", "SQLSERVIDOR", "SQLBASEDATOS", "BDDEFECTO", "CONEXDEFECTO" },
+                    Carpetas.Columns.Cast<DataColumn>().Select(C => C.ColumnName));
+            });
         }
 
         [Fact]

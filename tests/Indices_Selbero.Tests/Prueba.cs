@@ -34,6 +34,44 @@ namespace Indices_Selbero.Tests
             return Carpeta;
         }
 
+        /// <summary>Crea en la base nueva las tablas que el programa crea al partir.</summary>
+        public static void CreaTablas()
+        {
+            foreach (string Tabla in Program.TablasDelPrograma) new ClassBaseDatos().ValidaBd(Tabla);
+        }
+
+        /// <summary>
+        /// Corre Accion con la copia de ParametrosInicio.mdb del usuario (ruta que recibe) recién vaciada;
+        /// la que había se repone al final.
+        /// </summary>
+        public static void ConParametros(Action<string> Accion)
+        {
+            string Usuario = @"/:\SISCONTA\DATOS\" + Environment.UserName;
+            string Parametros = Usuario + @"\ParametrosInicio.mdb";
+            byte[] Anterior = File.Exists(Parametros) ? File.ReadAllBytes(Parametros) : null;
+            Directory.CreateDirectory(Usuario);
+            try
+            {
+                File.WriteAllBytes(Parametros, new byte[0]);
+                Accion(Parametros);
+            }
+            finally
+            {
+                if (Anterior != null) File.WriteAllBytes(Parametros, Anterior); else File.Delete(Parametros);
+            }
+        }
+
+        /// <summary>CARPETAS con una fila que apunta a Datos, en la base de Parametros.</summary>
+        public static void Carpetas(string Parametros, string Datos)
+        {
+            ClassBaseDatos Bd = new ClassBaseDatos();
+            string Anterior = ClassParametros.ConexionDefecto;
+            ClassParametros.ConexionDefecto = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + Parametros;
+            Bd.Graba("CREATE TABLE CARPETAS (CARPETADATOS CHAR(200), BASEDATOS CHAR(200), CONEXION CHAR(200), DATOSORIGEN CHAR(200), RUTEMPRESA INTEGER, CODIGOEMPRESA INTEGER, SQLSERVIDOR CHAR(200), SQLBASEDATOS CHAR(200), BDDEFECTO CHAR(200), CONEXDEFECTO CHAR(200))");
+            Bd.Graba(Bd.SqlGraba("CARPETAS", new string[,] { { "CARPETADATOS", Datos, "Caracter" }, { "RUTEMPRESA", Rut.ToString(), "Numero" }, { "CODIGOEMPRESA", "7", "Numero" }, { "BDDEFECTO", "Access", "Caracter" } }, "INSERT", "", false));
+            ClassParametros.ConexionDefecto = Anterior;
+        }
+
         /// <summary>Cierra los MessageBox que abre el código probado mientras corre Accion.</summary>
         public static void SinMensajes(Action Accion)
         {
