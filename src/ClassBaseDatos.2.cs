@@ -474,7 +474,41 @@ namespace Indices_Selbero {
                     break;
                 case "Empresas":
                     Cmp = new string[,] { { "EmRut", "ENTERO", "", "NO" }, { "EmDv", "CARACTER", "1", "" }, { "EmNombreRs", "CARACTER", "100", "" },
-                    { "EmApPaterno", "CARACTER", "50", "" }, { "EmpMaterno", "CARACTER", "50", "" } };
+                    { "EmApPaterno", "CARACTER", "50", "" }, { "EmpMaterno", "CARACTER", "50", "" }, { "EmCtHonxpa", "ENTERO", "", "" } };
+                    break;
+                case "LibroHonorarios":
+                case "LibroIngresos":
+                    Cmp = new string[,] { { "FacRutEmpresa", "ENTERO", "", "NO" }, { "FacMes", "ENTERO", "", "" }, { "FacAno", "ENTERO", "", "" },
+                    { "FacRutPro", "ENTERO", "", "" }, { "FacTipoDoc", "ENTERO", "", "" }, { "FacTipoSii", "ENTERO", "", "" }, { "FacAfe", "ENTERO", "", "" },
+                    { "FacNumero", "NUMEROLARGO", "", "" }, { "FacFolio", "ENTERO", "", "" }, { "FacFechaEm", "FECHA", "", "" }, { "FacFechaVen", "FECHA", "", "" },
+                    { "FacCondPago", "ENTERO", "", "" }, { "FacTotal", "NUMEROLARGO", "", "" }, { "FacRetenc", "NUMEROLARGO", "", "" },
+                    { "FacRetpres", "NUMEROLARGO", "", "" }, { "FacAPago", "NUMEROLARGO", "", "" }, { "FacTc", "DECIMAL", "", "" }, { "FacTotalUs", "DECIMAL", "", "" },
+                    { "FacGlosa", "CARACTER", "100", "" }, { "FacCuenta", "ENTERO", "", "" }, { "FacCc", "ENTERO", "", "" } };
+                    break;
+                case "LIBROCOMPRAS":
+                case "LIBROVENTAS":
+                    Cmp = new string[,] { { "FacRutEmpresa", "ENTERO", "", "NO" }, { "FacMes", "ENTERO", "", "" }, { "FacAno", "ENTERO", "", "" },
+                    { "FacRutPro", "ENTERO", "", "" }, { "FacTipoDoc", "ENTERO", "", "" }, { "FacTipoSii", "ENTERO", "", "" }, { "FacAfe", "ENTERO", "", "" },
+                    { "FacNumero", "NUMEROLARGO", "", "" }, { "FacFolio", "ENTERO", "", "" }, { "FacFechaEm", "FECHA", "", "" }, { "FacFechaVen", "FECHA", "", "" },
+                    { "FacCondPago", "ENTERO", "", "" }, { "FacTotal", "NUMEROLARGO", "", "" }, { "FacIva", "NUMEROLARGO", "", "" },
+                    { "FacExento", "NUMEROLARGO", "", "" }, { "FacIvaRet", "NUMEROLARGO", "", "" }, { "FacHarina", "NUMEROLARGO", "", "" },
+                    { "FacPetr", "NUMEROLARGO", "", "" }, { "FacTc", "DECIMAL", "", "" }, { "FacTotalUs", "DECIMAL", "", "" },
+                    { "FacGlosa", "CARACTER", "100", "" }, { "FacCuenta", "ENTERO", "", "" }, { "FacCc", "ENTERO", "", "" } };
+                    break;
+                case "DetalleHonorarios":
+                case "DetalleIngresos":
+                case "DETALLECOMPRAS":
+                case "DETALLEVENTAS":
+                    Cmp = new string[,] { { "DetRutEmpresa", "ENTERO", "", "NO" }, { "DetMes", "ENTERO", "", "" }, { "DetAno", "ENTERO", "", "" },
+                    { "DetRutPro", "ENTERO", "", "" }, { "DetTipoDoc", "ENTERO", "", "" }, { "DetTipoSii", "ENTERO", "", "" }, { "DetAfec", "ENTERO", "", "" },
+                    { "DetNumero", "NUMEROLARGO", "", "" }, { "DetFechaEm", "FECHA", "", "" }, { "DetCuenta", "ENTERO", "", "" }, { "DetCc", "ENTERO", "", "" },
+                    { "DetNet", "NUMEROLARGO", "", "" }, { "DetTot", "NUMEROLARGO", "", "" }, { "DetExe", "NUMEROLARGO", "", "" },
+                    { "DetRutRef", "ENTERO", "", "" }, { "DetDocRef", "NUMEROLARGO", "", "" } };
+                    break;
+                case "UltimaCta":
+                    Cmp = new string[,] { { "UltEmpresa", "ENTERO", "", "NO" }, { "UltCliente", "ENTERO", "", "NO" }, { "UltCompra", "ENTERO", "", "" },
+                    { "UltVenta", "ENTERO", "", "" }, { "UltHonorarios", "ENTERO", "", "" }, { "UltProveedor", "ENTERO", "", "" },
+                    { "UltClieCobrar", "ENTERO", "", "" }, { "UltHonorXpagar", "ENTERO", "", "" }, { "UltIngresos", "ENTERO", "", "" } };
                     break;
                 case "CentroCosto":
                     Cmp = new string[,] { { "CcCodigo", "ENTERO", "", "NO" }, { "CcNombre", "CARACTER", "50", "" }, { "CcEncargado", "CARACTER", "50", "" },

@@ -15,7 +15,7 @@ namespace Indices_Selbero
         {
             int Fol = 0;
             StringBuilder sb = new StringBuilder("SELECT MAX(");
-            if ((Tabla == Tablas.LIBROCOMPRAS.ToString()) || (Tabla == Tablas.LibroHonorarios.ToString()) || (Tabla == Tablas.LIBROVENTAS.ToString()))
+            if ((Tabla == Tablas.LIBROCOMPRAS.ToString()) || (Tabla == Tablas.LibroHonorarios.ToString()) || (Tabla == Tablas.LIBROVENTAS.ToString()) || (Tabla == Tablas.LibroIngresos.ToString()))
             {
                 sb.Append("FacFolio)");
             }

@@ -11,6 +11,7 @@ namespace Indices_Selbero
     {
         private int CRut = 0;
         private string Rs = "";
+        private string UltimaCta = "";
         private DataTable DtCliente = new DataTable();
 
         public int C_CRut
@@ -24,6 +25,69 @@ namespace Indices_Selbero
         public string Rs_
         {
             get { return Rs; }
+        }
+
+        /// <summary>
+        /// Cuenta que GrabaUltimaCta guarda como la última usada con este cliente.
+        /// </summary>
+        public string UltimaCta_
+        {
+            get { return UltimaCta; }
+            set { UltimaCta = value; }
+        }
+
+        /// <summary>
+        /// Guarda UltimaCta_ como la última cuenta del libro para la empresa y este cliente:
+        /// Detalle la cuenta de las líneas, si no la del encabezado.
+        /// </summary>
+        public bool GrabaUltimaCta(string Libro, bool Detalle)
+        {
+            ClassUltimaCta Ultima = new ClassUltimaCta();
+            Ultima.UltEmpresa_ = ClassParametros.RutCliente;
+            Ultima.UltCliente_ = CRut;
+            Ultima.Recupera();
+            int Cuenta;
+            int.TryParse(UltimaCta, out Cuenta);
+            switch (Libro)
+            {
+                case "Compras":
+                    if (Detalle) Ultima.UltCompra_ = Cuenta; else Ultima.UltProveedor_ = Cuenta;
+                    break;
+                case "Ventas":
+                    if (Detalle) Ultima.UltVenta_ = Cuenta; else Ultima.UltClieCobrar_ = Cuenta;
+                    break;
+                case "Honorarios":
+                    if (Detalle) Ultima.UltHonorarios_ = Cuenta; else Ultima.UltHonorXpagar_ = Cuenta;
+                    break;
+                case "Ingresos":
+                    if (Detalle) Ultima.UltIngresos_ = Cuenta; else Ultima.UltClieCobrar_ = Cuenta;
+                    break;
+            }
+            return Ultima.Graba();
+        }
+
+        /// <summary>
+        /// Última cuenta del libro usada con el proveedor RutSinDv; si no hay, la cuenta MAEPCTA
+        /// de Proveedores (PROVEED.DBF). UltimaCta guarda cuentas, no centros de costo: los
+        /// llamadores piden la cuenta (Cc false).
+        /// </summary>
+        public string RecuperaUltCtaCc(string RutSinDv, ref DataTable Proveedores, string Libro, bool Detalle, bool Cc)
+        {
+            int Rut;
+            int.TryParse(RutSinDv, out Rut);
+            ClassUltimaCta Ultima = new ClassUltimaCta();
+            Ultima.UltEmpresa_ = ClassParametros.RutCliente;
+            Ultima.UltCliente_ = Rut;
+            int Cuenta = Ultima.UltimasCtas(Libro, Detalle);
+            if (Cuenta == 0)
+            {
+                DataRow[] Filas = Proveedores.Select("MAEPRUT=" + Rut);
+                if (Filas.Length > 0)
+                {
+                    int.TryParse(Filas[0]["MAEPCTA"].ToString(), out Cuenta);
+                }
+            }
+            return Cuenta.ToString();
         }
 
         public void RecuperaDatos()

@@ -11,6 +11,7 @@ namespace Indices_Selbero
     {
         private int EmRut = 0;
         private string EmRs = "";
+        private int EmCtHonxpa = 0;
         private bool Dbf = false;
         private DataTable DtEmpresa = new DataTable();
 
@@ -35,6 +36,43 @@ namespace Indices_Selbero
             get { return EmRs; }
         }
 
+        /// <summary>
+        /// Cuenta de honorarios por pagar de la empresa.
+        /// </summary>
+        public int EmCtHonxpa_
+        {
+            get { return EmCtHonxpa; }
+            set { EmCtHonxpa = value; }
+        }
+
+        /// <summary>
+        /// La empresa desde MAEP_10.DBF de la carpeta de datos (MAEPRAS, MAEPAPE, MAEPAPM; la
+        /// cuenta de honorarios por pagar en MAEPCHXP, si el archivo la tiene).
+        /// </summary>
+        public void RecuperaDatosDbf()
+        {
+            Subruti Sub = new Subruti();
+            DtEmpresa = Sub.Tabla("MAEP_10", " WHERE MAEPRUT=" + EmRut, ClassParametros.ConexionDbf);
+            EmRs = "";
+            if (DtEmpresa.Rows.Count > 0)
+            {
+                DataRow Fila = DtEmpresa.Rows[0];
+                StringBuilder Cad = new StringBuilder(Fila["MAEPRAS"].ToString().Trim());
+                foreach (string Campo in new string[] { "MAEPAPE", "MAEPAPM" })
+                {
+                    if (DtEmpresa.Columns.Contains(Campo) && Fila[Campo].ToString().Trim().Length > 0)
+                    {
+                        Cad.Append(" " + Fila[Campo].ToString().Trim());
+                    }
+                }
+                EmRs = Cad.ToString();
+                if (DtEmpresa.Columns.Contains("MAEPCHXP"))
+                {
+                    int.TryParse(Fila["MAEPCHXP"].ToString(), out EmCtHonxpa);
+                }
+            }
+        }
+
         public void RecuperaDatos()
         {
             ClassBaseDatos Bd = new ClassBaseDatos();
@@ -51,6 +89,7 @@ namespace Indices_Selbero
                     }
                 }
                 EmRs = Cad.ToString();
+                int.TryParse(DtEmpresa.Rows[0]["EmCtHonxpa"].ToString(), out EmCtHonxpa);
             }
         }
     }

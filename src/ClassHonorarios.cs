@@ -340,14 +340,14 @@ namespace Indices_Selbero
                     DtDetalle = Sub.Tabla(Libro.Replace("HON", "HOD"), " WHERE DCONET=" + FacMes.ToString() + " ORDER BY DCOCTA", ClassParametros.ConexionCliente);
                     DtEncabezamiento.Columns.Add("NOMBRE", typeof(string)).SetOrdinal(4);
                     DtEncabezamiento.Columns.Add("REPRESTAMO", typeof(long)).SetOrdinal(7);
-                    Sub.LlenaRs(ref DtEncabezamiento, "RERUTPRO", "NOMBRE");
+                    BaseDatos.LlenaRs(ref DtEncabezamiento, "RERUTPRO", "NOMBRE");
                     DtDetalle.Columns.Add("REDIGPRO", typeof(string)).SetOrdinal(1);
                     DtDetalle.Columns.Add("NOMBRE", typeof(string)).SetOrdinal(2);
                     DtDetalle.Columns.Add("NOMCTA", typeof(string)).SetOrdinal(5);
                     DtDetalle.Columns.Add("NOMCC", typeof(string)).SetOrdinal(7);
-                    Sub.LlenaCtaCc(ref DtDetalle, "DCOCTA", "NOMCTA", true);
-                    Sub.LlenaCtaCc(ref DtDetalle, "DCOCCO", "NOMCC", false);
-                    Sub.LlenaRs(ref DtDetalle, "DCORUT", "NOMBRE");
+                    BaseDatos.LlenaCtaCc(ref DtDetalle, "DCOCTA", "NOMCTA", true, true);
+                    BaseDatos.LlenaCtaCc(ref DtDetalle, "DCOCCO", "NOMCC", false, true);
+                    BaseDatos.LlenaRs(ref DtDetalle, "DCORUT", "NOMBRE");
                     Sub.LlenaDv(ref DtDetalle, "DCORUT", "REDIGPRO");
                     for (int i = 0; i < DtEncabezamiento.Rows.Count; i++)
                     {
@@ -808,7 +808,7 @@ namespace Indices_Selbero
                 {
                     Extraer = Sub.RutConDv(DtBase.Rows[i]["Rut"].ToString());
                     FiltraBase = new StringBuilder("RENUMBOL=" + DtBase.Rows[i]["Nro"].ToString());
-                    FiltraBase.Append(" AND RERUTPRO=" + Extraer[1]);
+                    FiltraBase.Append(" AND RERUTPRO=" + Extraer[0]);
                     Filas = ExisteBase.Select(FiltraBase.ToString());
                     if (Filas.Length > 0)
                     {
@@ -1154,6 +1154,7 @@ namespace Indices_Selbero
                 long.TryParse(Dt.Rows[Registro]["DetDocRef"].ToString(), out DetDocRef);
                 // PREDETERMINADOS
                 DetTipoDoc = FacTipoDoc;
+                DetAfec = FacAfe;
                 DetRutEmpresa = FacRutEmpresa;
                 DetMes = FacMes;
                 DetAno = FacAno;
@@ -1317,7 +1318,7 @@ namespace Indices_Selbero
             // header row.
             Folio();
             StringBuilder Sql = new StringBuilder();
-            Sql.Append(Sub.SqlGraba(Tabla[0], ISqlStr(true), InsUpd, Were, false));
+            Sql.Append(BaseDato.SqlGraba(Tabla[0], ISqlStr(true), InsUpd, Were, false));
             Ok = BaseDato.Graba(Sql.ToString());
 
 
@@ -1346,7 +1347,7 @@ namespace Indices_Selbero
                     // value DetTot already held. Ok is overwritten on each pass, so only the last
                     // line's result is returned.
                     LlenaDetalle(TablaDetalle, i);
-                    Ok = BaseDato.Graba(Sub.SqlGraba(Tabla[1], ISqlStr(false), TipoGrabacion.INSERT.ToString(), Were, false));
+                    Ok = BaseDato.Graba(BaseDato.SqlGraba(Tabla[1], ISqlStr(false), TipoGrabacion.INSERT.ToString(), Were, false));
                     // Records the last account used for this provider on every line. The header
                     // account is then saved separately with the second argument false.
                     Clientes.C_CRut = DetRutPro;
@@ -1574,7 +1575,7 @@ namespace Indices_Selbero
             }
             else
             {
-                if (DBF)
+                if (Dbf)
                 {
                     Fila = Cc.Select("COSCODI=" + Codigo);
                     if (Fila.Length > 0)
@@ -1595,7 +1596,7 @@ namespace Indices_Selbero
             Subruti Sub = new Subruti();
             ClassBaseDatos BaseDato = new ClassBaseDatos();
             string[,] Sql = { { "FacGlosa", FacGlosa.ToString(), TipoCampo(FacGlosa.GetType().ToString()) } };
-            Ok = BaseDato.Graba(Sub.SqlGraba(Tabla[0], Sql, TipoGrabacion.UPDATE.ToString(), Werep(true), false));
+            Ok = BaseDato.Graba(BaseDato.SqlGraba(Tabla[0], Sql, TipoGrabacion.UPDATE.ToString(), Werep(true), false));
             return Ok;
         }
         private string TipoCampo(string Tipo)
@@ -1624,7 +1625,7 @@ namespace Indices_Selbero
             Subruti Sub = new Subruti();
             ClassBaseDatos BaseDato = new ClassBaseDatos();
             string[,] Sql = { { "FacFechaVen", FacFechaVen.ToString(), TipoCampo(FacFechaVen.GetType().ToString()) } };
-            Ok = BaseDato.Graba(Sub.SqlGraba(Tabla[0], Sql, TipoGrabacion.UPDATE.ToString(), Werep(true), false));
+            Ok = BaseDato.Graba(BaseDato.SqlGraba(Tabla[0], Sql, TipoGrabacion.UPDATE.ToString(), Werep(true), false));
             return Ok;
         }
         
@@ -1641,10 +1642,10 @@ namespace Indices_Selbero
             if (TodaFacProv)
             {
                 WereW = werepRut();
-                Ok = BaseDato.Graba(Sub.SqlGraba(Tabla[1], ISqlStrDetAño(), TipoGrabacion.UPDATE.ToString(), WereW, false));
+                Ok = BaseDato.Graba(BaseDato.SqlGraba(Tabla[1], ISqlStrDetAño(), TipoGrabacion.UPDATE.ToString(), WereW, false));
             }
             else
-                Ok = BaseDato.Graba(Sub.SqlGraba(Tabla[1], ISqlStrDet(), TipoGrabacion.UPDATE.ToString(), WereW, false));
+                Ok = BaseDato.Graba(BaseDato.SqlGraba(Tabla[1], ISqlStrDet(), TipoGrabacion.UPDATE.ToString(), WereW, false));
             ClassClientes Cliente = new ClassClientes();
             Cliente.C_CRut = FacRutPro;
             Cliente.UltimaCta_ = DetCuenta.ToString();

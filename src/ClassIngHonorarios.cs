@@ -345,15 +345,15 @@ namespace Indices_Selbero
                     LibroHon.Columns.Add("NOMBRE", typeof(System.String)).SetOrdinal(4);
                     LibroHon.Columns.Add("REPRESTAMO", typeof(System.Int64)).SetOrdinal(7);
 
-                    Sub.LlenaRs(ref LibroHon, "RERUTPRO", "NOMBRE");
+                    Bd.LlenaRs(ref LibroHon, "RERUTPRO", "NOMBRE");
 
                     DetHon.Columns.Add("REDIGPRO", typeof(System.String)).SetOrdinal(1);
                     DetHon.Columns.Add("NOMBRE", typeof(System.String)).SetOrdinal(2);
                     DetHon.Columns.Add("NOMCTA", typeof(System.String)).SetOrdinal(5);
                     DetHon.Columns.Add("NOMCC", typeof(System.String)).SetOrdinal(7);
-                    Sub.LlenaCtaCc(ref DetHon, "DCOCTA", "NOMCTA", true);
-                    Sub.LlenaCtaCc(ref DetHon, "DCOCCO", "NOMCC", false);
-                    Sub.LlenaRs(ref DetHon,"DCORUT","NOMBRE");
+                    Bd.LlenaCtaCc(ref DetHon, "DCOCTA", "NOMCTA", true, true);
+                    Bd.LlenaCtaCc(ref DetHon, "DCOCCO", "NOMCC", false, true);
+                    Bd.LlenaRs(ref DetHon,"DCORUT","NOMBRE");
                     Sub.LlenaDv(ref DetHon, "DCORUT", "REDIGPRO");
                     
 
@@ -791,7 +791,7 @@ namespace Indices_Selbero
                 {
                     Rt = Sub.RutConDv(Cuadra.Rows[j]["Rut"].ToString());
                     Were = new StringBuilder("RENUMBOL=" + Cuadra.Rows[j]["Nro"].ToString());
-                    Were.Append(" AND RERUTPRO=" + Rt[1]);
+                    Were.Append(" AND RERUTPRO=" + Rt[0]);
 
                     Filas = Lib.Select(Were.ToString());
                     if (Filas.Length > 0)
@@ -1112,7 +1112,7 @@ namespace Indices_Selbero
                 int.TryParse(Dt.Rows[Registro]["DetRutRef"].ToString(), out DetRutRef);
                 Int64.TryParse(Dt.Rows[Registro]["DetDocRef"].ToString(), out DetDocRef);
                 DetTipoDoc = FacTipoDoc;
-               
+                DetAfec = FacAfe;
                 DetRutEmpresa = FacRutEmpresa;
                 DetMes = FacMes;
                 DetAno = FacAno;
@@ -1274,7 +1274,7 @@ namespace Indices_Selbero
 
             StringBuilder IpSql = new StringBuilder();
 
-            IpSql.Append(Sub.SqlGraba(Tabla[0], ISqlStr(true), InsUpd, Were, false));
+            IpSql.Append(Bd.SqlGraba(Tabla[0], ISqlStr(true), InsUpd, Were, false));
             Hay = Bd.Graba(IpSql.ToString());
             
             if (Hay)
@@ -1293,17 +1293,17 @@ namespace Indices_Selbero
                 for (int i = 0; i < TablaDetalle.Rows.Count; i++)
                 {
                     LlenaDetalle(TablaDetalle, i);
-                    Hay = Bd.Graba(Sub.SqlGraba(Tabla[1], ISqlStr(false), TipoGrabacion.INSERT.ToString(), Were, false));
+                    Hay = Bd.Graba(Bd.SqlGraba(Tabla[1], ISqlStr(false), TipoGrabacion.INSERT.ToString(), Were, false));
 
                     Cls.C_CRut = DetRutPro;
                     Cls.UltimaCta_ = DetCuenta.ToString();
 
-                    Cls.GrabaUltimaCta(Libros.Honorarios.ToString(), true);
+                    Cls.GrabaUltimaCta(Libros.Ingresos.ToString(), true);
                 }
 
                 //Cuenta en el Maestro por Defaul a la ultima que se uso en la boleta
                 Cls.UltimaCta_ = FacCuenta.ToString();
-                Cls.GrabaUltimaCta(Libros.Honorarios.ToString(), false);
+                Cls.GrabaUltimaCta(Libros.Ingresos.ToString(), false);
             }
             return Hay;
         }
@@ -1512,7 +1512,7 @@ namespace Indices_Selbero
             }
             else
             {
-                if (DBF)
+                if (Dbf)
                 {
                     Dr = Cc.Select("COSCODI=" + Codigo);
                     if (Dr.Length > 0)
@@ -1538,7 +1538,7 @@ namespace Indices_Selbero
             string[,] IpSql;
 
             IpSql = new string[1, 3] { { "FacGlosa", FacGlosa.ToString(), TipoCampo(FacGlosa.GetType().ToString() ) } };
-            Hay = Bd.Graba(Sub.SqlGraba(Tabla[0], IpSql, TipoGrabacion.UPDATE.ToString(), Werep(true), false));
+            Hay = Bd.Graba(Bd.SqlGraba(Tabla[0], IpSql, TipoGrabacion.UPDATE.ToString(), Werep(true), false));
 
             return Hay;
         }
@@ -1573,7 +1573,7 @@ namespace Indices_Selbero
             string[,] IpSql;
 
             IpSql = new string[1, 3] { { "FacFechaVen", FacFechaVen.ToString(), TipoCampo(FacFechaVen.GetType().ToString()) } };
-            Hay = Bd.Graba(Sub.SqlGraba(Tabla[0], IpSql, TipoGrabacion.UPDATE.ToString(), Werep(true), false));
+            Hay = Bd.Graba(Bd.SqlGraba(Tabla[0], IpSql, TipoGrabacion.UPDATE.ToString(), Werep(true), false));
 
             return Hay;
         }
@@ -1587,16 +1587,16 @@ namespace Indices_Selbero
             if (TodaFacProv)
             {
                 Con = werepRut();
-                Hay = Bd.Graba(Sub.SqlGraba(Tabla[1], ISqlStrDetAño(), TipoGrabacion.UPDATE.ToString(), Con, false));
+                Hay = Bd.Graba(Bd.SqlGraba(Tabla[1], ISqlStrDetAño(), TipoGrabacion.UPDATE.ToString(), Con, false));
             }
             else
             {
-                Hay = Bd.Graba(Sub.SqlGraba(Tabla[1], ISqlStrDet(), TipoGrabacion.UPDATE.ToString(), Con, false));
+                Hay = Bd.Graba(Bd.SqlGraba(Tabla[1], ISqlStrDet(), TipoGrabacion.UPDATE.ToString(), Con, false));
             }
             ClassClientes Cls = new ClassClientes();
             Cls.C_CRut = FacRutPro;
             Cls.UltimaCta_ = DetCuenta.ToString();
-            Cls.GrabaUltimaCta(Libros.Honorarios.ToString(), true);
+            Cls.GrabaUltimaCta(Libros.Ingresos.ToString(), true);
 
             return Hay;
         }

@@ -122,7 +122,7 @@ namespace Indices_Selbero
             ExisteRegistro();
             Subruti sb=new Subruti();
             ClassBaseDatos cbd = new ClassBaseDatos();
-            Resultado= cbd.Graba(sb.SqlGraba(Tabla, ISqlStr(Tabla), InsUpd, Were, true));
+            Resultado= cbd.Graba(cbd.SqlGraba(Tabla, ISqlStr(Tabla), InsUpd, Were, true));
             return Resultado;
         }
 
@@ -243,8 +243,8 @@ namespace Indices_Selbero
                         }
                         else
                         {
-                            Hono.DetMes_ = Fecha.Month;
-                            Hono.DetAno_ = Fecha.Year;
+                            Hono.FacMes_ = Fecha.Month;
+                            Hono.FacAno_ = Fecha.Year;
                             Ds = Hono.RecupArchivos(NomLibros[Cual], Fecha.Month.ToString(), Fecha.Year.ToString(),DBF);
                             Dt = Ds.Tables[EncabDetalle.Detalle.ToString()];
                         }

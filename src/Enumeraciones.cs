@@ -32,6 +32,27 @@ namespace Indices_Selbero
         AfijoParam, Afp, Bancos, Cargos, Ccaf, CentroCosto, CentroFamilia, CentroGranFam, Ciudad, Clientes,
         Comuna, CondPago, DetalleIngresos, Empresas, FechaPago, HaberesyDesc, HorarioTabla, Isapre,
         LIBROCOMPRAS, LIBROVENTAS, LibroHonorarios, LibroIngresos, Mutual, OC, OcProductos, PLCUENT,
-        PlcueIfrs, ProdTram, Region, StockTram, Usuarios, VtasProductosTram
+        PlcueIfrs, ProdTram, Region, StockTram, Usuarios, VtasProductosTram,
+        DetalleHonorarios, DETALLECOMPRAS, DETALLEVENTAS, UltimaCta
     }
+
+    /// <summary>
+    /// Libros contables; sus nombres se comparan con los textos de los llamadores.
+    /// </summary>
+    public enum Libros { Compras, Ventas, Honorarios, Ingresos }
+
+    /// <summary>
+    /// Nombres de las tablas de encabezado y detalle en los DataSet de los libros.
+    /// </summary>
+    public enum EncabDetalle { Encabezamiento, Detalle }
+
+    /// <summary>
+    /// Lo que revisan los Validador de los libros de honorarios.
+    /// </summary>
+    public enum Validadores { Cuenta, CuentaDet, CentroCosto, Numero, Rut }
+
+    /// <summary>
+    /// Tipos de campo que arma SqlGraba (ver Subruti.CampoTipo).
+    /// </summary>
+    public enum TiposCampos { Numero, Caracter, Fecha }
 }

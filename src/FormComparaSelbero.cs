@@ -201,25 +201,6 @@ namespace Indices_Selbero
         }
 
         /// <summary>
-        /// Joins the items with ";" between them and none at the end. {"a","b","c"} gives "a;b;c",
-        /// and an empty array gives an empty builder.
-        /// </summary>
-        private StringBuilder LlenaStb(string[] Arr)
-        {
-            StringBuilder Stb = new StringBuilder();
-
-            for (int i = 0; i < Arr.Length; i++)
-            {
-                if (i > 0)
-                {
-                    Stb.Append(";");
-                }
-                Stb.Append(Arr[i]);
-            }
-
-            return Stb;
-        }
-        /// <summary>
         /// Cuts a substring by 1-based, inclusive positions and trims the end to the text length.
         /// For example, R("ABCDEF", 2, 4) gives "BCD", R("ABC", 2, 9) gives "BC", and a start past
         /// the end gives "".

@@ -34,6 +34,9 @@ namespace Indices_Selbero
         internal static readonly string[] TablasDelPrograma = {
             Tablas.Empresas.ToString(), Tablas.Clientes.ToString(), Tablas.CentroCosto.ToString(), Tablas.PLCUENT.ToString(),
             Tablas.Region.ToString(), Tablas.Ciudad.ToString(), Tablas.Comuna.ToString(),
-            Tablas.ProdTram.ToString(), Tablas.StockTram.ToString(), Tablas.VtasProductosTram.ToString() };
+            Tablas.ProdTram.ToString(), Tablas.StockTram.ToString(), Tablas.VtasProductosTram.ToString(),
+            Tablas.LibroHonorarios.ToString(), Tablas.DetalleHonorarios.ToString(), Tablas.LibroIngresos.ToString(), Tablas.DetalleIngresos.ToString(),
+            Tablas.LIBROCOMPRAS.ToString(), Tablas.DETALLECOMPRAS.ToString(), Tablas.LIBROVENTAS.ToString(), Tablas.DETALLEVENTAS.ToString(),
+            Tablas.UltimaCta.ToString() };
     }
 }

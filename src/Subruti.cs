@@ -1160,6 +1160,124 @@ namespace Indices_Selbero
             int Digito = 11 - (Suma % 11);
             return Digito == 11 ? "0" : Digito == 10 ? "K" : Digito.ToString();
         }
+        /// <summary>
+        /// Joins the items with ";" between them and none at the end. {"a","b","c"} gives "a;b;c",
+        /// and an empty array gives an empty builder.
+        /// </summary>
+        public StringBuilder LlenaStb(string[] Arr)
+        {
+            StringBuilder Stb = new StringBuilder();
+
+            for (int i = 0; i < Arr.Length; i++)
+            {
+                if (i > 0)
+                {
+                    Stb.Append(";");
+                }
+                Stb.Append(Arr[i]);
+            }
+
+            return Stb;
+        }
+        /// <summary>
+        /// Nombre del libro del año en la carpeta de la empresa: las tres primeras letras del libro,
+        /// el código de la empresa en tres dígitos y el año en dos ("HON" + "010" + "24"). El
+        /// detalle de honorarios es el mismo nombre con "HOD".
+        /// </summary>
+        public string NombreLibro(string Libro, string Mes, string Año)
+        {
+            return Libro.Substring(0, 3).ToUpper() + ClassParametros.CodigoCliente.ToString("000") + Año.Trim().PadLeft(2, '0').Substring(Año.Trim().PadLeft(2, '0').Length - 2);
+        }
+        public void LlenaDv(ref DataTable Dt, string CampoRut, string CampoDv)
+        {
+            int Rut;
+            for (int i = 0; i < Dt.Rows.Count; i++)
+            {
+                if (int.TryParse(Dt.Rows[i][CampoRut].ToString(), out Rut))
+                {
+                    Dt.Rows[i][CampoDv] = validarut(Rut);
+                }
+            }
+        }
+        /// <summary>
+        /// Separa un RUT como "12.345.678-5": [0] el número sin dígito ("12345678"), [1] el número
+        /// con su dígito ("12345678-5") y [2] el dígito ("5").
+        /// </summary>
+        public string[] RutConDv(string Rut)
+        {
+            string Limpio = Rut.Replace(".", "").Replace("-", "").Replace(" ", "").Replace(",", "").Trim();
+            string[] Partes = { "", "", "" };
+            if (Limpio.Length > 1)
+            {
+                Partes[0] = Limpio.Substring(0, Limpio.Length - 1);
+                Partes[2] = Limpio.Substring(Limpio.Length - 1).ToUpper();
+                Partes[1] = Partes[0] + "-" + Partes[2];
+            }
+            return Partes;
+        }
+        public void LlenaMatriz(ref string[] Matriz, string Valor)
+        {
+            for (int i = 0; i < Matriz.Length; i++)
+            {
+                Matriz[i] = Valor;
+            }
+        }
+        /// <summary>
+        /// Texto de largo exacto: se corta o se completa con espacios a la derecha.
+        /// </summary>
+        public string RtLargo(string Texto, int Largo)
+        {
+            Texto = Texto ?? "";
+            return Texto.Length > Largo ? Texto.Substring(0, Largo) : Texto.PadRight(Largo);
+        }
+        public string ReempalzaÑ(string Texto)
+        {
+            return Texto.Replace("Ñ", "N").Replace("ñ", "n");
+        }
+        /// <summary>
+        /// Quita tildes y los caracteres que el archivo de ancho fijo no admite (entre ellos el
+        /// separador ";"); deja letras, dígitos, espacios, la Ñ y . , - &amp;.
+        /// </summary>
+        public string Caracraros(string Texto)
+        {
+            StringBuilder Limpio = new StringBuilder();
+            foreach (char C in Texto.Replace("Ñ", "\u0001").Replace("ñ", "\u0002").Normalize(NormalizationForm.FormD))
+            {
+                if (C == '\u0001') Limpio.Append('Ñ');
+                else if (C == '\u0002') Limpio.Append('ñ');
+                else if ((C < 128 && char.IsLetterOrDigit(C)) || " .,-&".IndexOf(C) >= 0) Limpio.Append(C);
+            }
+            return Limpio.ToString();
+        }
+        /// <summary>
+        /// Separa el nombre de una persona ("NOMBRES PATERNO MATERNO") en apellido paterno, apellido
+        /// materno y nombres, cada uno de hasta 20 caracteres.
+        /// </summary>
+        public string[] RsDesglose(string Nombre)
+        {
+            string[] Partes = { "", "", "" };
+            string[] Palabras = Nombre.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            if (Palabras.Length == 1)
+            {
+                Partes[0] = Palabras[0];
+            }
+            else if (Palabras.Length == 2)
+            {
+                Partes[0] = Palabras[1];
+                Partes[2] = Palabras[0];
+            }
+            else if (Palabras.Length > 2)
+            {
+                Partes[0] = Palabras[Palabras.Length - 2];
+                Partes[1] = Palabras[Palabras.Length - 1];
+                Partes[2] = string.Join(" ", Palabras, 0, Palabras.Length - 2);
+            }
+            for (int i = 0; i < Partes.Length; i++)
+            {
+                Partes[i] = Partes[i].Length > 20 ? Partes[i].Substring(0, 20) : Partes[i];
+            }
+            return Partes;
+        }
         public string ConexionExcel(string Archivo)
         {
             return "Provider=Microsoft.ACE.OLEDB.12.0;Data Source=" + Archivo + ";Extended Properties=\"Excel 12.0;HDR=YES\"";

@@ -23,11 +23,13 @@ namespace Indices_Selbero.Tests
         {
             string Carpeta = Path.Combine(Path.GetTempPath(), "selbero-" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Path.Combine(Carpeta, "999"));
+            Directory.CreateDirectory(Path.Combine(Carpeta, "1"));
             File.WriteAllBytes(Path.Combine(Carpeta, "Sisconta.mdb"), new byte[0]);
             ClassParametros.BaseDatosDefecto = TipoBd.Access.ToString();
             ClassParametros.ConexionSisconta = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + Carpeta + @"\Sisconta.mdb";
             ClassParametros.ConexionDefecto = ClassParametros.ConexionSisconta;
             ClassParametros.ConexionDbf = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + Carpeta + ";Extended Properties=dBASE IV";
+            ClassParametros.ConexionCliente = "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + Carpeta + @"\1;Extended Properties=dBASE IV";
             ClassParametros.CarpetaSistema = Carpeta;
             ClassParametros.CodigoCliente = 1;
             ClassParametros.RutCliente = Rut;
