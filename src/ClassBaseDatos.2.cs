@@ -474,7 +474,9 @@ namespace Indices_Selbero {
                     break;
                 case "Empresas":
                     Cmp = new string[,] { { "EmRut", "ENTERO", "", "NO" }, { "EmDv", "CARACTER", "1", "" }, { "EmNombreRs", "CARACTER", "100", "" },
-                    { "EmApPaterno", "CARACTER", "50", "" }, { "EmpMaterno", "CARACTER", "50", "" }, { "EmCtHonxpa", "ENTERO", "", "" } };
+                    { "EmApPaterno", "CARACTER", "50", "" }, { "EmpMaterno", "CARACTER", "50", "" }, { "EmCtHonxpa", "ENTERO", "", "" },
+                    { "EmCtProvee", "ENTERO", "", "" }, { "EmCtIvaRetC", "ENTERO", "", "" }, { "EmCtIvaCre", "ENTERO", "", "" }, { "EmCtIvaIla", "ENTERO", "", "" },
+                    { "EmCtClient", "ENTERO", "", "" }, { "EmCtIvaDeb", "ENTERO", "", "" }, { "EmCtCliebo", "ENTERO", "", "" }, { "EmCtVentas", "ENTERO", "", "" } };
                     break;
                 case "LibroHonorarios":
                 case "LibroIngresos":
@@ -493,7 +495,9 @@ namespace Indices_Selbero {
                     { "FacCondPago", "ENTERO", "", "" }, { "FacTotal", "NUMEROLARGO", "", "" }, { "FacIva", "NUMEROLARGO", "", "" },
                     { "FacExento", "NUMEROLARGO", "", "" }, { "FacIvaRet", "NUMEROLARGO", "", "" }, { "FacHarina", "NUMEROLARGO", "", "" },
                     { "FacPetr", "NUMEROLARGO", "", "" }, { "FacTc", "DECIMAL", "", "" }, { "FacTotalUs", "DECIMAL", "", "" },
-                    { "FacGlosa", "CARACTER", "100", "" }, { "FacCuenta", "ENTERO", "", "" }, { "FacCc", "ENTERO", "", "" } };
+                    { "FacGlosa", "CARACTER", "100", "" }, { "FacCuenta", "ENTERO", "", "" }, { "FacCc", "ENTERO", "", "" },
+                    { "FacIl30", "NUMEROLARGO", "", "" }, { "FacIl25", "NUMEROLARGO", "", "" }, { "FacIl15C", "NUMEROLARGO", "", "" },
+                    { "FacIl13", "NUMEROLARGO", "", "" }, { "FacIl18", "NUMEROLARGO", "", "" } };
                     break;
                 case "DetalleHonorarios":
                 case "DetalleIngresos":
@@ -509,6 +513,29 @@ namespace Indices_Selbero {
                     Cmp = new string[,] { { "UltEmpresa", "ENTERO", "", "NO" }, { "UltCliente", "ENTERO", "", "NO" }, { "UltCompra", "ENTERO", "", "" },
                     { "UltVenta", "ENTERO", "", "" }, { "UltHonorarios", "ENTERO", "", "" }, { "UltProveedor", "ENTERO", "", "" },
                     { "UltClieCobrar", "ENTERO", "", "" }, { "UltHonorXpagar", "ENTERO", "", "" }, { "UltIngresos", "ENTERO", "", "" } };
+                    break;
+                case "Centralizaciones":
+                    Cmp = new string[,] { { "CenRutEmpresa", "ENTERO", "", "NO" }, { "CenAño", "ENTERO", "", "" }, { "CenMes", "ENTERO", "", "" },
+                    { "CenLibro", "CARACTER", "30", "" }, { "CenComprob", "ENTERO", "", "" } };
+                    break;
+                case "Comprobantes":
+                    Cmp = new string[,] { { "cbtEmpresa", "ENTERO", "", "NO" }, { "cbtAño", "ENTERO", "", "" }, { "cbtTipo", "ENTERO", "", "" },
+                    { "cbtNumero", "ENTERO", "", "" }, { "cbtLinea", "ENTERO", "", "" }, { "cbtNombre", "CARACTER", "60", "" },
+                    { "cbtGlosaGral", "CARACTER", "100", "" }, { "cbtGlosa", "CARACTER", "100", "" }, { "cbtCuenta", "ENTERO", "", "" },
+                    { "cbtCcosto", "ENTERO", "", "" }, { "cbtFechaEmi", "FECHA", "", "" }, { "cbtFechaVen", "FECHA", "", "" },
+                    { "cbtDebe", "NUMEROLARGO", "", "" }, { "cbtHaber", "NUMEROLARGO", "", "" }, { "cbtDebeUf", "DECIMAL", "", "" },
+                    { "cbtHaberUf", "DECIMAL", "", "" }, { "cbtValorUf", "DECIMAL", "", "" }, { "cbtRut", "ENTERO", "", "" },
+                    { "cbtDocum", "NUMEROLARGO", "", "" } };
+                    break;
+                case "Fut":
+                    Cmp = new string[41, 4];
+                    string[] Claves = { "PctCliente", "PctEmpresa", "PctAño", "PCTCODI", "PCTCCOS" };
+                    Subruti Rutina = new Subruti();
+                    for (int i = 0; i < Cmp.GetLength(0); i++) {
+                        // Las 5 columnas clave y luego PCTDE, PCTHA y PCTPT de los meses 01 a 12.
+                        Cmp[i, 0] = i < 5 ? Claves[i] : new string[] { "PCTDE", "PCTHA", "PCTPT" }[(i - 5) / 12] + Rutina.mesp((i - 5) % 12 + 1);
+                        Cmp[i, 1] = i < 5 ? "ENTERO" : "NUMEROLARGO"; Cmp[i, 2] = ""; Cmp[i, 3] = i < 2 ? "NO" : "";
+                    }
                     break;
                 case "CentroCosto":
                     Cmp = new string[,] { { "CcCodigo", "ENTERO", "", "NO" }, { "CcNombre", "CARACTER", "50", "" }, { "CcEncargado", "CARACTER", "50", "" },

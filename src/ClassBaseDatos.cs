@@ -67,6 +67,51 @@ namespace Indices_Selbero
            return Bien;
        }
 
+       /// <summary>
+       /// Como Graba, con los valores de Sql pasados como parámetros ("?" en orden).
+       /// </summary>
+       public bool Graba(string Sql, object[] Valores)
+       {
+           bool Bien = true;
+           try
+           {
+               if (ClassParametros.BaseDatosDefecto == TipoBd.SqlServer.ToString())
+               {
+                   string[] Partes = Sql.Split('?');
+                   StringBuilder Texto = new StringBuilder(Partes[0]);
+                   SqlConnection Cnn = new SqlConnection(ClassParametros.ConexionSqlServer);
+                   SqlCommand cmd = new SqlCommand("", Cnn);
+                   for (int i = 1; i < Partes.Length; i++)
+                   {
+                       Texto.Append("@P" + i + Partes[i]);
+                       cmd.Parameters.AddWithValue("@P" + i, Valores[i - 1]);
+                   }
+                   cmd.CommandText = Texto.ToString();
+                   Cnn.Open();
+                   cmd.ExecuteNonQuery();
+                   Cnn.Close();
+               }
+               else if (ClassParametros.BaseDatosDefecto == TipoBd.Access.ToString())
+               {
+                   OleDbConnection Cnn = new OleDbConnection(ClassParametros.ConexionDefecto);
+                   OleDbCommand cmd = new OleDbCommand(Sql, Cnn);
+                   foreach (object Valor in Valores)
+                   {
+                       cmd.Parameters.AddWithValue("?", Valor);
+                   }
+                   Cnn.Open();
+                   cmd.ExecuteNonQuery();
+                   Cnn.Close();
+               }
+           }
+           catch (Exception err)
+           {
+               Bien = false;
+               ClassParametros.Mensaje = err.Message;
+           }
+           return Bien;
+       }
+
        public string SqlGraba(string Tabla, string[,] Datos,string Tipo,string Were,bool SqlServer)
        {
            string Cadena = "";

@@ -271,7 +271,7 @@ namespace Indices_Selbero
             ExisteRegistro();
 
             ClassBaseDatos bd = new ClassBaseDatos();
-            Ok = bd.Graba(Sub.SqlGraba(Tabla, ISqlStr(Tabla), InsUpd, Wr, true));
+            Ok = bd.Graba(bd.SqlGraba(Tabla, ISqlStr(Tabla), InsUpd, Wr, true));
 
             return Ok;
 
@@ -310,7 +310,7 @@ namespace Indices_Selbero
         }
 
         /// <summary>
-        /// Td[0] is the document type and Td[5] is the RUT field of the sales detail row. A receipt
+        /// Td[4] is the document type and Td[5] is the RUT field of the sales detail row. A receipt
         /// or card-sale line with a RUT above 0 returns true, and in detailed mode such a line is
         /// skipped. The array must have at least 6 items.
         /// </summary>
@@ -318,7 +318,7 @@ namespace Indices_Selbero
         {
             ClassDocSii DocSii = new ClassDocSii();
             Boolean Ok = false;
-            if ((DocSii.SiBoleta(Td[0].ToString()) || (DocSii.SiTransbank(Td[0].ToString()))) && Td[5] > 0)
+            if ((DocSii.SiBoleta(Td[4].ToString()) || (DocSii.SiTransbank(Td[4].ToString()))) && Td[5] > 0)
                 Ok = true;
 
             return Ok;
@@ -505,8 +505,8 @@ namespace Indices_Selbero
                                 Int64.TryParse(Bsc[0]["cbtHaber"].ToString(), out Tot[8]);
                                 // For a credit note, any debit already stored is set off first. If
                                 // the amount is larger than the remaining debit, the rest moves to
-                                // credit. With debit 500 and a note of 800, the credit becomes
-                                // 300. Note that the cbtDebe value stays as it was.
+                                // credit. With debit 500 and a note of 800, the line becomes debit 0
+                                // and credit 300.
                                 if (Ds.SiNotaCred(Tot[4].ToString()))
                                 {
                                     if (Tot[7] > Tot[8])
@@ -518,7 +518,10 @@ namespace Indices_Selbero
                                             Bsc[0]["cbtDebe"] = Tot[7];
                                         }
                                         else
+                                        {
+                                            Bsc[0]["cbtDebe"] = 0;
                                             Bsc[0]["cbtHaber"] = Tot[2] + Tot[3] - Tot[7];
+                                        }
                                     }
                                     else
                                     {
@@ -955,7 +958,7 @@ namespace Indices_Selbero
                                     Row["cbtDebe"] = 0;
                                     Row["cbtHaber"] = Tot[2] + Tot[3];
                                 }
-                                Row["cbtLinea"] = Comp.NLinea(Comp.Cbt_);
+                                Row["cbtLinea"] = Comp.NLinea(Cmprb);
                                 Cmprb.Rows.Add(Row);
                             }
                         }
@@ -1262,9 +1265,9 @@ namespace Indices_Selbero
                     DtsEncabDet = VarFach.RecupArchivos(Libros.Honorarios.ToString(), Mes, Año, false);
 
                     DataTable DetHon = DtsEncabDet.Tables[EncabDetalle.Detalle.ToString()];
-                    // Tbol[0] is not reset here, so the fee withholdings are added to the VAT
-                    // total that was posted before. The withholding line posts that combined
-                    // amount again.
+                    // Tbol[0] starts again here, because the VAT total was posted above; it now
+                    // adds up the fee withholdings only.
+                    Tbol[0] = 0;
                     Tot = new long[10];
                     if (DetHon.Rows.Count > 0)
                     {

@@ -13,6 +13,12 @@ namespace Indices_Selbero
         private string Rs = "";
         private string UltimaCta = "";
         private DataTable DtCliente = new DataTable();
+        private DataTable DtClientes = new DataTable();
+
+        public DataTable C_DtClientes
+        {
+            get { return DtClientes; }
+        }
 
         public int C_CRut
         {
@@ -88,6 +94,32 @@ namespace Indices_Selbero
                 }
             }
             return Cuenta.ToString();
+        }
+
+        /// <summary>
+        /// Todos los clientes (con Were, los que cumplen esa condición) en C_DtClientes; ParaAyuda
+        /// trae solo RUT, dígito y nombres.
+        /// </summary>
+        public DataTable RecuperaDatos(bool ParaAyuda, string Were)
+        {
+            ClassBaseDatos Bd = new ClassBaseDatos();
+            StringBuilder Sql = new StringBuilder("SELECT " + (ParaAyuda ? "CRut,CDv,CNombreRs,CApPaterno,CApMaterno" : "*"));
+            Sql.Append(" FROM " + Tablas.Clientes.ToString() + Were + " ORDER BY CRut");
+            DtClientes = Bd.TablaConFiltro(Sql, "");
+            return DtClientes;
+        }
+
+        /// <summary>
+        /// Nombre del cliente leído por RecuperaDatos(): con ConApellidos el nombre completo, si no
+        /// solo el nombre o razón social.
+        /// </summary>
+        public string DevRs(bool ConApellidos)
+        {
+            if (ConApellidos || DtCliente.Rows.Count == 0)
+            {
+                return Rs;
+            }
+            return DtCliente.Rows[0]["CNombreRs"].ToString().Trim();
         }
 
         public void RecuperaDatos()

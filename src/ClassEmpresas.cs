@@ -12,6 +12,14 @@ namespace Indices_Selbero
         private int EmRut = 0;
         private string EmRs = "";
         private int EmCtHonxpa = 0;
+        private int EmCtProvee = 0;
+        private int EmCtIvaRetC = 0;
+        private int EmCtIvaCre = 0;
+        private int EmCtIvaIla = 0;
+        private int EmCtClient = 0;
+        private int EmCtIvaDeb = 0;
+        private int EmCtCliebo = 0;
+        private int EmCtVentas = 0;
         private bool Dbf = false;
         private DataTable DtEmpresa = new DataTable();
 
@@ -44,6 +52,19 @@ namespace Indices_Selbero
             get { return EmCtHonxpa; }
             set { EmCtHonxpa = value; }
         }
+
+        /// <summary>
+        /// Cuentas por defecto de la empresa: proveedores, IVA retenido en compras, IVA crédito,
+        /// impuestos adicionales, clientes, IVA débito, clientes de boletas y ventas.
+        /// </summary>
+        public int EmCtProvee_ { get { return EmCtProvee; } set { EmCtProvee = value; } }
+        public int EmCtIvaRetC_ { get { return EmCtIvaRetC; } set { EmCtIvaRetC = value; } }
+        public int EmCtIvaCre_ { get { return EmCtIvaCre; } set { EmCtIvaCre = value; } }
+        public int EmCtIvaIla_ { get { return EmCtIvaIla; } set { EmCtIvaIla = value; } }
+        public int EmCtClient_ { get { return EmCtClient; } set { EmCtClient = value; } }
+        public int EmCtIvaDeb_ { get { return EmCtIvaDeb; } set { EmCtIvaDeb = value; } }
+        public int EmCtCliebo_ { get { return EmCtCliebo; } set { EmCtCliebo = value; } }
+        public int EmCtVentas_ { get { return EmCtVentas; } set { EmCtVentas = value; } }
 
         /// <summary>
         /// La empresa desde MAEP_10.DBF de la carpeta de datos (MAEPRAS, MAEPAPE, MAEPAPM; la
@@ -89,7 +110,16 @@ namespace Indices_Selbero
                     }
                 }
                 EmRs = Cad.ToString();
-                int.TryParse(DtEmpresa.Rows[0]["EmCtHonxpa"].ToString(), out EmCtHonxpa);
+                DataRow Fila = DtEmpresa.Rows[0];
+                int.TryParse(Fila["EmCtHonxpa"].ToString(), out EmCtHonxpa);
+                int.TryParse(Fila["EmCtProvee"].ToString(), out EmCtProvee);
+                int.TryParse(Fila["EmCtIvaRetC"].ToString(), out EmCtIvaRetC);
+                int.TryParse(Fila["EmCtIvaCre"].ToString(), out EmCtIvaCre);
+                int.TryParse(Fila["EmCtIvaIla"].ToString(), out EmCtIvaIla);
+                int.TryParse(Fila["EmCtClient"].ToString(), out EmCtClient);
+                int.TryParse(Fila["EmCtIvaDeb"].ToString(), out EmCtIvaDeb);
+                int.TryParse(Fila["EmCtCliebo"].ToString(), out EmCtCliebo);
+                int.TryParse(Fila["EmCtVentas"].ToString(), out EmCtVentas);
             }
         }
     }

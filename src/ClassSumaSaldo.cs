@@ -643,7 +643,7 @@ namespace Indices_Selbero
             ExisteRegistro();
 
             ClassBaseDatos oClaseBaseDatos = new ClassBaseDatos();
-            IsResult = oClaseBaseDatos.Graba(oSub.SqlGraba(Tabla, ISqlStr(Tabla), InsUpd, Were(), true));
+            IsResult = oClaseBaseDatos.Graba(oClaseBaseDatos.SqlGraba(Tabla, ISqlStr(Tabla), InsUpd, Were(), true));
             return IsResult;
             #endregion
         }

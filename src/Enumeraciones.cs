@@ -33,7 +33,7 @@ namespace Indices_Selbero
         Comuna, CondPago, DetalleIngresos, Empresas, FechaPago, HaberesyDesc, HorarioTabla, Isapre,
         LIBROCOMPRAS, LIBROVENTAS, LibroHonorarios, LibroIngresos, Mutual, OC, OcProductos, PLCUENT,
         PlcueIfrs, ProdTram, Region, StockTram, Usuarios, VtasProductosTram,
-        DetalleHonorarios, DETALLECOMPRAS, DETALLEVENTAS, UltimaCta
+        DetalleHonorarios, DETALLECOMPRAS, DETALLEVENTAS, UltimaCta, Centralizaciones, Comprobantes, Fut
     }
 
     /// <summary>

@@ -37,6 +37,6 @@ namespace Indices_Selbero
             Tablas.ProdTram.ToString(), Tablas.StockTram.ToString(), Tablas.VtasProductosTram.ToString(),
             Tablas.LibroHonorarios.ToString(), Tablas.DetalleHonorarios.ToString(), Tablas.LibroIngresos.ToString(), Tablas.DetalleIngresos.ToString(),
             Tablas.LIBROCOMPRAS.ToString(), Tablas.DETALLECOMPRAS.ToString(), Tablas.LIBROVENTAS.ToString(), Tablas.DETALLEVENTAS.ToString(),
-            Tablas.UltimaCta.ToString() };
+            Tablas.UltimaCta.ToString(), Tablas.Centralizaciones.ToString(), Tablas.Comprobantes.ToString(), Tablas.Fut.ToString() };
     }
 }
