@@ -77,16 +77,9 @@ namespace Indices_Selbero
            {
                if (ClassParametros.BaseDatosDefecto == TipoBd.SqlServer.ToString())
                {
-                   string[] Partes = Sql.Split('?');
-                   StringBuilder Texto = new StringBuilder(Partes[0]);
                    SqlConnection Cnn = new SqlConnection(ClassParametros.ConexionSqlServer);
                    SqlCommand cmd = new SqlCommand("", Cnn);
-                   for (int i = 1; i < Partes.Length; i++)
-                   {
-                       Texto.Append("@P" + i + Partes[i]);
-                       cmd.Parameters.AddWithValue("@P" + i, Valores[i - 1]);
-                   }
-                   cmd.CommandText = Texto.ToString();
+                   cmd.CommandText = ParametrosSql(Sql, Valores, cmd.Parameters);
                    Cnn.Open();
                    cmd.ExecuteNonQuery();
                    Cnn.Close();
@@ -110,6 +103,21 @@ namespace Indices_Selbero
                ClassParametros.Mensaje = err.Message;
            }
            return Bien;
+       }
+
+       /// <summary>
+       /// SQL Server no acepta "?": cada uno pasa a @P1, @P2... con su valor en Parametros.
+       /// </summary>
+       private string ParametrosSql(string Sql, object[] Valores, SqlParameterCollection Parametros)
+       {
+           string[] Partes = Sql.Split('?');
+           StringBuilder Texto = new StringBuilder(Partes[0]);
+           for (int i = 1; i < Partes.Length; i++)
+           {
+               Texto.Append("@P" + i + Partes[i]);
+               Parametros.AddWithValue("@P" + i, Valores[i - 1]);
+           }
+           return Texto.ToString();
        }
 
        public string SqlGraba(string Tabla, string[,] Datos,string Tipo,string Were,bool SqlServer)
@@ -487,15 +495,8 @@ namespace Indices_Selbero
 
            if (ClassParametros.BaseDatosDefecto == TipoBd.SqlServer.ToString())
            {
-               string[] Partes = SQL.ToString().Split('?');
-               StringBuilder SqlServer = new StringBuilder(Partes[0]);
                SqlDataAdapter DtaTabla = new SqlDataAdapter("", ClassParametros.ConexionSqlServer);
-               for (int i = 1; i < Partes.Length; i++)
-               {
-                   SqlServer.Append("@P" + i + Partes[i]);
-                   DtaTabla.SelectCommand.Parameters.AddWithValue("@P" + i, Valores[i - 1]);
-               }
-               DtaTabla.SelectCommand.CommandText = SqlServer.ToString();
+               DtaTabla.SelectCommand.CommandText = ParametrosSql(SQL.ToString(), Valores, DtaTabla.SelectCommand.Parameters);
                DtaTabla.Fill(Dt);
            }
            else if (ClassParametros.BaseDatosDefecto == TipoBd.Access.ToString())

@@ -73,20 +73,12 @@ namespace Indices_Selbero
         public void RecuperaDatosDbf()
         {
             Subruti Sub = new Subruti();
-            DtEmpresa = Sub.Tabla("MAEP_10", " WHERE MAEPRUT=" + EmRut, ClassParametros.ConexionDbf);
+            DtEmpresa = Sub.Tabla(new StringBuilder("SELECT * FROM MAEP_10 WHERE MAEPRUT=?"), ClassParametros.ConexionDbf, new object[] { EmRut });
             EmRs = "";
             if (DtEmpresa.Rows.Count > 0)
             {
                 DataRow Fila = DtEmpresa.Rows[0];
-                StringBuilder Cad = new StringBuilder(Fila["MAEPRAS"].ToString().Trim());
-                foreach (string Campo in new string[] { "MAEPAPE", "MAEPAPM" })
-                {
-                    if (DtEmpresa.Columns.Contains(Campo) && Fila[Campo].ToString().Trim().Length > 0)
-                    {
-                        Cad.Append(" " + Fila[Campo].ToString().Trim());
-                    }
-                }
-                EmRs = Cad.ToString();
+                EmRs = Nombre(Fila, "MAEPRAS", "MAEPAPE", "MAEPAPM");
                 if (DtEmpresa.Columns.Contains("MAEPCHXP"))
                 {
                     int.TryParse(Fila["MAEPCHXP"].ToString(), out EmCtHonxpa);
@@ -101,16 +93,8 @@ namespace Indices_Selbero
             EmRs = "";
             if (DtEmpresa.Rows.Count > 0)
             {
-                StringBuilder Cad = new StringBuilder(DtEmpresa.Rows[0]["EmNombreRs"].ToString().Trim());
-                foreach (string Campo in new string[] { "EmApPaterno", "EmpMaterno" })
-                {
-                    if (DtEmpresa.Rows[0][Campo].ToString().Trim().Length > 0)
-                    {
-                        Cad.Append(" " + DtEmpresa.Rows[0][Campo].ToString().Trim());
-                    }
-                }
-                EmRs = Cad.ToString();
                 DataRow Fila = DtEmpresa.Rows[0];
+                EmRs = Nombre(Fila, "EmNombreRs", "EmApPaterno", "EmpMaterno");
                 int.TryParse(Fila["EmCtHonxpa"].ToString(), out EmCtHonxpa);
                 int.TryParse(Fila["EmCtProvee"].ToString(), out EmCtProvee);
                 int.TryParse(Fila["EmCtIvaRetC"].ToString(), out EmCtIvaRetC);
@@ -121,6 +105,22 @@ namespace Indices_Selbero
                 int.TryParse(Fila["EmCtCliebo"].ToString(), out EmCtCliebo);
                 int.TryParse(Fila["EmCtVentas"].ToString(), out EmCtVentas);
             }
+        }
+
+        /// <summary>
+        /// Razón social seguida de los apellidos que la fila tenga y no estén en blanco.
+        /// </summary>
+        private string Nombre(DataRow Fila, string CampoRs, params string[] Apellidos)
+        {
+            StringBuilder Cad = new StringBuilder(Fila[CampoRs].ToString().Trim());
+            foreach (string Campo in Apellidos)
+            {
+                if (Fila.Table.Columns.Contains(Campo) && Fila[Campo].ToString().Trim().Length > 0)
+                {
+                    Cad.Append(" " + Fila[Campo].ToString().Trim());
+                }
+            }
+            return Cad.ToString();
         }
     }
 }

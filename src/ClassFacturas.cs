@@ -64,7 +64,7 @@ namespace Indices_Selbero
                 }
                 if (Sub.ExisteArchivo(false, Detalle))
                 {
-                    Deta = Sub.Tabla(Detalle, " WHERE MONTH(DCOFEC)=" + FacMes, ClassParametros.ConexionCliente);
+                    Deta = Sub.Tabla(new StringBuilder("SELECT * FROM " + Detalle + " WHERE MONTH(DCOFEC)=?"), ClassParametros.ConexionCliente, new object[] { FacMes });
                 }
             }
             else

@@ -1140,8 +1140,19 @@ namespace Indices_Selbero
         }
         public DataTable Tabla(StringBuilder Sql, string Conexion)
         {
+            return Tabla(Sql, Conexion, new object[0]);
+        }
+        /// <summary>
+        /// Como la anterior, con los valores de Sql pasados como parámetros ("?" en orden).
+        /// </summary>
+        public DataTable Tabla(StringBuilder Sql, string Conexion, object[] Valores)
+        {
             DataTable Dt = new DataTable();
             OleDbDataAdapter Da = new OleDbDataAdapter(Sql.ToString(), Conexion);
+            foreach (object Valor in Valores)
+            {
+                Da.SelectCommand.Parameters.AddWithValue("?", Valor);
+            }
             Da.Fill(Dt);
             return Dt;
         }
@@ -1186,7 +1197,8 @@ namespace Indices_Selbero
         /// </summary>
         public string NombreLibro(string Libro, string Mes, string Año)
         {
-            return Libro.Substring(0, 3).ToUpper() + ClassParametros.CodigoCliente.ToString("000") + Año.Trim().PadLeft(2, '0').Substring(Año.Trim().PadLeft(2, '0').Length - 2);
+            string Anio = Año.Trim().PadLeft(2, '0');
+            return Libro.Substring(0, 3).ToUpper() + ClassParametros.CodigoCliente.ToString("000") + Anio.Substring(Anio.Length - 2);
         }
         public void LlenaDv(ref DataTable Dt, string CampoRut, string CampoDv)
         {
@@ -1241,11 +1253,11 @@ namespace Indices_Selbero
         public string Caracraros(string Texto)
         {
             StringBuilder Limpio = new StringBuilder();
-            foreach (char C in Texto.Replace("Ñ", "\u0001").Replace("ñ", "\u0002").Normalize(NormalizationForm.FormD))
+            foreach (char C in Texto)
             {
-                if (C == '\u0001') Limpio.Append('Ñ');
-                else if (C == '\u0002') Limpio.Append('ñ');
-                else if ((C < 128 && char.IsLetterOrDigit(C)) || " .,-&".IndexOf(C) >= 0) Limpio.Append(C);
+                // La letra sin su tilde; la Ñ se queda como está.
+                char Letra = "Ññ".IndexOf(C) >= 0 ? C : C.ToString().Normalize(NormalizationForm.FormD)[0];
+                if ("Ññ .,-&".IndexOf(Letra) >= 0 || (Letra < 128 && char.IsLetterOrDigit(Letra))) Limpio.Append(Letra);
             }
             return Limpio.ToString();
         }

@@ -35,6 +35,18 @@ namespace Indices_Selbero.Tests
             return Form.Controls.Find(Nombre, true)[0];
         }
 
+        /// <summary>La ventana abierta, con los dos libros elegidos y "Mostrar" pulsado.</summary>
+        private static FormComparaSelbero VentanaConLibros()
+        {
+            string[] Libro = Libros();
+            FormComparaSelbero Form = new FormComparaSelbero();
+            Form.Show();
+            Control(Form, "texArchIngreso").Text = Libro[0];
+            Control(Form, "texArchSalida").Text = Libro[1];
+            ((Button)Control(Form, "btnVerCosto")).PerformClick();
+            return Form;
+        }
+
         private static string Filas(DataTable Dt)
         {
             return string.Join("|", Dt.Rows.Cast<DataRow>().Select(R => R["Producto"] + ":" + R["Venta"] + ":" + R["Cantidad"]));
@@ -43,13 +55,8 @@ namespace Indices_Selbero.Tests
         [Fact]
         public void MostrarLlenaLasVentasPorMesYPorDocumento()
         {
-            string[] Libro = Libros();
-            using (FormComparaSelbero Form = new FormComparaSelbero())
+            using (FormComparaSelbero Form = VentanaConLibros())
             {
-                Form.Show();
-                Control(Form, "texArchIngreso").Text = Libro[0];
-                Control(Form, "texArchSalida").Text = Libro[1];
-                ((Button)Control(Form, "btnVerCosto")).PerformClick();
 
                 DataTable PorMes = (DataTable)((DataGridView)Control(Form, "dataGridView2")).DataSource;
                 DataRow Te = PorMes.Select("Codigo=101")[0];
@@ -86,13 +93,8 @@ namespace Indices_Selbero.Tests
         [Fact]
         public void ElRankingSeMuestraYSeExportaAExcel()
         {
-            string[] Libro = Libros();
-            using (FormComparaSelbero Form = new FormComparaSelbero())
+            using (FormComparaSelbero Form = VentanaConLibros())
             {
-                Form.Show();
-                Control(Form, "texArchIngreso").Text = Libro[0];
-                Control(Form, "texArchSalida").Text = Libro[1];
-                ((Button)Control(Form, "btnVerCosto")).PerformClick();
                 ((TabControl)Control(Form, "tabControl2")).SelectedTab = (TabPage)Control(Form, "tabPage10");
                 ((ComboBox)Control(Form, "ComboTipoEstad")).SelectedValue = 2;
                 Control(Form, "texCantProd").Text = "1";
