@@ -536,7 +536,7 @@ namespace Indices_Selbero
                             if (Filtro.Trim().Length > 0)
                             {
                                 Were.Append("PCTCODI>0 AND ");
-                                Were.Append(DevStr("Subst", BaseDatos, "PCTCODI") + "),5,3)<>'000' AND ");
+                                Were.Append(DevStr("Subst", BaseDatos, "PCTCODI") + ")),5,3)<>'000' AND ");
 
                                 if (ClassParametros.BaseDatosDefecto == TipoBd.SqlServer.ToString())
                                 {

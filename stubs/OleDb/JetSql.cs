@@ -1,6 +1,6 @@
 // Part of the OLE DB stand-in (see OleDbConnection.cs): turns the Jet SQL forms that the program sends into
-// SQLite (TOP n, #date# literals, several columns in one ALTER TABLE ... ADD, the functions YEAR and MONTH),
-// and fills a DataTable with the column types that the declared Jet types give.
+// SQLite (TOP n, #date# literals, several columns in one ALTER TABLE ... ADD, the functions YEAR, MONTH, UCASE,
+// MID, STR and INT), and fills a DataTable with the column types that the declared Jet types give.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
@@ -18,6 +18,10 @@ namespace System.Data.OleDb
             if (Registradas) return;
             SqliteFunction.RegisterFunction(typeof(FuncionYear));
             SqliteFunction.RegisterFunction(typeof(FuncionMonth));
+            SqliteFunction.RegisterFunction(typeof(FuncionUcase));
+            SqliteFunction.RegisterFunction(typeof(FuncionMid));
+            SqliteFunction.RegisterFunction(typeof(FuncionStr));
+            SqliteFunction.RegisterFunction(typeof(FuncionInt));
             Registradas = true;
         }
 
@@ -228,6 +232,43 @@ namespace System.Data.OleDb
         private class FuncionMonth : SqliteFunction
         {
             public override object Invoke(object[] args) { return ParteFecha(args[0], false); }
+        }
+
+        [SqliteFunction(Name = "UCASE", Arguments = 1, FuncType = FunctionType.Scalar)]
+        private class FuncionUcase : SqliteFunction
+        {
+            public override object Invoke(object[] args) { return args[0] is DBNull ? null : Convert.ToString(args[0], CultureInfo.InvariantCulture).ToUpperInvariant(); }
+        }
+
+        /// <summary>MID(text, start, length), start counted from 1.</summary>
+        [SqliteFunction(Name = "MID", Arguments = 3, FuncType = FunctionType.Scalar)]
+        private class FuncionMid : SqliteFunction
+        {
+            public override object Invoke(object[] args)
+            {
+                if (args[0] is DBNull) return null;
+                string Texto = Convert.ToString(args[0], CultureInfo.InvariantCulture);
+                int Inicio = Math.Min(Texto.Length, Convert.ToInt32(args[1]) - 1);
+                return Texto.Substring(Inicio, Math.Min(Texto.Length - Inicio, Convert.ToInt32(args[2])));
+            }
+        }
+
+        /// <summary>STR(number): a leading space for a positive number, as Jet gives it.</summary>
+        [SqliteFunction(Name = "STR", Arguments = 1, FuncType = FunctionType.Scalar)]
+        private class FuncionStr : SqliteFunction
+        {
+            public override object Invoke(object[] args)
+            {
+                if (args[0] is DBNull) return null;
+                double Numero = Convert.ToDouble(args[0], CultureInfo.InvariantCulture);
+                return (Numero < 0 ? "" : " ") + Numero.ToString(CultureInfo.InvariantCulture);
+            }
+        }
+
+        [SqliteFunction(Name = "INT", Arguments = 1, FuncType = FunctionType.Scalar)]
+        private class FuncionInt : SqliteFunction
+        {
+            public override object Invoke(object[] args) { return args[0] is DBNull ? null : (object)Math.Floor(Convert.ToDouble(args[0], CultureInfo.InvariantCulture)); }
         }
     }
 }

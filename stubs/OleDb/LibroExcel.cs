@@ -1,6 +1,6 @@
 // Part of the OLE DB stand-in (see OleDbConnection.cs): reads every sheet of a workbook (xls or xlsx, with the
 // NuGet package ExcelDataReader) into table "Sheet$" of the in-memory SQLite database that serves it. The
-// first row gives the column names; a column of numbers is DOUBLE, of dates DATE, anything else text.
+// first row gives the column names; a column is DOUBLE, DATE or text as most of its first 8 data rows are.
 using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
@@ -49,16 +49,14 @@ namespace System.Data.OleDb
                 string Nombre = Titulo == null || Titulo.ToString().Trim().Length == 0 ? "F" + (c + 1) : Titulo.ToString().Trim();
                 for (int k = 1; !Usados.Add(Nombre); k++) Nombre = Nombre + k;
                 Nombres[c] = Nombre;
-                bool Numeros = true, Fechas = true, Alguno = false;
-                for (int r = 1; r < Filas.Count; r++)
+                // As the provider: the type most of the first 8 data rows hold (a tie goes to numbers).
+                int Numeros = 0, Fechas = 0, Textos = 0;
+                for (int r = 1; r < Filas.Count && r <= 8; r++)
                 {
-                    object V = c < Filas[r].Length ? Filas[r][c] : null;
-                    if (V == null || V.ToString().Trim().Length == 0) continue;
-                    Alguno = true;
-                    if (!(V is double)) Numeros = false;
-                    if (!(V is DateTime)) Fechas = false;
+                    string Tipo = TipoCelda(c < Filas[r].Length ? Filas[r][c] : null);
+                    if (Tipo == "DOUBLE") Numeros++; else if (Tipo == "DATE") Fechas++; else if (Tipo != null) Textos++;
                 }
-                Tipos[c] = Alguno && Numeros ? "DOUBLE" : Alguno && Fechas ? "DATE" : "LONGCHAR";
+                Tipos[c] = Numeros > 0 && Numeros >= Fechas && Numeros >= Textos ? "DOUBLE" : Fechas > Textos ? "DATE" : "LONGCHAR";
             }
 
             StringBuilder Crea = new StringBuilder("CREATE TABLE [" + Tabla + "] (");
@@ -81,8 +79,9 @@ namespace System.Data.OleDb
                     for (int c = 0; c < Columnas; c++)
                     {
                         object V = c < Filas[r].Length ? Filas[r][c] : null;
-                        if (V == null || V.ToString().Trim().Length == 0) V = DBNull.Value;
-                        else if (Tipos[c] == "LONGCHAR") V = V is DateTime ? JetSql.TextoFecha((DateTime)V) : Convert.ToString(V, CultureInfo.InvariantCulture);
+                        // A cell of another type than its column's is NULL, as the provider returns it.
+                        if (TipoCelda(V) != Tipos[c]) V = DBNull.Value;
+                        else if (Tipos[c] == "LONGCHAR") V = Convert.ToString(V, CultureInfo.InvariantCulture);
                         else V = JetSql.ValorSqlite(V);
                         Cmd.Parameters.Add(new SqliteParameter { Value = V });
                     }
@@ -90,6 +89,12 @@ namespace System.Data.OleDb
                 }
                 Tran.Commit();
             }
+        }
+
+        private static string TipoCelda(object V)
+        {
+            if (V == null || V.ToString().Trim().Length == 0) return null;
+            return V is double ? "DOUBLE" : V is DateTime ? "DATE" : "LONGCHAR";
         }
     }
 }

@@ -80,7 +80,7 @@ namespace System.Data.OleDb
             return new OleDbTransaction(Sqlite.BeginTransaction());
         }
 
-        /// <summary>Only OleDbSchemaGuid.Tables: one row a user table, with TABLE_NAME and TABLE_TYPE.</summary>
+        /// <summary>Only OleDbSchemaGuid.Tables: one row a user table, with TABLE_NAME and TABLE_TYPE, sorted by name.</summary>
         public DataTable GetOleDbSchemaTable(Guid schema, object[] restrictions)
         {
             if (Sqlite == null) throw new InvalidOperationException("The connection is not open.");
@@ -99,7 +99,7 @@ namespace System.Data.OleDb
             }
             else
             {
-                using (SqliteCommand Cmd = new SqliteCommand("SELECT name FROM sqlite_master WHERE type='table' AND name NOT LIKE 'sqlite_%' ORDER BY rowid", Sqlite))
+                using (SqliteCommand Cmd = new SqliteCommand("SELECT name FROM sqlite_master WHERE type='table' AND name NOT LIKE 'sqlite_%' ORDER BY name COLLATE NOCASE", Sqlite))
                 using (SqliteDataReader Lector = Cmd.ExecuteReader())
                     while (Lector.Read()) Nombres.Add(Lector.GetString(0));
             }

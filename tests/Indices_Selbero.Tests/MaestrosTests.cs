@@ -162,6 +162,8 @@ namespace Indices_Selbero.Tests
             DataTable Clientes = Bd.TablaConFiltro("Clientes", "SELECT * FROM Clientes");
             Assert.Equal("No existe", Bd.LlenaRs(ref Clientes, "5"));
 
+            Assert.Equal("CAJA", Assert.Single(Bd.TablaConFiltro("PLCUENT", Bd.DevSqlLike("PLCUENT", false, "CA")).Rows.Cast<DataRow>())["PCTNOMB"]);
+            Assert.Equal(2, Bd.TablaConFiltro("PLCUENT", Bd.DevSqlLike("PLCUENT", true, "101")).Rows.Count);
             Assert.True(Bd.ExisteRegistro("SELECT COUNT(*) FROM PLCUENT WHERE PCTCODI=1010100"));
             Assert.Equal(750.0, Bd.DevTotDouble(new StringBuilder("SELECT SUM(PCTDEBE) FROM PLCUENT")));
             Assert.Equal(750L, Bd.DevTotInt64(new StringBuilder("SELECT SUM(PCTDEBE) FROM PLCUENT")));

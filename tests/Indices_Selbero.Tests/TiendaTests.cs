@@ -16,7 +16,7 @@ namespace Indices_Selbero.Tests
             string Libro = Path.Combine(Prueba.NuevaBase(), "productos.xlsx");
             object[] Titulos = { "PRODUCTO", "DESCRIPCION", "PCOSTO", "MUNDO" };
             Prueba.Libro(Libro, new[] { "Tienda", "Bodega" },
-                new[] { Titulos, new object[] { "P-1", "Té", 1000, "Bebidas" }, new object[] { "P-2", "Sin costo", 0, "Otros" } },
+                new[] { Titulos, new object[] { "P-1", "Té", 1000, "Bebidas" }, new object[] { "P-2", "Sin costo", 0, "Otros" }, new object[] { "P-4", "Costo en texto", "n/d", "Otros" } },
                 new[] { Titulos, new object[] { "P-3", "Café", 2500.5, "Bebidas" } });
 
             ClassProdTram Prod = new ClassProdTram();
@@ -47,7 +47,8 @@ namespace Indices_Selbero.Tests
         public void ElStockSeImportaPorEmpresaCentroMesYAño()
         {
             string Libro = Path.Combine(Prueba.NuevaBase(), "stock.xlsx");
-            Prueba.Libro(Libro, new[] { "Stock" }, new[] {
+            // Las hojas se listan por nombre: "Stock" es la primera aunque "Viejo" esté antes en el libro.
+            Prueba.Libro(Libro, new[] { "Viejo", "Stock" }, new[] { new object[] { "PRODUC" } }, new[] {
                 new object[] { "PRODUC", "PRODU", "DESCRIPCION", "STOCK", "Precio Costo" },
                 new object[] { "A1", "023", "Té", 12, 990.5 },
                 new object[] { "A1", "024", "Café", 3, 1500 } });
