@@ -20,11 +20,11 @@ namespace Indices_Selbero
 
         private string CiuCiuCodigo;
 
-        private string CiuCiuNombre;
+        private string CiuCiuNombre = "";
 
         private string CiuComCodigo;
 
-        private string CiuComNombre;
+        private string CiuComNombre = "";
 
         private DataTable CiuCiuTabla;
 

@@ -506,7 +506,9 @@ namespace Indices_Selbero
             Subruti Clase = new Subruti();
             if (DtPlcuent.Rows.Count > 0)
             {
-                Clase.LlenaCeroNulo(new string[] { "PCTHABE" }, (int)ValoresEnteros.cero, ref DtPlcuent, true);
+                Clase.LlenaCeroNulo(new string[] { "PCTHABE", "PCTCLAS", "PCTBCO", "PCTVEND", "PCTDE01", "PCTDE02", "PCTDE03", "PCTDE04", "PCTDE05", "PCTDE06",
+                    "PCTDE07", "PCTDE08", "PCTDE09", "PCTDE10", "PCTDE11", "PCTDE12", "PCTHA01", "PCTHA02", "PCTHA03", "PCTHA04", "PCTHA05", "PCTHA06",
+                    "PCTHA07", "PCTHA08", "PCTHA09", "PCTHA10", "PCTHA11", "PCTHA12" }, (int)ValoresEnteros.cero, ref DtPlcuent, true);
                 PCTNOMB = DtPlcuent.Rows[0]["PCTNOMB"].ToString();
                 PCTTIPO = Convert.ToInt32(DtPlcuent.Rows[0]["PCTTIPO"].ToString());
                 PCTDEBE = Convert.ToInt64(DtPlcuent.Rows[0]["PCTDEBE"].ToString());
@@ -514,6 +516,37 @@ namespace Indices_Selbero
                 PCTACIN = Convert.ToInt32(DtPlcuent.Rows[0]["PCTACIN"].ToString());
                 PCTAFUF = Convert.ToInt32(DtPlcuent.Rows[0]["PCTAFUF"].ToString());
                 PCTANAL = Convert.ToInt32(DtPlcuent.Rows[0]["PCTANAL"].ToString());
+                PCTCIER = DtPlcuent.Rows[0]["PCTCIER"] == DBNull.Value ? new DateTime(1900, 1, 1) : Convert.ToDateTime(DtPlcuent.Rows[0]["PCTCIER"]);
+                PCTUSUA = DtPlcuent.Rows[0]["PCTUSUA"].ToString();
+                PCTFEIN = DtPlcuent.Rows[0]["PCTFEIN"] == DBNull.Value ? new DateTime(1900, 1, 1) : Convert.ToDateTime(DtPlcuent.Rows[0]["PCTFEIN"]);
+                PCTCLAS = Convert.ToInt32(DtPlcuent.Rows[0]["PCTCLAS"].ToString());
+                PCTSII = DtPlcuent.Rows[0]["PCTSII"].ToString();
+                PCTBCO = Convert.ToInt32(DtPlcuent.Rows[0]["PCTBCO"].ToString());
+                PCTVEND = Convert.ToInt32(DtPlcuent.Rows[0]["PCTVEND"].ToString());
+                PCTDE01 = Convert.ToInt64(DtPlcuent.Rows[0]["PCTDE01"].ToString());
+                PCTDE02 = Convert.ToInt64(DtPlcuent.Rows[0]["PCTDE02"].ToString());
+                PCTDE03 = Convert.ToInt64(DtPlcuent.Rows[0]["PCTDE03"].ToString());
+                PCTDE04 = Convert.ToInt64(DtPlcuent.Rows[0]["PCTDE04"].ToString());
+                PCTDE05 = Convert.ToInt64(DtPlcuent.Rows[0]["PCTDE05"].ToString());
+                PCTDE06 = Convert.ToInt64(DtPlcuent.Rows[0]["PCTDE06"].ToString());
+                PCTDE07 = Convert.ToInt64(DtPlcuent.Rows[0]["PCTDE07"].ToString());
+                PCTDE08 = Convert.ToInt64(DtPlcuent.Rows[0]["PCTDE08"].ToString());
+                PCTDE09 = Convert.ToInt64(DtPlcuent.Rows[0]["PCTDE09"].ToString());
+                PCTDE10 = Convert.ToInt64(DtPlcuent.Rows[0]["PCTDE10"].ToString());
+                PCTDE11 = Convert.ToInt64(DtPlcuent.Rows[0]["PCTDE11"].ToString());
+                PCTDE12 = Convert.ToInt64(DtPlcuent.Rows[0]["PCTDE12"].ToString());
+                PCTHA01 = Convert.ToInt64(DtPlcuent.Rows[0]["PCTHA01"].ToString());
+                PCTHA02 = Convert.ToInt64(DtPlcuent.Rows[0]["PCTHA02"].ToString());
+                PCTHA03 = Convert.ToInt64(DtPlcuent.Rows[0]["PCTHA03"].ToString());
+                PCTHA04 = Convert.ToInt64(DtPlcuent.Rows[0]["PCTHA04"].ToString());
+                PCTHA05 = Convert.ToInt64(DtPlcuent.Rows[0]["PCTHA05"].ToString());
+                PCTHA06 = Convert.ToInt64(DtPlcuent.Rows[0]["PCTHA06"].ToString());
+                PCTHA07 = Convert.ToInt64(DtPlcuent.Rows[0]["PCTHA07"].ToString());
+                PCTHA08 = Convert.ToInt64(DtPlcuent.Rows[0]["PCTHA08"].ToString());
+                PCTHA09 = Convert.ToInt64(DtPlcuent.Rows[0]["PCTHA09"].ToString());
+                PCTHA10 = Convert.ToInt64(DtPlcuent.Rows[0]["PCTHA10"].ToString());
+                PCTHA11 = Convert.ToInt64(DtPlcuent.Rows[0]["PCTHA11"].ToString());
+                PCTHA12 = Convert.ToInt64(DtPlcuent.Rows[0]["PCTHA12"].ToString());
                 PctRut = RetornaAna("Rut");
                 PctDoc = RetornaAna("Doc");
                 PctFec = RetornaAna("Fec");
@@ -529,6 +562,13 @@ namespace Indices_Selbero
                 PCTACIN = (int)ValoresEnteros.cero;
                 PCTAFUF = (int)ValoresEnteros.cero;
                 PCTANAL = (int)ValoresEnteros.cero;
+                PCTCIER = new DateTime(1900, 1, 1);
+                PCTUSUA = "";
+                PCTFEIN = new DateTime(1900, 1, 1);
+                PCTSII = "";
+                PCTCLAS = PCTBCO = PCTVEND = (int)ValoresEnteros.cero;
+                PCTDE01 = PCTDE02 = PCTDE03 = PCTDE04 = PCTDE05 = PCTDE06 = PCTDE07 = PCTDE08 = PCTDE09 = PCTDE10 = PCTDE11 = PCTDE12 = (int)ValoresEnteros.cero;
+                PCTHA01 = PCTHA02 = PCTHA03 = PCTHA04 = PCTHA05 = PCTHA06 = PCTHA07 = PCTHA08 = PCTHA09 = PCTHA10 = PCTHA11 = PCTHA12 = (int)ValoresEnteros.cero;
             }
         }
         public void LlenaClaseDbf()

@@ -811,14 +811,21 @@ namespace Indices_Selbero
                 }
             }
 
-            // Handles the millions group. A value of exactly 1 in the group gives "MILLON", and
-            // any other value gives "MILLONES". When the last six digits are all zero, "DE " is
-            // appended, as in "UN MILLON DE PESOS".
+            // Handles the millions group, every digit left of the last six. A value of exactly 1
+            // in the group gives "MILLON", and any other value gives "MILLONES". When the last six
+            // digits are all zero, "DE " is appended, as in "UN MILLON DE PESOS". A group of more
+            // than three digits is read as this function reads thousands, so 2500 millions gives
+            // "DOS MIL QUINIENTOS MILLONES".
             if (Valor > 999999)
             {
-                int[] ParamDecena = this.ParamDecena(Valor, "MILLON");
-                n = starCad.Substring(ParamDecena[0], ParamDecena[1]);
-                if (Convert.ToInt32(n) > 0)
+                int[] ParamDecena;
+                n = starCad.Substring(0, starCad.Length - 6);
+                if (n.Length > 3)
+                {
+                    string Miles = Cantpal(Convert.ToInt64(n));
+                    LargStr.Insert(0, Miles.Substring(0, Miles.Length - 6) + " MILLONES " + (ClassEstatica.Rigth(starCad, 6) == "000000" ? "DE " : ""));
+                }
+                else if (Convert.ToInt32(n) > 0)
                 {
                     ParamDecena = this.ParamDecena(Convert.ToInt64(n), "DECENA");
                     cadena = n.Substring(ParamDecena[0], ParamDecena[1]);

@@ -53,6 +53,30 @@ namespace Indices_Selbero.Tests
         }
 
         [Fact]
+        public void RenombrarUnaCuentaConservaLoQueNoSeEdita()
+        {
+            Prueba.NuevaBase();
+            Prueba.CreaTablas();
+            ClassPlanCuentas Banco = new ClassPlanCuentas(false) { c_PCTCODI = 1010200, c_PCTNOMB = "BANCO", c_PCTSII = "A1", c_PCTCLAS = 3, c_PCTVEND = 7, PctBco_ = true };
+            Assert.True(Banco.Graba());
+            ClassBaseDatos Bd = new ClassBaseDatos();
+            Bd.Graba("UPDATE PLCUENT SET PCTDE03=500, PCTHA03=120 WHERE PCTCODI=1010200");
+
+            Banco = new ClassPlanCuentas(false) { c_PCTCODI = 1010200 };
+            Banco.Recupera();
+            Banco.c_PCTNOMB = "BANCO ESTADO";
+            Assert.True(Banco.Graba());
+
+            DataRow Fila = Bd.TablaConFiltro("PLCUENT", "SELECT * FROM PLCUENT WHERE PCTCODI=1010200").Rows[0];
+            Assert.Equal("BANCO ESTADO|1|A1|3|7|500|120", string.Join("|", new[] { "PCTNOMB", "PCTBCO", "PCTSII", "PCTCLAS", "PCTVEND", "PCTDE03", "PCTHA03" }.Select(C => Fila[C])));
+            // Una cuenta que no está deja todo en blanco.
+            Banco.c_PCTCODI = 9;
+            Banco.Recupera();
+            Assert.False(Banco.PctBco_);
+            Assert.Equal("", Banco.c_PCTSII);
+        }
+
+        [Fact]
         public void ElPlanDeCuentasSeLeeDelDbf()
         {
             string Datos = Prueba.NuevaBase();
@@ -148,6 +172,8 @@ namespace Indices_Selbero.Tests
             Assert.Equal("CAJA", Bd.Nombres("PLCUENT", "1010100"));
             Assert.Equal("SANTIAGO", Bd.Nombres("Comuna", "13101"));
             Assert.Equal("", Bd.Nombres("Bancos", "1"));
+            Assert.Equal("", Bd.Nombres("Ciudad", "999"));
+            Assert.Equal("", Bd.Nombres("Comuna", "99999"));
 
             DataTable Dt = new DataTable();
             Dt.Columns.Add("Rut", typeof(int)); Dt.Columns.Add("Nombre", typeof(string)); Dt.Columns.Add("Cc", typeof(int)); Dt.Columns.Add("Centro", typeof(string));

@@ -19,6 +19,9 @@ namespace Indices_Selbero.Tests
             Assert.Equal("CIENTO UN MILLONES DE PESOS", Palabras(101000000));
             Assert.Equal("CUARENTA MILLONES DE PESOS", Palabras(40000000));
             Assert.Equal("CUARENTA Y DOS MILLONES QUINIENTOS MIL PESOS", Palabras(-42500000));
+            Assert.Equal("UN MIL MILLONES DE PESOS", Palabras(1000000000));
+            Assert.Equal("DOS MIL QUINIENTOS MILLONES DE PESOS", Palabras(2500000000));
+            Assert.Equal("UN MIL DOSCIENTOS TREINTA Y CUATRO MILLONES QUINIENTOS SESENTA Y SIETE MIL OCHOCIENTOS NOVENTA PESOS", Palabras(1234567890));
 
             string[] Lineas = Sub.Cantpal(12345, 20);
             Assert.Equal(Lineas[0], Lineas[1] + Lineas[2]);
