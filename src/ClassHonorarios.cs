@@ -468,7 +468,7 @@ namespace Indices_Selbero
                     NewRow["DCONUM"] = DetalleH.Rows[i]["DetNumero"].ToString();
                     NewRow["DCOCTA"] = DetalleH.Rows[i]["DetCuenta"].ToString();
                     NewRow["DCOCCO"] = DetalleH.Rows[i]["DetCc"].ToString();
-                    NewRow["DCOTOT"] = DetalleH.Rows[i]["DetTot"].ToString();
+                    NewRow["DCOTOT"] = Convert.ToInt64(DetalleH.Rows[i]["DetNet"]) + Convert.ToInt64(DetalleH.Rows[i]["DetTot"]);
                     DtDetalle.Rows.Add(NewRow);
                 }
                 BaseDatos.LlenaCtaCc(ref DtDetalle, "DCOCTA", "NOMCTA", true);
@@ -617,9 +617,9 @@ namespace Indices_Selbero
 
             double[] Porc = PorcRet(Fecha);
             long[] ResultRet = { 0, 0, 0, 0 };
-            // The solidarity-free retention is Bruto times the fraction in Porc[1], truncated
-            // toward zero by the cast. Example for a 2022 date: 100000 * 0.1225 = 12250.
-            long RetenPres = (long)(Bruto * Porc[1]);
+            // The solidarity-free retention is Bruto times the fraction in Porc[1], rounded to
+            // the peso. Example for a 2022 date: 100000 * 0.1225 = 12250.
+            long RetenPres = (long)Math.Round(Bruto * Porc[1]);
             // Anything withheld above the ordinary retention is treated as the solidarity part.
             // Example: Retenc 13250 against 12250 leaves 1000.
             ResultRet[1] = Retenc - RetenPres;
@@ -1355,6 +1355,7 @@ namespace Indices_Selbero
                     Clientes.GrabaUltimaCta(Libros.Honorarios.ToString(),true);
                     
                 }
+                Clientes.C_CRut = FacRutPro;
                 Clientes.UltimaCta_ = FacCuenta.ToString();
                 Clientes.GrabaUltimaCta(Libros.Honorarios.ToString(),false);
                
@@ -1631,7 +1632,7 @@ namespace Indices_Selbero
         
         /// <summary>
         /// TodaFacProv updates account and cost centre on every detail line of the provider for the
-        /// year. Otherwise it updates one document's lines.
+        /// year. Otherwise it updates them on one document's lines; the line amounts stay.
         /// </summary>
         public bool GrabaModifDetalle(bool TodaFacProv)
         {
@@ -1676,7 +1677,7 @@ namespace Indices_Selbero
         private string[,] ISqlStrDet()
         {
             string[,] Are;
-            Are = new string[13, 3]
+            Are = new string[9, 3]
             {
               {"DetRutEmpresa",FacRutEmpresa.ToString(),TipoCampo(FacRutEmpresa.GetType().ToString())},
               {"DetMes",FacMes.ToString(),TipoCampo(FacMes.GetType().ToString())},
@@ -1685,12 +1686,8 @@ namespace Indices_Selbero
               {"DetTipoSii",FacTipoSii.ToString(),TipoCampo(FacTipoSii.GetType().ToString())},
               {"DetAfec",FacAfe.ToString(),TipoCampo(FacAfe.GetType().ToString())},
               {"DetNumero",FacNumero.ToString(),TipoCampo(FacNumero.GetType().ToString())},
-              {"DetFechaEm",FacFechaEm.ToShortDateString(),TipoCampo(FacFechaEm.GetType().ToString())},
               {"DetCuenta",DetCuenta.ToString(),TipoCampo(DetCuenta.GetType().ToString())},
               {"DetCc",DetCc.ToString(),TipoCampo(DetCc.GetType().ToString())},
-              {"DetNet",DetNet.ToString(),TipoCampo(DetNet.GetType().ToString())},
-              {"DetExe",DetExe.ToString(),TipoCampo(DetExe.GetType().ToString())},
-              {"DetTot",DetTot.ToString(),TipoCampo(DetTot.GetType().ToString())},
             };
             return Are;
         }

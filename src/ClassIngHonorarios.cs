@@ -476,7 +476,7 @@ namespace Indices_Selbero
                     dr["DCONUM"] = Det.Rows[j]["DetNumero"].ToString();
                     dr["DCOCTA"] = Det.Rows[j]["DetCuenta"].ToString();
                     dr["DCOCCO"] = Det.Rows[j]["DetCc"].ToString();
-                    dr["DCOTOT"] = Det.Rows[j]["DetTot"].ToString();
+                    dr["DCOTOT"] = Convert.ToInt64(Det.Rows[j]["DetNet"]) + Convert.ToInt64(Det.Rows[j]["DetTot"]);
                     DetHon.Rows.Add(dr);
                 }
                 Bd.LlenaCtaCc(ref DetHon, "DCOCTA", "NOMCTA", true);
@@ -621,7 +621,7 @@ namespace Indices_Selbero
             long[] Montos = new long[] {0,0,0,0 };
 
             double[] IndPorcRet =PorcRet(Fecha);
-            long  ApRet =(long)(Bruto * IndPorcRet[1]);
+            long  ApRet =(long)Math.Round(Bruto * IndPorcRet[1]);
 
             Montos[1]=Retenc- ApRet;
             Montos[3] = Retenc;
@@ -1302,6 +1302,7 @@ namespace Indices_Selbero
                 }
 
                 //Cuenta en el Maestro por Defaul a la ultima que se uso en la boleta
+                Cls.C_CRut = FacRutPro;
                 Cls.UltimaCta_ = FacCuenta.ToString();
                 Cls.GrabaUltimaCta(Libros.Ingresos.ToString(), false);
             }
@@ -1631,19 +1632,15 @@ namespace Indices_Selbero
         {
             string[,] IpSql;
 
-            IpSql = new string[13, 3] { {"DetRutEmpresa", FacRutEmpresa.ToString(),TipoCampo(FacRutEmpresa.GetType().ToString() ) },
+            IpSql = new string[9, 3] { {"DetRutEmpresa", FacRutEmpresa.ToString(),TipoCampo(FacRutEmpresa.GetType().ToString() ) },
                                         {"DetMes", FacMes.ToString(),TipoCampo(FacMes.GetType().ToString() ) },
                                         {"DetAno",FacAno.ToString(),TipoCampo(FacAno.GetType().ToString() ) },
                                         {"DetRutPro", FacRutPro.ToString(),TipoCampo(FacRutPro.GetType().ToString() ) },
                                         {"DetTipoSii", FacTipoSii.ToString(),TipoCampo(FacTipoSii.GetType().ToString() ) },
                                         {"DetAfec", FacAfe.ToString(),TipoCampo(FacAfe.GetType().ToString() ) },
                                         {"DetNumero", FacNumero.ToString(),TipoCampo(FacNumero.GetType().ToString() ) },
-                                        {"DetFechaEm", FacFechaEm.ToShortDateString(),TipoCampo(FacFechaEm.GetType().ToString() ) },
                                         {"DetCuenta", DetCuenta.ToString(),TipoCampo(DetCuenta.GetType().ToString() ) },
-                                        {"DetCc", DetCc.ToString(),TipoCampo(DetCc.GetType().ToString() ) },
-                                        {"DetNet", DetNet.ToString(),TipoCampo(DetNet.GetType().ToString() ) },
-                                        {"DetExe", DetExe.ToString(),TipoCampo(DetExe.GetType().ToString() ) },
-                                        {"DetTot", DetTot.ToString(),TipoCampo(DetTot.GetType().ToString() ) }
+                                        {"DetCc", DetCc.ToString(),TipoCampo(DetCc.GetType().ToString() ) }
 
 
                                 };

@@ -135,6 +135,7 @@ namespace Indices_Selbero.Tests
             Assert.Equal(1000L, Enca["REPRESTAMO"]);
             Assert.Equal("HONORARIOS|HONORARIOS", string.Join("|", Libro.Tables["Detalle"].Rows.Cast<DataRow>().Select(R => R["NOMCTA"])));
             Assert.Equal("TIENDA", Libro.Tables["Detalle"].Rows[0]["NOMCC"]);
+            Assert.Equal(100000L, Libro.Tables["Detalle"].Compute("SUM(DCOTOT)", ""));
 
             LibroDbf(Datos);
             ClassHonorarios EnDbf = new ClassHonorarios(Rut, "3", "2024", true);
@@ -238,9 +239,69 @@ namespace Indices_Selbero.Tests
                 Assert.True(Ing.GrabaBoleta());
                 Assert.Equal(30000 + (int)Numero, Ing.FacFolio_);
             }
+            Assert.Equal(100000L, new ClassIngHonorarios(Rut, "3", "2024", false).LibroHonorarios().Tables["Detalle"].Compute("SUM(DCOTOT)", ""));
             DataTable Proveedores = new Subruti().Tabla("PROVEED", "", ClassParametros.ConexionDbf);
             Assert.Equal("3010100", new ClassClientes().RecuperaUltCtaCc(Proveedor.ToString(), ref Proveedores, Libros.Ingresos.ToString(), true, false));
             Assert.Equal("TIENDA DBF", new ClassIngHonorarios(Rut, "3", "2024", true).NombreCtaCc(false, "200"));
+        }
+
+        private static ClassIngHonorarios Ingreso(long Numero, params long[] Lineas)
+        {
+            ClassIngHonorarios Ing = new ClassIngHonorarios(Rut, "3", "2024", false) { FacRutPro_ = Proveedor, FacAfe_ = 1, FacNumero_ = Numero };
+            Ing.RecuperaBoleta();
+            Ing.FacGlosa_ = "Ingreso"; Ing.FacCuenta_ = 1010310; Ing.DetCuenta_ = 3010100;
+            foreach (long Monto in Lineas)
+            {
+                Ing.DetNet_ = Monto;
+                Ing.AgregaLinea();
+            }
+            return Ing;
+        }
+
+        [Fact]
+        public void CambiarLaCuentaDeUnaBoletaConservaLosMontosDeSusLineas()
+        {
+            Maestros();
+            Assert.True(Boleta(55).GrabaBoleta());
+            Assert.True(Ingreso(1, 50000, 40000).GrabaBoleta());
+
+            ClassHonorarios Hon = new ClassHonorarios(Rut, "3", "2024", false) { FacRutPro_ = Proveedor, FacAfe_ = 1, FacNumero_ = 55 };
+            Hon.RecuperaBoleta();
+            Hon.DetCuenta_ = 2010300;
+            Assert.True(Hon.GrabaModifDetalle(false));
+            ClassIngHonorarios Ing = Ingreso(1);
+            Ing.DetCuenta_ = 3010200;
+            Assert.True(Ing.GrabaModifDetalle(false));
+
+            Func<string, string> Lineas = Tabla => string.Join("|", new ClassBaseDatos().TablaConFiltro(Tabla, "SELECT * FROM " + Tabla).Rows.Cast<DataRow>().Select(R => R["DetCuenta"] + ":" + R["DetNet"]));
+            Assert.Equal("2010300:60000|2010300:40000", Lineas("DetalleHonorarios"));
+            Assert.Equal("3010200:50000|3010200:40000", Lineas("DetalleIngresos"));
+        }
+
+        [Fact]
+        public void UnaBoletaSinLineasGuardaSuCuentaBajoElRutDelProveedor()
+        {
+            Maestros();
+            ClassHonorarios Hon = new ClassHonorarios(Rut, "3", "2024", false) { FacRutPro_ = Proveedor, FacAfe_ = 1, FacNumero_ = 60 };
+            Hon.RecuperaBoleta();
+            Hon.FacGlosa_ = "Sin líneas"; Hon.FacCuenta_ = 2010310;
+            Assert.True(Hon.GrabaBoleta());
+            Assert.True(Ingreso(61).GrabaBoleta());
+
+            ClassUltimaCta Ultima = new ClassUltimaCta { UltEmpresa_ = Prueba.Rut, UltCliente_ = Proveedor };
+            Ultima.Recupera();
+            Assert.Equal(2010310, Ultima.UltHonorXpagar_);
+            Assert.Equal(1010310, Ultima.UltClieCobrar_);
+        }
+
+        [Fact]
+        public void LaRetencionSeSeparaRedondeadaAlPeso()
+        {
+            Prueba.NuevaBase();
+            Prueba.CreaTablas();
+            DateTime Fecha = new DateTime(2025, 3, 10);
+            Assert.Equal(new long[] { 14500, 3000 }, new ClassHonorarios(Rut, "3", "2025", false).RetPresSolidario(100000, 17500, 82500, Fecha));
+            Assert.Equal(new long[] { 14500, 3000 }, new ClassIngHonorarios(Rut, "3", "2025", false).RetPresSolidario(100000, 17500, 82500, Fecha));
         }
 
         [Fact]
