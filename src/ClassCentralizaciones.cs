@@ -311,7 +311,7 @@ namespace Indices_Selbero
 
         /// <summary>
         /// Td[4] is the document type and Td[5] is the RUT field of the sales detail row. A receipt
-        /// or card-sale line with a RUT above 0 returns true, and in detailed mode such a line is
+        /// or card-sale line with a RUT above 0 returns true, and in either mode such a line is
         /// skipped. The array must have at least 6 items.
         /// </summary>
         public Boolean SiEsBoletaPorDia(Int64[] Td)
@@ -377,8 +377,8 @@ namespace Indices_Selbero
             DataRow Row;
             // Tbol collects tax totals across all documents in the ledger. Slot 0 holds main VAT.
             // Slots 1 and 2 are used only for purchases. Slot 3 holds the sum of the additional
-            // taxes. In sales, slot 0 keeps the VAT sum and later the fee withholdings are added
-            // to it.
+            // taxes. In sales, slot 0 keeps the VAT sum; once that is posted, the fee ledger
+            // starts it again at 0 for the fee withholdings.
             long[] Tot = new long[12];
             long[] Tdte = new long[8];
             long[] Tbol = new long[8];
@@ -506,7 +506,8 @@ namespace Indices_Selbero
                                 // For a credit note, any debit already stored is set off first. If
                                 // the amount is larger than the remaining debit, the rest moves to
                                 // credit. With debit 500 and a note of 800, the line becomes debit 0
-                                // and credit 300.
+                                // and credit 300. An invoice sets off a stored credit the same way,
+                                // so the line always holds its net on one side and 0 on the other.
                                 if (Ds.SiNotaCred(Tot[4].ToString()))
                                 {
                                     if (Tot[7] > Tot[8])
@@ -516,6 +517,7 @@ namespace Indices_Selbero
                                         {
                                             Tot[7] = Tot[7] - (Tot[2] + Tot[3]);
                                             Bsc[0]["cbtDebe"] = Tot[7];
+                                            Bsc[0]["cbtHaber"] = 0;
                                         }
                                         else
                                         {
@@ -527,11 +529,16 @@ namespace Indices_Selbero
                                     {
                                         Tot[8] = Tot[8] - Tot[7];
                                         Tot[7] = 0;
+                                        Bsc[0]["cbtDebe"] = 0;
                                         Bsc[0]["cbtHaber"] = Tot[8] + Tot[2] + Tot[3];
                                     }
                                 }
                                 else
-                                    Bsc[0]["cbtDebe"] = Tot[7] + Tot[2] + Tot[3];
+                                {
+                                    Tot[7] = Tot[7] - Tot[8] + Tot[2] + Tot[3];
+                                    Bsc[0]["cbtDebe"] = Math.Max(Tot[7], 0);
+                                    Bsc[0]["cbtHaber"] = Math.Max(-Tot[7], 0);
+                                }
                             }
                             else
                             {
@@ -878,11 +885,11 @@ namespace Indices_Selbero
                         DataRow[] Filas = DtsEncabDet.Tables[EncabDetalle.Encabezamiento.ToString()].Select("FacTipoSii=" + Tot[4]
                             + " and FacNumero=" + Tot[6] + " and FacRutPro=" + Tot[5]);
 
+                        // Receipt and card-sale detail is left out in both modes when it has a
+                        // RUT, because the header loop posts those documents as one gross line
+                        // and one net line.
                         if (Detallado)
                         {
-                            // Receipt and card-sale detail is left out in detailed mode when it
-                            // has a RUT, because the header loop posts those documents as one
-                            // gross line and one net line.
                             if (SiEsBoletaPorDia(Tot) == false)
                             {
                                 Row = Comp.Cbt_.NewRow();
@@ -916,7 +923,7 @@ namespace Indices_Selbero
                                 Comp.Cbt_.Rows.Add(Row);
                             }
                         }
-                        else
+                        else if (SiEsBoletaPorDia(Tot) == false)
                         {
                             DataRow[] Bsc = Cmprb.Select("cbtCuenta=" + Tot[0] + " and cbtCcosto=" + Tot[1]);
                             if (Bsc.Length > 0)
@@ -1557,6 +1564,9 @@ namespace Indices_Selbero
         {
             Subruti Sub = new Subruti();
             Boolean Ok = true;
+            // The year's centralization numbers are made first, so BuscaFolio numbers each payment
+            // after those of its month, as Comprobantes() does.
+            CrearRegistros();
 
             Comp.cbtEmpresa_ = CenRutEmpresa;
             Comp.cbtAño_ = CenAño;

@@ -98,7 +98,27 @@ namespace Indices_Selbero.Tests
         }
 
         [Fact]
-        public void LasVentasDetalladasConBoletaYHonorarioCuadran()
+        public void LasNotasDeCreditoResumidasDejanCadaCuentaNetaEnUnLado()
+        {
+            Empresa();
+            string[,] Documentos = { { "61", "1", "5010100", "1000" }, { "33", "2", "5010100", "6000" }, { "61", "3", "5010100", "2000" },
+                { "33", "4", "5010200", "500" }, { "61", "5", "5010200", "800" }, { "33", "6", "5010200", "1000" }, { "61", "7", "5010200", "100" } };
+            for (int i = 0; i < Documentos.GetLength(0); i++)
+            {
+                long Neto = long.Parse(Documentos[i, 3]);
+                Documento("LIBROCOMPRAS", Documentos[i, 0], Documentos[i, 1], "11111111", (Neto * 119 / 100).ToString(), (Neto * 19 / 100).ToString(), "0");
+                Linea("DETALLECOMPRAS", Documentos[i, 0], Documentos[i, 1], "11111111", Documentos[i, 2], Documentos[i, 3]);
+            }
+
+            new ClassCentralizaciones().Centraliza("Compras", "3", "2024", false, 30001, false, false);
+
+            DataTable Resumen = Voucher(30001);
+            Assert.Equal(Suma(Resumen, "cbtDebe"), Suma(Resumen, "cbtHaber"));
+            Assert.Equal("3000:0|600:0", string.Join("|", new[] { 5010100, 5010200 }.Select(Cta => Cuenta(Resumen, Cta, "cbtDebe") + ":" + Cuenta(Resumen, Cta, "cbtHaber"))));
+        }
+
+        [Fact]
+        public void LasVentasConBoletaYHonorarioCuadranDetalladasYResumidas()
         {
             Empresa();
             Documento("LIBROVENTAS", "33", "200", "22222222", "1190", "190", "0");
@@ -119,6 +139,11 @@ namespace Indices_Selbero.Tests
             Assert.Equal(85250, Cuenta(Comp, 2010300, "cbtDebe"));
             // La retención del honorario no arrastra el IVA de las ventas.
             Assert.Equal(14750, Cuenta(Comp, 1040100, "cbtDebe"));
+            // Resumido, la línea de la boleta tampoco se suma a la del encabezado.
+            new ClassCentralizaciones().Centraliza("Ventas", "3", "2024", false, 30002, false, false);
+            Comp = Voucher(30002);
+            Assert.Equal(Suma(Comp, "cbtDebe"), Suma(Comp, "cbtHaber"));
+            Assert.Equal(1000, Cuenta(Comp, 4010500, "cbtHaber"));
             Assert.True(new ClassCentralizaciones().SiEsBoletaPorDia(new long[] { 4010500, 0, 10000, 0, 39, 33333333 }));
             Assert.False(new ClassCentralizaciones().SiEsBoletaPorDia(new long[] { 4010500, 0, 10000, 0, 39, 0 }));
         }
@@ -185,6 +210,27 @@ namespace Indices_Selbero.Tests
             Assert.Equal(700, Suma(Segundo, "cbtHaber"));
             Assert.Equal(new DateTime(2024, 3, 31), Segundo.Rows[0]["cbtFechaEmi"]);
             Assert.Empty(Voucher(30102).Rows);
+        }
+
+        [Fact]
+        public void UnPagoGrabadoAntesDeLaCentralizacionConservaSuNumero()
+        {
+            Empresa();
+            ClassCentralizaciones Cen = new ClassCentralizaciones { CenRutEmpresa_ = Prueba.Rut, CenAño_ = 2024 };
+            DataTable Pagos = new DataTable();
+            Pagos.Columns.Add("Mes", typeof(int));
+            Pagos.Columns.Add("Monto", typeof(long));
+            Pagos.Rows.Add(4, 5000);
+            Assert.True(Cen.GrabaPagos(Pagos, false, new[] { 1010100, 2010100, 11111111 }, new[] { "Pago proveedores", "Pago" }));
+
+            Cen.Comprobantes();
+            Cen.CenMes_ = 4;
+            Assert.Equal(40001, Cen.Comprob("Compras", "4", "2024"));
+            new ClassCentralizaciones().Centraliza("Compras", "4", "2024", false, 40001, false, false);
+
+            DataTable Pago = Voucher(40012);
+            Assert.Equal(2, Pago.Rows.Count);
+            Assert.Equal(5000, Cuenta(Pago, 2010100, "cbtDebe"));
         }
 
         [Fact]
