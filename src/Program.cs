@@ -14,6 +14,8 @@ namespace Indices_Selbero
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
+            // Un error en un manejador de la ventana muestra el diálogo de error y el programa sigue, como en Windows.
+            Application.ThreadException += (sender, e) => new ThreadExceptionDialog(e.Exception).ShowDialog();
             // La sesión llena ClassParametros y crea en la base las tablas que faltan.
             ClassInicioSesion Inicio = new ClassInicioSesion();
             Inicio.RevisaTablas(TablasDelPrograma);
