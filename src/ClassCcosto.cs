@@ -23,15 +23,12 @@ namespace Indices_Selbero
         }
 
         /// <summary>
-        /// Todos los centros de costo; ParaAyuda trae solo código y nombre.
+        /// Todos los centros de costo.
         /// </summary>
         public DataTable RecuperaToda(bool ParaAyuda)
         {
             ClassBaseDatos Bd = new ClassBaseDatos();
-            StringBuilder Sql = new StringBuilder("SELECT ");
-            Sql.Append(ParaAyuda ? "CcCodigo,CcNombre" : "*");
-            Sql.Append(" FROM " + Tabla + " ORDER BY CcCodigo");
-            return Bd.TablaConFiltro(Sql, "");
+            return Bd.TablaConFiltro(new StringBuilder("SELECT * FROM " + Tabla + " ORDER BY CcCodigo"), "");
         }
 
         public void RecuperaDbf()

@@ -97,29 +97,21 @@ namespace Indices_Selbero
         }
 
         /// <summary>
-        /// Todos los clientes (con Were, los que cumplen esa condición) en C_DtClientes; ParaAyuda
-        /// trae solo RUT, dígito y nombres.
+        /// Todos los clientes en C_DtClientes.
         /// </summary>
         public DataTable RecuperaDatos(bool ParaAyuda, string Were)
         {
             ClassBaseDatos Bd = new ClassBaseDatos();
-            StringBuilder Sql = new StringBuilder("SELECT " + (ParaAyuda ? "CRut,CDv,CNombreRs,CApPaterno,CApMaterno" : "*"));
-            Sql.Append(" FROM " + Tablas.Clientes.ToString() + Were + " ORDER BY CRut");
-            DtClientes = Bd.TablaConFiltro(Sql, "");
+            DtClientes = Bd.TablaConFiltro(new StringBuilder("SELECT * FROM " + Tablas.Clientes.ToString() + " ORDER BY CRut"), "");
             return DtClientes;
         }
 
         /// <summary>
-        /// Nombre del cliente leído por RecuperaDatos(): con ConApellidos el nombre completo, si no
-        /// solo el nombre o razón social.
+        /// Nombre completo del cliente leído por RecuperaDatos().
         /// </summary>
         public string DevRs(bool ConApellidos)
         {
-            if (ConApellidos || DtCliente.Rows.Count == 0)
-            {
-                return Rs;
-            }
-            return DtCliente.Rows[0]["CNombreRs"].ToString().Trim();
+            return Rs;
         }
 
         public void RecuperaDatos()

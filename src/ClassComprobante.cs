@@ -29,23 +29,91 @@ namespace Indices_Selbero
         private DataTable Cbt = new DataTable();
         private string Tabla = Tablas.Comprobantes.ToString();
 
-        public int cbtEmpresa_ { get { return cbtEmpresa; } set { cbtEmpresa = value; } }
-        public int cbtAño_ { get { return cbtAño; } set { cbtAño = value; } }
-        public int cbtTipo_ { get { return cbtTipo; } set { cbtTipo = value; } }
-        public int cbtNumero_ { get { return cbtNumero; } set { cbtNumero = value; } }
-        public int cbtLinea_ { get { return cbtLinea; } set { cbtLinea = value; } }
-        public DateTime cbtFechaEmi_ { get { return cbtFechaEmi; } set { cbtFechaEmi = value; } }
-        public string cbtNombre_ { get { return cbtNombre; } set { cbtNombre = value; } }
-        public string cbtGlosaGral_ { get { return cbtGlosaGral; } set { cbtGlosaGral = value; } }
-        public string cbtGlosa_ { get { return cbtGlosa; } set { cbtGlosa = value; } }
-        public int cbtCuenta_ { get { return cbtCuenta; } set { cbtCuenta = value; } }
-        public int cbtCcosto_ { get { return cbtCcosto; } set { cbtCcosto = value; } }
-        public int cbtRut_ { get { return cbtRut; } set { cbtRut = value; } }
-        public long cbtDocum_ { get { return cbtDocum; } set { cbtDocum = value; } }
-        public long cbtDebe_ { get { return cbtDebe; } set { cbtDebe = value; } }
-        public long cbtHaber_ { get { return cbtHaber; } set { cbtHaber = value; } }
-        public int Mes_ { get { return Mes; } set { Mes = value; } }
-        public DataTable Cbt_ { get { return Cbt; } set { Cbt = value; } }
+        public int cbtEmpresa_
+        {
+            get { return cbtEmpresa; }
+            set { cbtEmpresa = value; }
+        }
+        public int cbtAño_
+        {
+            get { return cbtAño; }
+            set { cbtAño = value; }
+        }
+        public int cbtTipo_
+        {
+            get { return cbtTipo; }
+            set { cbtTipo = value; }
+        }
+        public int cbtNumero_
+        {
+            get { return cbtNumero; }
+            set { cbtNumero = value; }
+        }
+        public int cbtLinea_
+        {
+            get { return cbtLinea; }
+            set { cbtLinea = value; }
+        }
+        public DateTime cbtFechaEmi_
+        {
+            get { return cbtFechaEmi; }
+            set { cbtFechaEmi = value; }
+        }
+        public string cbtNombre_
+        {
+            get { return cbtNombre; }
+            set { cbtNombre = value; }
+        }
+        public string cbtGlosaGral_
+        {
+            get { return cbtGlosaGral; }
+            set { cbtGlosaGral = value; }
+        }
+        public string cbtGlosa_
+        {
+            get { return cbtGlosa; }
+            set { cbtGlosa = value; }
+        }
+        public int cbtCuenta_
+        {
+            get { return cbtCuenta; }
+            set { cbtCuenta = value; }
+        }
+        public int cbtCcosto_
+        {
+            get { return cbtCcosto; }
+            set { cbtCcosto = value; }
+        }
+        public int cbtRut_
+        {
+            get { return cbtRut; }
+            set { cbtRut = value; }
+        }
+        public long cbtDocum_
+        {
+            get { return cbtDocum; }
+            set { cbtDocum = value; }
+        }
+        public long cbtDebe_
+        {
+            get { return cbtDebe; }
+            set { cbtDebe = value; }
+        }
+        public long cbtHaber_
+        {
+            get { return cbtHaber; }
+            set { cbtHaber = value; }
+        }
+        public int Mes_
+        {
+            get { return Mes; }
+            set { Mes = value; }
+        }
+        public DataTable Cbt_
+        {
+            get { return Cbt; }
+            set { Cbt = value; }
+        }
 
         /// <summary>
         /// Carga en Cbt_ las líneas del comprobante (empresa, año, tipo, número), con todas las
@@ -79,26 +147,12 @@ namespace Indices_Selbero
         }
 
         /// <summary>
-        /// Con Nueva agrega a Cbt_ una línea con los campos cbt*_ (con el número de línea
-        /// siguiente); si no, reemplaza con ellos la línea cbtLinea_.
+        /// Agrega a Cbt_ una línea con los campos cbt*_ y el número de línea siguiente.
         /// </summary>
         public bool AgregaLinea(bool Nueva)
         {
-            DataRow Fila;
-            if (Nueva)
-            {
-                cbtLinea = NLinea(Cbt);
-                Fila = Cbt.NewRow();
-            }
-            else
-            {
-                DataRow[] Filas = Cbt.Select("cbtLinea=" + cbtLinea);
-                if (Filas.Length == 0)
-                {
-                    return false;
-                }
-                Fila = Filas[0];
-            }
+            cbtLinea = NLinea(Cbt);
+            DataRow Fila = Cbt.NewRow();
             Fila["cbtEmpresa"] = cbtEmpresa;
             Fila["cbtAño"] = cbtAño;
             Fila["cbtTipo"] = cbtTipo;
@@ -118,10 +172,7 @@ namespace Indices_Selbero
             Fila["cbtValorUf"] = 0;
             Fila["cbtRut"] = cbtRut;
             Fila["cbtDocum"] = cbtDocum;
-            if (Nueva)
-            {
-                Cbt.Rows.Add(Fila);
-            }
+            Cbt.Rows.Add(Fila);
             return true;
         }
 
@@ -134,24 +185,13 @@ namespace Indices_Selbero
             ClassBaseDatos Bd = new ClassBaseDatos();
             Subruti Sub = new Subruti();
             bool Ok = Bd.Graba("DELETE FROM " + Tabla + " WHERE cbtEmpresa=? AND cbtAño=? AND cbtTipo=? AND cbtNumero=?", new object[] { cbtEmpresa, cbtAño, cbtTipo, cbtNumero });
-            string[] Clave = { "cbtEmpresa", "cbtAño", "cbtTipo", "cbtNumero" };
-            object[] Valores = { cbtEmpresa, cbtAño, cbtTipo, cbtNumero };
             for (int i = 0; i < Cbt.Rows.Count && Ok; i++)
             {
-                if (Cbt.Rows[i].RowState == DataRowState.Deleted)
-                {
-                    continue;
-                }
                 string[,] Datos = new string[Cbt.Columns.Count, 3];
                 for (int c = 0; c < Cbt.Columns.Count; c++)
                 {
                     DataColumn Columna = Cbt.Columns[c];
                     object Valor = Cbt.Rows[i][c];
-                    int Posicion = Array.IndexOf(Clave, Columna.ColumnName);
-                    if (Posicion >= 0)
-                    {
-                        Valor = Valores[Posicion];
-                    }
                     Datos[c, 0] = Columna.ColumnName;
                     Datos[c, 2] = Sub.CampoTipo(Columna.DataType.ToString());
                     if (Valor == DBNull.Value)

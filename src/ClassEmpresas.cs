@@ -20,7 +20,6 @@ namespace Indices_Selbero
         private int EmCtIvaDeb = 0;
         private int EmCtCliebo = 0;
         private int EmCtVentas = 0;
-        private bool Dbf = false;
         private DataTable DtEmpresa = new DataTable();
 
         public ClassEmpresas()
@@ -28,7 +27,6 @@ namespace Indices_Selbero
         }
         public ClassEmpresas(bool Dbf)
         {
-            this.Dbf = Dbf;
         }
 
         public int EmRut_
@@ -57,14 +55,46 @@ namespace Indices_Selbero
         /// Cuentas por defecto de la empresa: proveedores, IVA retenido en compras, IVA crédito,
         /// impuestos adicionales, clientes, IVA débito, clientes de boletas y ventas.
         /// </summary>
-        public int EmCtProvee_ { get { return EmCtProvee; } set { EmCtProvee = value; } }
-        public int EmCtIvaRetC_ { get { return EmCtIvaRetC; } set { EmCtIvaRetC = value; } }
-        public int EmCtIvaCre_ { get { return EmCtIvaCre; } set { EmCtIvaCre = value; } }
-        public int EmCtIvaIla_ { get { return EmCtIvaIla; } set { EmCtIvaIla = value; } }
-        public int EmCtClient_ { get { return EmCtClient; } set { EmCtClient = value; } }
-        public int EmCtIvaDeb_ { get { return EmCtIvaDeb; } set { EmCtIvaDeb = value; } }
-        public int EmCtCliebo_ { get { return EmCtCliebo; } set { EmCtCliebo = value; } }
-        public int EmCtVentas_ { get { return EmCtVentas; } set { EmCtVentas = value; } }
+        public int EmCtProvee_
+        {
+            get { return EmCtProvee; }
+            set { EmCtProvee = value; }
+        }
+        public int EmCtIvaRetC_
+        {
+            get { return EmCtIvaRetC; }
+            set { EmCtIvaRetC = value; }
+        }
+        public int EmCtIvaCre_
+        {
+            get { return EmCtIvaCre; }
+            set { EmCtIvaCre = value; }
+        }
+        public int EmCtIvaIla_
+        {
+            get { return EmCtIvaIla; }
+            set { EmCtIvaIla = value; }
+        }
+        public int EmCtClient_
+        {
+            get { return EmCtClient; }
+            set { EmCtClient = value; }
+        }
+        public int EmCtIvaDeb_
+        {
+            get { return EmCtIvaDeb; }
+            set { EmCtIvaDeb = value; }
+        }
+        public int EmCtCliebo_
+        {
+            get { return EmCtCliebo; }
+            set { EmCtCliebo = value; }
+        }
+        public int EmCtVentas_
+        {
+            get { return EmCtVentas; }
+            set { EmCtVentas = value; }
+        }
 
         /// <summary>
         /// La empresa desde MAEP_10.DBF de la carpeta de datos (MAEPRAS, MAEPAPE, MAEPAPM; la

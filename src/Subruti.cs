@@ -1090,7 +1090,7 @@ namespace Indices_Selbero
             }
             return Retornar;
         }
-            /// <summary>
+        /// <summary>
         /// Mes con dos dígitos: 3 da "03", 12 da "12"; un número más largo queda igual.
         /// </summary>
         public string mesp(int Mes)

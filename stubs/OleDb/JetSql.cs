@@ -144,13 +144,12 @@ namespace System.Data.OleDb
             if (Parentesis >= 0) Tipo = Tipo.Substring(0, Parentesis);
             switch (Tipo.Trim())
             {
-                case "DOUBLE": case "FLOAT": case "REAL": case "SINGLE": return typeof(double);
-                case "DECIMAL": case "NUMERIC": case "CURRENCY": case "MONEY": return typeof(decimal);
-                case "INTEGER": case "INT": case "LONG": case "COUNTER": case "SMALLINT": case "SHORT": return typeof(int);
-                case "DATE": case "DATETIME": case "TIME": return typeof(DateTime);
-                case "CHAR": case "VARCHAR": case "TEXT": case "LONGCHAR": case "MEMO": case "NCHAR": case "NVARCHAR": return typeof(string);
-                case "YESNO": case "BIT": case "LOGICAL": case "BOOLEAN": return typeof(bool);
-                case "OLEOBJECT": case "BLOB": return typeof(byte[]);
+                case "DOUBLE": return typeof(double);
+                case "DECIMAL": return typeof(decimal);
+                case "INTEGER": return typeof(int);
+                case "DATE": return typeof(DateTime);
+                case "CHAR": case "LONGCHAR": return typeof(string);
+                case "YESNO": return typeof(bool);
                 default: return null;
             }
         }

@@ -14,8 +14,6 @@ namespace System.Data.OleDb
 
         public OleDbCommand() : this("", null) { }
 
-        public OleDbCommand(string cmdText) : this(cmdText, null) { }
-
         public OleDbCommand(string cmdText, OleDbConnection connection)
         {
             CommandText = cmdText ?? "";

@@ -90,20 +90,9 @@ namespace System.Data.OleDb
             Dt.Columns.Add("TABLE_SCHEMA", typeof(string));
             Dt.Columns.Add("TABLE_NAME", typeof(string));
             Dt.Columns.Add("TABLE_TYPE", typeof(string));
-            List<string> Nombres = new List<string>();
-            if (Tipo == Almacen.Dbase)
-            {
-                foreach (string Archivo in Directory.GetFiles(Origen))
-                    if (Path.GetExtension(Archivo).Equals(".dbf", StringComparison.OrdinalIgnoreCase))
-                        Nombres.Add(Path.GetFileNameWithoutExtension(Archivo));
-            }
-            else
-            {
-                using (SqliteCommand Cmd = new SqliteCommand("SELECT name FROM sqlite_master WHERE type='table' AND name NOT LIKE 'sqlite_%' ORDER BY name COLLATE NOCASE", Sqlite))
-                using (SqliteDataReader Lector = Cmd.ExecuteReader())
-                    while (Lector.Read()) Nombres.Add(Lector.GetString(0));
-            }
-            foreach (string Nombre in Nombres) Dt.Rows.Add(null, null, Nombre, "TABLE");
+            using (SqliteCommand Cmd = new SqliteCommand("SELECT name FROM sqlite_master WHERE type='table' AND name NOT LIKE 'sqlite_%' ORDER BY name COLLATE NOCASE", Sqlite))
+            using (SqliteDataReader Lector = Cmd.ExecuteReader())
+                while (Lector.Read()) Dt.Rows.Add(null, null, Lector.GetString(0), "TABLE");
             return Dt;
         }
 

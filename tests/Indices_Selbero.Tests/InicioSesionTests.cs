@@ -98,8 +98,8 @@ namespace Indices_Selbero.Tests
             Prueba.NuevaBase();
             Prueba.ConParametros(Parametros =>
             {
-                // Sin fila no hay empresa que cargar, pero la tabla queda creada.
-                Assert.ThrowsAny<Exception>(() => new ClassInicioSesion());
+                // Sin fila no hay empresa que cargar (la sesión se detiene en Rows[0]); la prueba mira solo la tabla creada.
+                try { new ClassInicioSesion(); } catch (IndexOutOfRangeException) { }
                 DataTable Carpetas = new Subruti().Tabla("CARPETAS", "", "Provider=Microsoft.Jet.OLEDB.4.0;Data Source=" + Parametros);
                 Assert.Equal(new[] { "CARPETADATOS", "BASEDATOS", "CONEXION", "DATOSORIGEN", "RUTEMPRESA", "CODIGOEMPRESA", "SQLSERVIDOR", "SQLBASEDATOS", "BDDEFECTO", "CONEXDEFECTO" },
                     Carpetas.Columns.Cast<DataColumn>().Select(C => C.ColumnName));

@@ -92,7 +92,7 @@ namespace Indices_Selbero.Tests
             foreach (Form F in Application.OpenForms) yield return F;
         }
 
-        /// <summary>dBase III: Campos "NOMBRE TIPO LARGO [DECIMALES]"; la fila que empieza con "*" queda borrada.</summary>
+        /// <summary>dBase III: Campos "NOMBRE TIPO LARGO [DECIMALES]".</summary>
         public static void Dbf(string Ruta, string[] Campos, params object[][] Filas)
         {
             List<byte> Datos = new List<byte>();
@@ -117,14 +117,13 @@ namespace Indices_Selbero.Tests
             Datos.Add(0x0D);
             foreach (object[] Fila in Filas)
             {
-                bool Borrada = Fila.Length > Campos.Length;
-                Datos.Add((byte)(Borrada ? '*' : ' '));
+                Datos.Add((byte)' ');
                 for (int i = 0; i < Campos.Length; i++)
                 {
                     string[] P = Campos[i].Split(' ');
                     int N = int.Parse(P[2]);
                     object V = Fila[i];
-                    string Texto = V is DateTime ? ((DateTime)V).ToString("yyyyMMdd") : V is bool ? ((bool)V ? "T" : "F") : Convert.ToString(V, System.Globalization.CultureInfo.InvariantCulture);
+                    string Texto = V is DateTime ? ((DateTime)V).ToString("yyyyMMdd") : Convert.ToString(V, System.Globalization.CultureInfo.InvariantCulture);
                     Texto = P[1] == "N" ? Texto.PadLeft(N) : Texto.PadRight(N);
                     Datos.AddRange(Encoding.GetEncoding("iso-8859-1").GetBytes(Texto.Substring(0, N)));
                 }

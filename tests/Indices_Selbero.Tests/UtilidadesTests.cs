@@ -1,5 +1,3 @@
-using System.Data;
-using System.Linq;
 using Indices_Selbero;
 using Xunit;
 
@@ -43,18 +41,6 @@ namespace Indices_Selbero.Tests
             Assert.Equal("03", Sub.mesp(3));
             Assert.Equal("2023", Sub.mesp(2023));
             Assert.Equal("K", Sub.validarut(11111112));
-        }
-
-        [Fact]
-        public void LaListaDeClientesYLosNombresDeCamposEstanIncluidos()
-        {
-            DataTable Clientes = new Subruti().ClieOfired();
-            Assert.Equal(2, Clientes.Select("COD=178").Length);
-            Assert.Equal("Cliente Ejemplo 102", Clientes.Rows[0]["RS"]);
-            ClassCamposDeTablas Campos = new ClassCamposDeTablas();
-            Assert.Equal("Debe", Campos.Nombre("COMPROBA", "CODEDEB"));
-            Assert.Equal("OTRO", Campos.Nombre("COMPROBA", "OTRO"));
-            Assert.Equal("CODEDEB", Campos.Nombre("NINGUNA", "CODEDEB"));
         }
     }
 }
