@@ -126,8 +126,8 @@ namespace Indices_Selbero
             Instr[0, 1] = ProdEmpresa.ToString();
             Instr[0, 2] = Rutina.CampoTipo(ProdEmpresa.GetType().ToString());
             Instr[1, 0] = "ProdCodigo";
-            Instr[1, 1] = ProdCodigo.ToString();
-            Instr[1, 2] = Rutina.CampoTipo(ProdCodigo.GetType().ToString());
+            Instr[1, 1] = "" + ProdCodigo;
+            Instr[1, 2] = Rutina.CampoTipo(typeof(string).ToString());
             Instr[2, 0] = "ProdFamilia";
             Instr[2, 1] = ProdFamilia.ToString();
             Instr[2, 2] = Rutina.CampoTipo(ProdFamilia.GetType().ToString());
@@ -193,22 +193,29 @@ namespace Indices_Selbero
                 Numerico = (int)ValoresEnteros.cero;
                 double.TryParse(Dt2.Rows[i]["PCOSTO"].ToString(), out Numerico);
                 ProdCodigo = Dt2.Rows[i]["PRODUCTO"].ToString();
+                // The sheet has no price or stock: those of a stored product are kept.
+                Recupera();
                 ProdDescrip = Dt2.Rows[i]["DESCRIPCION"].ToString();
                 ProdCosto = Numerico;
                 ProdFamilia = Dt2.Rows[i]["MUNDO"].ToString();
-                Valor = Graba();
+                Valor &= Graba();
             }
 
-            Dt2 = Class.RecuperaHojaExcel(Productos, Dt1.Rows[1]["TABLE_NAME"].ToString(), " WHERE PCOSTO>0");
-            for (int i = (int)ValoresEnteros.cero; i < Dt2.Rows.Count; i++)
+            // A workbook of one sheet has no second sheet to read.
+            if (Dt1.Rows.Count > 1)
             {
-                Numerico = (int)ValoresEnteros.cero;
-                double.TryParse(Dt2.Rows[i]["PCOSTO"].ToString(), out Numerico);
-                ProdCodigo = Dt2.Rows[i]["PRODUCTO"].ToString();
-                ProdDescrip = Dt2.Rows[i]["DESCRIPCION"].ToString();
-                ProdCosto = Numerico;
-                ProdFamilia = Dt2.Rows[i]["MUNDO"].ToString();
-                Valor = Graba();
+                Dt2 = Class.RecuperaHojaExcel(Productos, Dt1.Rows[1]["TABLE_NAME"].ToString(), " WHERE PCOSTO>0");
+                for (int i = (int)ValoresEnteros.cero; i < Dt2.Rows.Count; i++)
+                {
+                    Numerico = (int)ValoresEnteros.cero;
+                    double.TryParse(Dt2.Rows[i]["PCOSTO"].ToString(), out Numerico);
+                    ProdCodigo = Dt2.Rows[i]["PRODUCTO"].ToString();
+                    Recupera();
+                    ProdDescrip = Dt2.Rows[i]["DESCRIPCION"].ToString();
+                    ProdCosto = Numerico;
+                    ProdFamilia = Dt2.Rows[i]["MUNDO"].ToString();
+                    Valor &= Graba();
+                }
             }
             return Valor;
 

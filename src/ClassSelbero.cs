@@ -321,9 +321,8 @@ namespace Indices_Selbero
 						long.TryParse(dataTable3.Rows[cantArtic]["Total"].ToString(), out array6[0]);
 						long.TryParse(dataTable3.Rows[cantArtic]["Totalc"].ToString(), out array6[1]);
 						// Unit price is integer division of amount by quantity. Example: 1000 / 3
-						// gives 333. A product whose quantity total is 0 throws
-						// DivideByZeroException.
-						long.TryParse((array6[0] / array6[1]).ToString(), out array6[2]);
+						// gives 333. A product whose quantity total is 0 gets price 0.
+						long.TryParse((array6[1] == 0L ? 0L : array6[0] / array6[1]).ToString(), out array6[2]);
 						dataTable3.Rows[cantArtic]["Precio"] = array6[2];
 						cantArtic++;
 					}
@@ -569,99 +568,101 @@ namespace Indices_Selbero
 				dataTable.Columns.Add("Cc", typeof(int));
 				DataRow dataRow = null;
 				string text = "";
-				StreamReader streamReader = new StreamReader(Archivo);
-				string s = "";
-				int[] array = new int[7];
-				long[] array2 = new long[4];
-				DateTime[] array3 = new DateTime[]
+				using (StreamReader streamReader = new StreamReader(Archivo))
 				{
-					new DateTime(1900, 1, 1),
-					new DateTime(1900, 1, 1)
-				};
-				while (!streamReader.EndOfStream)
-				{
-					// Nro is the 1-based physical line number in the file, counted before
-					// filtering, so skipped lines leave gaps in Nro.
-					array[4]++;
-					s = streamReader.ReadLine();
-					array3[0] = new DateTime(1900, 1, 1);
-					array3[1] = new DateTime(1900, 1, 1);
-					// Only lines whose column 116 / column 122 pair is one of these six
-					// combinations become rows; every other line is skipped but still counted in
-					// Nro.
-					if ((R(s, 116, 116) == "1" && R(s, 122, 122) == "1") || (R(s, 116, 116) == "2" && R(s, 122, 122) == "2") || (R(s, 116, 116) == "A" && R(s, 122, 122) == "1") || (R(s, 116, 116) == "B" && R(s, 122, 122) == "1") || (R(s, 116, 116) == "N" && R(s, 122, 122) == "2") || (R(s, 116, 116) == "4" && R(s, 122, 122) == "1"))
+					string s = "";
+					int[] array = new int[7];
+					long[] array2 = new long[4];
+					DateTime[] array3 = new DateTime[]
 					{
-						array[0] = 0;
-						array[1] = 0;
-						array[2] = 0;
-						array[3] = 0;
-						int.TryParse(R(s, 33, 34), out array[1]);
-						int.TryParse(R(s, 30, 31), out array[0]);
-						int.TryParse(R(s, 36, 39), out array[2]);
-						// The issue date is built as year/month/day from columns 36-39, 33-34 and
-						// 30-31 and parsed with the current culture; a line whose date does not
-						// parse produces no row.
-						if (DateTime.TryParse(array[2].ToString() + "/" + array[1].ToString() + "/" + array[0].ToString(), out array3[0]))
+						new DateTime(1900, 1, 1),
+						new DateTime(1900, 1, 1)
+					};
+					while (!streamReader.EndOfStream)
+					{
+						// Nro is the 1-based physical line number in the file, counted before
+						// filtering, so skipped lines leave gaps in Nro.
+						array[4]++;
+						s = streamReader.ReadLine();
+						array3[0] = new DateTime(1900, 1, 1);
+						array3[1] = new DateTime(1900, 1, 1);
+						// Only lines whose column 116 / column 122 pair is one of these six
+						// combinations become rows; every other line is skipped but still counted in
+						// Nro.
+						if ((R(s, 116, 116) == "1" && R(s, 122, 122) == "1") || (R(s, 116, 116) == "2" && R(s, 122, 122) == "2") || (R(s, 116, 116) == "A" && R(s, 122, 122) == "1") || (R(s, 116, 116) == "B" && R(s, 122, 122) == "1") || (R(s, 116, 116) == "N" && R(s, 122, 122) == "2") || (R(s, 116, 116) == "4" && R(s, 122, 122) == "1"))
 						{
-							dataRow = dataTable.NewRow();
-							dataRow["Nro"] = array[4];
-							// Branches are tested in order, so a "1" in column 116 always lands in
-							// the first branch and the "1" test in the second branch never matches
-							// on its own.
-							if (R(s, 116, 116) == "1" || R(s, 116, 116) == "A")
-							{
-								dataRow["TipoDoc"] = 33;
-							}
-							else if (R(s, 116, 116) == "1" || R(s, 116, 116) == "B")
-							{
-								dataRow["TipoDoc"] = 39;
-							}
-							else if (R(s, 116, 116) == "4" && R(s, 122, 122) == "1")
-							{
-								dataRow["TipoDoc"] = 56;
-							}
-							else
-							{
-								dataRow["TipoDoc"] = 61;
-							}
-							dataRow["Folio"] = R(s, 1, 9).Trim();
 							array[0] = 0;
 							array[1] = 0;
 							array[2] = 0;
-							int.TryParse(R(s, 44, 45), out array[1]);
-							int.TryParse(R(s, 41, 42), out array[0]);
-							int.TryParse(R(s, 47, 50), out array[2]);
-							// Fecha is the issue date; Venc falls back to it, and the second date
-							// from columns 41-50 replaces it only when its day, month and year are
-							// not all zero.
-							array3[1] = array3[0];
-							if (array[0] + array[1] + array[2] > 0)
+							array[3] = 0;
+							int.TryParse(R(s, 33, 34), out array[1]);
+							int.TryParse(R(s, 30, 31), out array[0]);
+							int.TryParse(R(s, 36, 39), out array[2]);
+							// The issue date is built as year/month/day from columns 36-39, 33-34 and
+							// 30-31 and parsed with the current culture; a line whose date does not
+							// parse produces no row.
+							if (DateTime.TryParse(array[2].ToString() + "/" + array[1].ToString() + "/" + array[0].ToString(), out array3[0]))
 							{
-								DateTime.TryParse(array[2].ToString() + "/" + array[1].ToString() + "/" + array[0].ToString(), out array3[1]);
+								dataRow = dataTable.NewRow();
+								dataRow["Nro"] = array[4];
+								// Branches are tested in order, so a "1" in column 116 always lands in
+								// the first branch and the "1" test in the second branch never matches
+								// on its own.
+								if (R(s, 116, 116) == "1" || R(s, 116, 116) == "A")
+								{
+									dataRow["TipoDoc"] = 33;
+								}
+								else if (R(s, 116, 116) == "1" || R(s, 116, 116) == "B")
+								{
+									dataRow["TipoDoc"] = 39;
+								}
+								else if (R(s, 116, 116) == "4" && R(s, 122, 122) == "1")
+								{
+									dataRow["TipoDoc"] = 56;
+								}
+								else
+								{
+									dataRow["TipoDoc"] = 61;
+								}
+								dataRow["Folio"] = R(s, 1, 9).Trim();
+								array[0] = 0;
+								array[1] = 0;
+								array[2] = 0;
+								int.TryParse(R(s, 44, 45), out array[1]);
+								int.TryParse(R(s, 41, 42), out array[0]);
+								int.TryParse(R(s, 47, 50), out array[2]);
+								// Fecha is the issue date; Venc falls back to it, and the second date
+								// from columns 41-50 replaces it only when its day, month and year are
+								// not all zero and it parses.
+								array3[1] = array3[0];
+								if (array[0] + array[1] + array[2] > 0 && !DateTime.TryParse(array[2].ToString() + "/" + array[1].ToString() + "/" + array[0].ToString(), out array3[1]))
+								{
+									array3[1] = array3[0];
+								}
+								dataRow["Fecha"] = array3[0];
+								// The raw substrings are stored in long columns, so DataTable converts
+								// them on assignment and throws when a field holds text that is not a
+								// number.
+								dataRow["Total"] = R(s, 82, 92);
+								dataRow["Neto"] = R(s, 52, 62);
+								dataRow["IVA"] = R(s, 67, 77);
+								// Dots and dash are removed and the last character (the check digit)
+								// is dropped. Example: " 12.345.678-9" becomes "123456789", and Rut
+								// gets 12345678. An empty field makes Substring throw.
+								text = R(s, 11, 22).Replace(".", "").Replace("-", "").Trim();
+								dataRow["Rut"] = text.Substring(0, text.Length - 1);
+								dataRow["Rs"] = R(s, 174, 219).Trim();
+								dataRow["Venc"] = array3[1];
+								dataRow["Cc"] = 200;
+								text = R(s, 161, 166);
+								// Cost centre is 200 unless columns 161-166 hold one of these two
+								// codes, which map to 601.
+								if (R(s, 161, 166) == "035100" || R(s, 161, 166) == "035000")
+								{
+									dataRow["Cc"] = 601;
+								}
+								dataTable.Rows.Add(dataRow);
 							}
-							dataRow["Fecha"] = array3[0];
-							// The raw substrings are stored in long columns, so DataTable converts
-							// them on assignment and throws when a field holds text that is not a
-							// number.
-							dataRow["Total"] = R(s, 82, 92);
-							dataRow["Neto"] = R(s, 52, 62);
-							dataRow["IVA"] = R(s, 67, 77);
-							// Dots and dash are removed and the last character (the check digit)
-							// is dropped. Example: " 12.345.678-9" becomes "123456789", and Rut
-							// gets 12345678. An empty field makes Substring throw.
-							text = R(s, 11, 22).Replace(".", "").Replace("-", "").Trim();
-							dataRow["Rut"] = text.Substring(0, text.Length - 1);
-							dataRow["Rs"] = R(s, 174, 219).Trim();
-							dataRow["Venc"] = array3[1];
-							dataRow["Cc"] = 200;
-							text = R(s, 161, 166);
-							// Cost centre is 200 unless columns 161-166 hold one of these two
-							// codes, which map to 601.
-							if (R(s, 161, 166) == "035100" || R(s, 161, 166) == "035000")
-							{
-								dataRow["Cc"] = 601;
-							}
-							dataTable.Rows.Add(dataRow);
 						}
 					}
 				}

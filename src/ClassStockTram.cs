@@ -144,7 +144,7 @@ namespace Indices_Selbero
             SqlStr = new string[9, 3] {
            {"ProdEmpresa", ""+ProdEmpresa ,oSub.CampoTipo(ProdEmpresa.GetType().ToString() )},
            {"ProdCc", ""+ProdCc,oSub.CampoTipo(ProdCc.GetType().ToString() )},
-           {"ProdCodigo", ""+ProdCodigo,oSub.CampoTipo(ProdCodigo.GetType().ToString() )},
+           {"ProdCodigo", ""+ProdCodigo,oSub.CampoTipo(typeof(string).ToString() )},
            {"ProdDescrip", ""+ProdDescrip,oSub.CampoTipo(ProdDescrip.GetType().ToString() )},
            {"ProdMes", ""+ProdMes,oSub.CampoTipo(ProdMes.GetType().ToString() )},
            {"ProdAño", ""+ProdAño,oSub.CampoTipo(ProdAño.GetType().ToString() )},
@@ -228,6 +228,12 @@ namespace Indices_Selbero
            
             for (int i = 0; i < Dts.Rows.Count; i++)
             {
+                // The product code is the two trimmed columns joined together, for example "A1" +
+                // "023" gives "A1023".
+                ProdCodigo = Dts.Rows[i]["PRODUC"].ToString().Trim()+ Dts.Rows[i]["PRODU"].ToString().Trim();
+                // The sheet has no sale price: that of a stored row is kept.
+                Recupera();
+
                 // The parse targets are reset on every row. A failed TryParse already yields 0, so
                 // an unparsable stock or cost is saved as 0.
                 Valores[0] = 0;
@@ -238,14 +244,10 @@ namespace Indices_Selbero
                 ProdPrecioCosto = Valores[0];
 
                
-                // The product code is the two trimmed columns joined together, for example "A1" +
-                // "023" gives "A1023".
-                ProdCodigo = Dts.Rows[i]["PRODUC"].ToString().Trim()+ Dts.Rows[i]["PRODU"].ToString().Trim();
                 ProdDescrip = Dts.Rows[i]["DESCRIPCION"].ToString();
                
-                // Only the result of the last row is returned. A failure on an earlier row is
-                // overwritten, and an empty sheet returns true.
-                IsResult = Graba();
+                // A failure on any row makes the result false; an empty sheet returns true.
+                IsResult &= Graba();
             }
 
 

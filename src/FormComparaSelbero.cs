@@ -5,6 +5,7 @@ using System.IO;
 using System.Data.SqlTypes;
 
 using System.Data.SqlClient;
+using System.Configuration;
 
 using System.Windows.Forms;
 using System.Data.Odbc;
@@ -62,7 +63,8 @@ namespace Indices_Selbero
             Sb.LlenaCombo(ref ComboTipoEstad, DtTemp);
 
 
-            ClassParametros.ConexTsTore = @"Data Source=dbserver.example\SOSQL2012;Integrated Security=false;Database=selbero;Connection timeout=30;Trusted_Connection=false;User Id=sa;Password=<password>";
+            // The TStore server's user and password live in the program's config file (connectionStrings), not here.
+            ClassParametros.ConexTsTore = ConfigurationManager.ConnectionStrings["TStore"]?.ConnectionString;
 
             directorio = "";
 
@@ -139,19 +141,21 @@ namespace Indices_Selbero
             if (e.RowIndex >= 0)
             {
 
-                SqlConnection MyConexion = new SqlConnection(ClassParametros.ConexTsTore);
-                DataTable dtCol = MyConexion.GetSchema("Columns");
+                using (SqlConnection MyConexion = new SqlConnection(ClassParametros.ConexTsTore))
+                {
+                    DataTable dtCol = MyConexion.GetSchema("Columns");
+                }
             }
         }
 
         private void button2_Click(object sender, EventArgs e)
         {
             Subruti Sb = new Subruti();
-            folderBrowserDialog1.ShowDialog();
-
-            // The file goes to whatever folder is selected in the dialog, even if the user cancels
-            // it.
-            Sb.AExcel(folderBrowserDialog1.SelectedPath, "TablasTs.xls", ref dataGridView2);
+            // A cancelled dialog writes no file.
+            if (folderBrowserDialog1.ShowDialog() == DialogResult.OK)
+            {
+                Sb.AExcel(folderBrowserDialog1.SelectedPath, "TablasTs.xls", ref dataGridView2);
+            }
 
         }
         enum TblVtex
@@ -168,18 +172,21 @@ namespace Indices_Selbero
 
         private void dataGridView2_CellClick_1(object sender, DataGridViewCellEventArgs e)
         {
-            if (e.RowIndex >= 0)
+            // The row header (column -1) and an empty cell name no table.
+            if (e.RowIndex >= 0 && e.ColumnIndex >= 0 && Convert.ToString(dataGridView2.Rows[e.RowIndex].Cells[e.ColumnIndex].Value).Length > 0)
             {
 
-                OdbcConnection MyConex = new OdbcConnection(@"Driver={Microsoft Access Driver(*.mdb)};DBQ=w:\SOFTLAND\DATOS\SELBERO\SoDatos.mdb;Uid=sa;Pwd=<password>;");
+                // The Softland database's user and password live in the program's config file (connectionStrings).
+                using (OdbcConnection MyConex = new OdbcConnection(ConfigurationManager.ConnectionStrings["Softland"]?.ConnectionString))
+                {
+                    string Tabla = dataGridView2.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
+                    // A "]" in the cell text is doubled, so the whole value stays one bracketed table
+                    // name.
+                    OdbcDataAdapter Da = new OdbcDataAdapter("select * from [" + Tabla.Replace("]", "]]") + "]", MyConex);
 
-                string Tabla = dataGridView2.Rows[e.RowIndex].Cells[e.ColumnIndex].Value.ToString();
-                // A "]" in the cell text is doubled, so the whole value stays one bracketed table
-                // name.
-                OdbcDataAdapter Da = new OdbcDataAdapter("select * from [" + Tabla.Replace("]", "]]") + "]", MyConex);
-
-                DataTable Dt = new DataTable();
-                Da.Fill(Dt);
+                    DataTable Dt = new DataTable();
+                    Da.Fill(Dt);
+                }
 
             }
 

@@ -191,16 +191,15 @@ namespace Indices_Selbero
                                     sCampo.Append(@"double.TryParse(Dt.Rows[0][""" + Cmp[i, 0] + @"""].ToString(),out " + Cmp[i, 0] + ");");
                                     break;
                                 case "FECHA":
-                                    // The date, text and bool lines produce only a value
-                                    // expression, with no assignment target in front of it.
-                                    sCampo.Append(@"Convert.ToDateTime(Dt.Rows[0][""" + Cmp[i, 0] + @"""].ToString());");
+                                    // The date, text and bool values are assigned to the field of the same name.
+                                    sCampo.Append(Cmp[i, 0] + @"=Convert.ToDateTime(Dt.Rows[0][""" + Cmp[i, 0] + @"""].ToString());");
                                     break;
                                 case "CARACTER":
                                 case "CARACTERLARGO":
-                                    sCampo.Append(@"Dt.Rows[0][""" + Cmp[i, 0] + @"""].ToString();");
+                                    sCampo.Append(Cmp[i, 0] + @"=Dt.Rows[0][""" + Cmp[i, 0] + @"""].ToString();");
                                     break;
                                 case "BOOL":
-                                    sCampo.Append(@"Convert.ToBoolean(Dt.Rows[0][""" + Cmp[i, 0] + @"""].ToString());");
+                                    sCampo.Append(Cmp[i, 0] + @"=Convert.ToBoolean(Dt.Rows[0][""" + Cmp[i, 0] + @"""].ToString());");
                                     break;
                                 default:
                                     sCampo.Append("NO ");
@@ -212,8 +211,7 @@ namespace Indices_Selbero
                         break;
                     case "Ins":
                         // The Ins section builds name, text value and type-name triples for an
-                        // insert. The array literal is left open after the last row, with no
-                        // closing brace.
+                        // insert, closed after the last row.
                         sw.WriteLine("string[,] Rt = { { } };");
                         sw.WriteLine("Subruti Sub = new Subruti();");
                         sw.WriteLine("Rt = new string[,] {");
@@ -224,6 +222,7 @@ namespace Indices_Selbero
                             sCampo.Append(Cmp[i, 0] + @".ToString(),Sub.CampoTipo(" + Cmp[i, 0] + @".GetType().ToString())},");
                             sw.WriteLine(sCampo.ToString());
                         }
+                        sw.WriteLine("};");
                         sw.WriteLine("");
                         break;
                     case "LlenaClase":

@@ -71,6 +71,9 @@ namespace Indices_Selbero.Tests
                 Assert.Equal(800L, Cafe["Total"]);
                 Assert.Equal(3, PorMes.Rows.Count);
                 Assert.Equal(5, ((DataTable)((DataGridView)Control(Form, "dataGridView3")).DataSource).Rows.Count);
+                // Un clic en la cabecera de fila de la grilla de ventas no abre nada.
+                typeof(FormComparaSelbero).GetMethod("dataGridView2_CellClick_1", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance)
+                    .Invoke(Form, new object[] { null, new DataGridViewCellEventArgs(-1, 0) });
             }
         }
 
@@ -85,6 +88,9 @@ namespace Indices_Selbero.Tests
             Assert.Equal("102:800:4|Otros:9500:4", Filas(Ct.DsEstadisTsVarias(ref Ds, "2", 1, false).Tables[0]));
             // Por precio, Otros guarda el último precio y suma las cantidades.
             Assert.Equal("101:2666:3|Otros:200:5", Filas(Ct.DsEstadisTsVarias(ref Ds, "3", 1, false).Tables[0]));
+            // Un producto vendido sin cantidad tiene precio 0 y no detiene el ranking por precio.
+            Ds.Tables["VentasPorMes"].Rows.Add(106L, "Vale", null, null, null, null, null, null, null, null, null, null, null, null, 500L);
+            Assert.Equal("101:2666:3|Otros:0:5", Filas(Ct.DsEstadisTsVarias(ref Ds, "3", 1, false).Tables[0]));
             Assert.Equal("104:150:2", Filas(Ct.DsEstadisTsVarias(ref Ds, "4", 10, true).Tables[0]));
             Assert.Equal("104:150:2|105:900:0", Filas(Ct.DsEstadisTsVarias(ref Ds, "4", 10, false).Tables[0]));
             Assert.Empty(Ct.DsEstadisTsVarias(ref Ds, "9", 10, false).Tables);
@@ -184,6 +190,8 @@ namespace Indices_Selbero.Tests
             Assert.Equal(61, Dt.Rows[1]["TipoDoc"]);
             Assert.Equal(new DateTime(2024, 3, 7), Dt.Rows[1]["Venc"]);
             Assert.Equal(200, Dt.Rows[1]["Cc"]);
+            // El archivo queda cerrado al terminar la lectura: se abre en exclusiva.
+            using (new FileStream(Archivo, FileMode.Open, FileAccess.ReadWrite, FileShare.None)) { }
         }
     }
 }

@@ -19,10 +19,17 @@ namespace Indices_Selbero.Tests
                 new[] { Titulos, new object[] { "P-1", "Té", 1000, "Bebidas" }, new object[] { "P-2", "Sin costo", 0, "Otros" }, new object[] { "P-4", "Costo en texto", "n/d", "Otros" } },
                 new[] { Titulos, new object[] { "P-3", "Café", 2500.5, "Bebidas" } });
 
+            // P-1 ya está guardado con precio y stock, que el libro no trae.
+            Assert.True(new ClassProdTram { ProdCodigo_ = "P-1", ProdPrecio_ = 1500, ProdStock_ = 7 }.Graba());
             ClassProdTram Prod = new ClassProdTram();
             Assert.True(Prod.GrabaDeExcel(Libro));
             Prod.Recuperatabla();
             Assert.Equal(new[] { "P-1", "P-3" }, Prod.DtProds_.Rows.Cast<DataRow>().Select(R => R["ProdCodigo"].ToString().Trim()));
+            Prod = new ClassProdTram { ProdCodigo_ = "P-1" };
+            Prod.Recupera();
+            Assert.Equal(1000, Prod.ProdCosto_);
+            Assert.Equal(1500, Prod.ProdPrecio_);
+            Assert.Equal(7, Prod.ProdStock_);
 
             Prod = new ClassProdTram { ProdCodigo_ = "P-3" };
             Prod.Recupera();
