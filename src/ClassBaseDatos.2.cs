@@ -406,7 +406,7 @@ namespace Indices_Selbero {
                      break;
                 case "FOTO":
                     if (SqlServer) {
-                        Sb.Append("VARBINARY ");
+                        Sb.Append("VARBINARY(MAX) ");
                         if (Campos[Registro, 3] == "NO") {
                             Sb.Append(" NOT NULL");
                         }

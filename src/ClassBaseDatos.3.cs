@@ -50,8 +50,9 @@ namespace Indices_Selbero
                 {
                     Fol = Convert.ToInt32(cmd.ExecuteScalar());
                 }
-                catch (Exception)
+                catch (Exception Ex)
                 {
+                    ClassParametros.Mensaje = Ex.Message;
                 }
                 cnn.Close();
             }
@@ -179,8 +180,8 @@ namespace Indices_Selbero
                     CmpEnDic.Add("ISCODIGO", "IsCodigo"); CmpEnDic.Add("ISNOMBRE", "IsNombre"); CmpEnDic.Add("ISRUT", "IsPrevired");
                     break;
                 case "HaberesyDescVar":
-                    CmpEnDic.Add("HARUT", "Rut"); CmpEnDic.Add("HDCODIGO", "HdCodigo"); CmpEnDic.Add("HDTIEMPO", "HdTipo");
-                    CmpEnDic.Add("HDTIPO", "HdTiempo"); CmpEnDic.Add("HDMONEDA", "HdMoneda"); CmpEnDic.Add("HDMONTO1", "HdMonto1");
+                    CmpEnDic.Add("HARUT", "Rut"); CmpEnDic.Add("HDCODIGO", "HdCodigo"); CmpEnDic.Add("HDTIEMPO", "HdTiempo");
+                    CmpEnDic.Add("HDTIPO", "HdTipo"); CmpEnDic.Add("HDMONEDA", "HdMoneda"); CmpEnDic.Add("HDMONTO1", "HdMonto1");
                     CmpEnDic.Add("HDMONTO", "HdMonto"); CmpEnDic.Add("HDDESDE", "HdDesde"); CmpEnDic.Add("HDHASTA", "HdHasta");
                     CmpEnDic.Add("HDBASE", "HdBase");
                     break;
@@ -291,16 +292,28 @@ namespace Indices_Selbero
                 SqlConnection cnn = new SqlConnection(ClassParametros.ConexionSqlServer);
                 SqlCommand cmd = new SqlCommand(Sb.ToString(), cnn);
                 cnn.Open();
-                Conv = cmd.ExecuteScalar().ToString();
-                cnn.Close();
+                try
+                {
+                    Conv = Convert.ToString(cmd.ExecuteScalar());
+                }
+                finally
+                {
+                    cnn.Close();
+                }
             }
             else if (ClassParametros.BaseDatosDefecto == TipoBd.Access.ToString())
             {
                 OleDbConnection cnn = new OleDbConnection(ClassParametros.ConexionDefecto);
                 OleDbCommand cmd = new OleDbCommand(Sb.ToString(), cnn);
                 cnn.Open();
-                Conv = cmd.ExecuteScalar().ToString();
-                cnn.Close();
+                try
+                {
+                    Conv = Convert.ToString(cmd.ExecuteScalar());
+                }
+                finally
+                {
+                    cnn.Close();
+                }
             }
             double.TryParse(Conv, out Devuelve);
             return Devuelve;
@@ -315,8 +328,14 @@ namespace Indices_Selbero
                 SqlConnection cnn = new SqlConnection(ClassParametros.ConexionSqlServer);
                 SqlCommand cmd = new SqlCommand(Sb.ToString(), cnn);
                 cnn.Open();
-                Conv = cmd.ExecuteScalar().ToString();
-                cnn.Close();
+                try
+                {
+                    Conv = Convert.ToString(cmd.ExecuteScalar());
+                }
+                finally
+                {
+                    cnn.Close();
+                }
             }
             else if (ClassParametros.BaseDatosDefecto == TipoBd.Access.ToString())
             {
@@ -324,8 +343,14 @@ namespace Indices_Selbero
                 OleDbConnection cnn = new OleDbConnection(ClassParametros.ConexionDefecto);
                 OleDbCommand cmd = new OleDbCommand(Sb.ToString(), cnn);
                 cnn.Open();
-                Conv = cmd.ExecuteScalar().ToString();
-                cnn.Close();
+                try
+                {
+                    Conv = Convert.ToString(cmd.ExecuteScalar());
+                }
+                finally
+                {
+                    cnn.Close();
+                }
             }
             Int64.TryParse(Conv, out Devuelve);
             return Devuelve;

@@ -228,13 +228,15 @@ namespace Indices_Selbero
                                break;
                            case "Fecha":
                                {
+                                   // Access takes a date between #, as in INSERT.
+                                   string Marca = ClassParametros.BaseDatosDefecto == TipoBd.Access.ToString() ? "#" : "'";
                                    if (DateTime.TryParse(Datos[i, 1], out fecha))
                                    {
-                                       SQl.Append("'" + ConvfechaAno(Convert.ToDateTime(Datos[i, 1])) + "'");
+                                       SQl.Append(Marca + ConvfechaAno(Convert.ToDateTime(Datos[i, 1])) + Marca);
                                    }
                                    else
                                    {
-                                       SQl.Append("'1900-01-01'");
+                                       SQl.Append(Marca + "1900-01-01" + Marca);
                                    }
                                }
                                break;
@@ -357,7 +359,10 @@ namespace Indices_Selbero
                {
                    TotReg = System.Convert.ToInt32(cmd.ExecuteScalar());
                }
-               catch { }
+               catch (Exception Err)
+               {
+                   ClassParametros.Mensaje = Err.Message;
+               }
 
                Cnn.Close();           
            }

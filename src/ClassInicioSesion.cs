@@ -440,8 +440,8 @@ namespace Indices_Selbero
                     break;
             }
 
-            // Failures are ignored so start-up goes on; the connection is closed after the try
-            // block in both cases.
+            // A failure is shown with its SQL and start-up goes on; the connection is closed after
+            // the try block in both cases.
             if (Comado.ToString().Trim().Length > 0)
             {
                 Olecone.Open();
@@ -451,9 +451,9 @@ namespace Indices_Selbero
                     OleComm.CommandText = Comado.ToString();
                     OleComm.ExecuteNonQuery();
                 }
-                catch
+                catch (Exception Ex)
                 {
-
+                    MessageBox.Show(Ex.Message + " " + Comado.ToString());
                 }
 
                 Olecone.Close();

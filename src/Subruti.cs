@@ -147,44 +147,44 @@ namespace Indices_Selbero
         /// </summary>
         public void AExcel(string Ruta, string NombreArchivo, ref DataGridView dataGridView1)
         {
-            StreamWriter x;
-            FileStream fs = new FileStream(Ruta + @"\" + NombreArchivo, FileMode.Create, FileAccess.ReadWrite);
-            x = new StreamWriter(fs);
-
-            StringBuilder Colum = new StringBuilder();
-            Colum.Append(@"<!DOCTYPE HTML PUBLIC ""-//W3C//DTD                  HTML 4.0 Transitional//EN"">");
-            Colum.Append(@"<html>");
-            Colum.Append(@"  <head>");
-            Colum.Append(@"<title>www.devjoker.com</title>");
-            Colum.Append(@"<meta http-equiv=""Content-Type""                  content=""text/html; charset=UTF-8"" />");
-            Colum.Append(@"  </head>");
-            Colum.Append(@"<body>");
-            Colum.Append(@"<p>");
-            Colum.Append(@"<table>");
-            Colum.Append(@"<tr style=""font-weight:bold;font-size: 12px;color: white;"">");
-            for (int m = 0; m < dataGridView1.ColumnCount; m++)
+            // The writer closes the file also when a row fails.
+            using (StreamWriter x = new StreamWriter(new FileStream(Ruta + @"\" + NombreArchivo, FileMode.Create, FileAccess.ReadWrite)))
             {
-                Colum.Append(@"<td bgcolor=""Blue"">" + dataGridView1.Columns[m].HeaderText + "</td>");
-            }
-            Colum.Append(@"</tr>");
-            x.Write(Colum.ToString());
 
-            for (int i = 0; i < dataGridView1.Rows.Count; i++)
-            {
-                // The builder is cleared and reused for each row, so each row is written on its
-                // own.
-                Colum.Remove(0, Colum.Length);
-                Colum.Append(@"<tr >");
-                for (int j = 0; j < dataGridView1.ColumnCount; j++)
+                StringBuilder Colum = new StringBuilder();
+                Colum.Append(@"<!DOCTYPE HTML PUBLIC ""-//W3C//DTD                  HTML 4.0 Transitional//EN"">");
+                Colum.Append(@"<html>");
+                Colum.Append(@"  <head>");
+                Colum.Append(@"<title>www.devjoker.com</title>");
+                Colum.Append(@"<meta http-equiv=""Content-Type""                  content=""text/html; charset=UTF-8"" />");
+                Colum.Append(@"  </head>");
+                Colum.Append(@"<body>");
+                Colum.Append(@"<p>");
+                Colum.Append(@"<table>");
+                Colum.Append(@"<tr style=""font-weight:bold;font-size: 12px;color: white;"">");
+                for (int m = 0; m < dataGridView1.ColumnCount; m++)
                 {
-                    Colum.Append(@"<td >" + dataGridView1.Rows[i].Cells[j].Value.ToString() + @"</td >");
-
+                    Colum.Append(@"<td bgcolor=""Blue"">" + dataGridView1.Columns[m].HeaderText + "</td>");
                 }
                 Colum.Append(@"</tr>");
                 x.Write(Colum.ToString());
 
+                for (int i = 0; i < dataGridView1.Rows.Count; i++)
+                {
+                    // The builder is cleared and reused for each row, so each row is written on its
+                    // own.
+                    Colum.Remove(0, Colum.Length);
+                    Colum.Append(@"<tr >");
+                    for (int j = 0; j < dataGridView1.ColumnCount; j++)
+                    {
+                        Colum.Append(@"<td >" + Convert.ToString(dataGridView1.Rows[i].Cells[j].Value) + @"</td >");
+
+                    }
+                    Colum.Append(@"</tr>");
+                    x.Write(Colum.ToString());
+
+                }
             }
-            x.Close();
             MessageBox.Show(NombreArchivo + " grabado en carpeta: " + Ruta);
         }
         /// <summary>
@@ -193,42 +193,41 @@ namespace Indices_Selbero
         /// </summary>
         public void AExcel(string Ruta, string NombreArchivo, DataTable dataGridView1)
         {
-            StreamWriter x;
-            FileStream fs = new FileStream(Ruta + @"\" + NombreArchivo, FileMode.Create, FileAccess.ReadWrite);
-            x = new StreamWriter(fs);
-
-            StringBuilder Colum = new StringBuilder();
-            Colum.Append(@"<!DOCTYPE HTML PUBLIC ""-//W3C//DTD                  HTML 4.0 Transitional//EN"">");
-            Colum.Append(@"<html>");
-            Colum.Append(@"  <head>");
-            Colum.Append(@"<title>www.devjoker.com</title>");
-            Colum.Append(@"<meta http-equiv=""Content-Type""                  content=""text/html; charset=UTF-8"" />");
-            Colum.Append(@"  </head>");
-            Colum.Append(@"<body>");
-            Colum.Append(@"<p>");
-            Colum.Append(@"<table>");
-            Colum.Append(@"<tr style=""font-weight:bold;font-size: 12px;color: white;"">");
-            for (int m = 0; m < dataGridView1.Columns.Count; m++)
+            using (StreamWriter x = new StreamWriter(new FileStream(Ruta + @"\" + NombreArchivo, FileMode.Create, FileAccess.ReadWrite)))
             {
-                Colum.Append(@"<td bgcolor=""Blue"">" + dataGridView1.Columns[m].ColumnName + "</td>");
-            }
-            Colum.Append(@"</tr>");
-            x.Write(Colum.ToString());
 
-            for (int i = 0; i < dataGridView1.Rows.Count; i++)
-            {
-                Colum.Remove(0, Colum.Length);
-                Colum.Append(@"<tr >");
-                for (int j = 0; j < dataGridView1.Columns.Count; j++)
+                StringBuilder Colum = new StringBuilder();
+                Colum.Append(@"<!DOCTYPE HTML PUBLIC ""-//W3C//DTD                  HTML 4.0 Transitional//EN"">");
+                Colum.Append(@"<html>");
+                Colum.Append(@"  <head>");
+                Colum.Append(@"<title>www.devjoker.com</title>");
+                Colum.Append(@"<meta http-equiv=""Content-Type""                  content=""text/html; charset=UTF-8"" />");
+                Colum.Append(@"  </head>");
+                Colum.Append(@"<body>");
+                Colum.Append(@"<p>");
+                Colum.Append(@"<table>");
+                Colum.Append(@"<tr style=""font-weight:bold;font-size: 12px;color: white;"">");
+                for (int m = 0; m < dataGridView1.Columns.Count; m++)
                 {
-                    Colum.Append(@"<td >" + dataGridView1.Rows[i][j].ToString() + @"</td >");
-
+                    Colum.Append(@"<td bgcolor=""Blue"">" + dataGridView1.Columns[m].ColumnName + "</td>");
                 }
                 Colum.Append(@"</tr>");
                 x.Write(Colum.ToString());
 
+                for (int i = 0; i < dataGridView1.Rows.Count; i++)
+                {
+                    Colum.Remove(0, Colum.Length);
+                    Colum.Append(@"<tr >");
+                    for (int j = 0; j < dataGridView1.Columns.Count; j++)
+                    {
+                        Colum.Append(@"<td >" + dataGridView1.Rows[i][j].ToString() + @"</td >");
+
+                    }
+                    Colum.Append(@"</tr>");
+                    x.Write(Colum.ToString());
+
+                }
             }
-            x.Close();
             ClassParametros.Mensaje = NombreArchivo + " grabado en carpeta: " + Ruta;
         }
         public int AñoAnterior(string año)

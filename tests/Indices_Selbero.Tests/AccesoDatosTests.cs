@@ -27,6 +27,10 @@ namespace Indices_Selbero.Tests
             Assert.Equal(76543210.0, Dt.Rows[0]["ProdEmpresa"]);
             Assert.Equal(12m, Dt.Rows[0]["ProdStock"]);
             Assert.Equal(0.0, Dt.Rows[0]["ProdCosto"]);
+
+            // Al importar, cada campo dBase va a la columna de su nombre.
+            Assert.Equal("HdTiempo", Bd.CamposEquiv(true, "HaberesyDescVar")["HDTIEMPO"]);
+            Assert.Equal("HdTipo", Bd.CamposEquiv(true, "HaberesyDescVar")["HDTIPO"]);
         }
     }
 }

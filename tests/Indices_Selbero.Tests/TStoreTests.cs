@@ -120,6 +120,13 @@ namespace Indices_Selbero.Tests
             Assert.Contains("<tr ><td >102</td ><td >Café</td ><td >800</td ><td >4</td ></tr>", Ranking);
             Assert.Contains("<td >Otros</td >", Ranking);
             Assert.Contains("<td >Té</td >", File.ReadAllText(Path.Combine(ClassParametros.CarpetaSistema, "999", "stk.xls")));
+
+            // Una grilla editable exporta también su fila nueva, de celdas nulas, vacía.
+            DataGridView Editable = new DataGridView();
+            Editable.Columns.Add("Producto", "Producto");
+            Editable.Rows.Add("101");
+            Prueba.SinMensajes(() => new Subruti().AExcel(ClassParametros.CarpetaSistema, "editable.xls", ref Editable));
+            Assert.EndsWith("<tr ><td >101</td ></tr><tr ><td ></td ></tr>", File.ReadAllText(Path.Combine(ClassParametros.CarpetaSistema, "editable.xls")));
         }
 
         [Fact]
