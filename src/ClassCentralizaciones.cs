@@ -1144,14 +1144,14 @@ namespace Indices_Selbero
                             Row["cbtDebe"] = Tot[2];
                             Row["cbtHaber"] = 0;
                             // A receipt with a customer RUT posts to that header's own account
-                            // instead of the receipt customer account. If FacCuenta was 0 here,
-                            // the account is 0, because the EmCtClient_ default is applied only in
-                            // the invoice branch above.
+                            // instead of the receipt customer account, which stays when FacCuenta
+                            // is 0.
                             if (Tot[3] > 0)
                             {
                                 Row["cbtRut"] = Tot[3];
                                 Row["cbtDocum"] = Tot[1];
-                                Row["cbtCuenta"] = Tot[9];
+                                if (Tot[9] > 0)
+                                    Row["cbtCuenta"] = Tot[9];
                             }
                             else
                             {

@@ -397,7 +397,7 @@ namespace Indices_Selbero
             DtbTemporal.Columns.Add("DES", typeof(string));
             for (int J = 0; J < TblCiudad.Rows.Count; J++)
             {
-                RowsComuna = TblComuna.Select("Ciudad=" + TblCiudad.Rows[J]["Ciudad"].ToString());
+                RowsComuna = TblComuna.Select("Ciudad='" + Escapa(TblCiudad.Rows[J]["Ciudad"].ToString()) + "'");
                 if (RowsComuna.Length > 0)
                 {
                     for (int I = 0; I < RowsComuna.Length; I++)

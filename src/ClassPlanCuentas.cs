@@ -496,6 +496,7 @@ namespace Indices_Selbero
             else
             {
                 MessageBox.Show("no se pudo eliminar");
+                Valor = false;
             }
 
             return Valor;

@@ -13,8 +13,7 @@ namespace Indices_Selbero
     {
         #region Get Set
         /// <summary>
-        /// PctCliente is written by ISqlStr but is not part of the key. LlenaClase does not load
-        /// it, so it keeps whatever value was set through the property.
+        /// PctCliente is written by ISqlStr and loaded by LlenaClase, but is not part of the key.
         /// </summary>
         int PctCliente;
         public int PctCliente_
@@ -585,6 +584,7 @@ namespace Indices_Selbero
         /// </summary>
         public void LlenaClase(ref DataTable Dt, int Regis, string Mes)
         {
+            PctCliente = Convert.ToInt32(Dt.Rows[Regis]["PctCliente"].ToString());
             PctEmpresa = Convert.ToInt32(Dt.Rows[Regis]["PctEmpresa"].ToString());
             PctAño= Convert.ToInt32(Dt.Rows[Regis]["PctAño"].ToString());
             PCTCODI= Convert.ToInt32(Dt.Rows[Regis]["PCTCODI"].ToString());

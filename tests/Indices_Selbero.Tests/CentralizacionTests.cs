@@ -144,6 +144,13 @@ namespace Indices_Selbero.Tests
             Comp = Voucher(30002);
             Assert.Equal(Suma(Comp, "cbtDebe"), Suma(Comp, "cbtHaber"));
             Assert.Equal(1000, Cuenta(Comp, 4010500, "cbtHaber"));
+            // Una boleta con RUT y sin cuenta en el encabezado va a la cuenta de clientes boleta.
+            Documento("LIBROVENTAS", "39", "301", "33333333", "1190", "0", "0");
+            Linea("DETALLEVENTAS", "39", "301", "33333333", "4010500", "1000");
+            new ClassCentralizaciones().Centraliza("Ventas", "3", "2024", true, 30002, false, false);
+            Comp = Voucher(30002);
+            Assert.Equal(0, Cuenta(Comp, 0, "cbtDebe"));
+            Assert.Equal(1190, Cuenta(Comp, 1030200, "cbtDebe"));
             Assert.True(new ClassCentralizaciones().SiEsBoletaPorDia(new long[] { 4010500, 0, 10000, 0, 39, 33333333 }));
             Assert.False(new ClassCentralizaciones().SiEsBoletaPorDia(new long[] { 4010500, 0, 10000, 0, 39, 0 }));
         }
@@ -241,7 +248,7 @@ namespace Indices_Selbero.Tests
             DataTable Dt = Bd.TablaConFiltro("Fut", "SELECT * FROM Fut");
             DataRow Nueva = Dt.NewRow();
             foreach (DataColumn C in Dt.Columns) Nueva[C] = 0;
-            Nueva["PctEmpresa"] = Prueba.Rut; Nueva["PctAño"] = 2024; Nueva["PCTCODI"] = 1010100; Nueva["PCTDE03"] = 5000; Nueva["PCTPT12"] = 42;
+            Nueva["PctEmpresa"] = Prueba.Rut; Nueva["PctCliente"] = 228; Nueva["PctAño"] = 2024; Nueva["PCTCODI"] = 1010100; Nueva["PCTDE03"] = 5000; Nueva["PCTPT12"] = 42;
             Dt.Rows.Add(Nueva);
 
             ClassSumaSaldo Saldo = new ClassSumaSaldo();
@@ -253,6 +260,7 @@ namespace Indices_Selbero.Tests
             DataRow Leida = Assert.Single(Bd.TablaConFiltro("Fut", "SELECT * FROM Fut").Rows.Cast<DataRow>());
             Assert.Equal(6000m, Leida["PCTDE03"]);
             Assert.Equal(42m, Leida["PCTPT12"]);
+            Assert.Equal(228, Convert.ToInt32(Leida["PctCliente"]));
         }
     }
 }

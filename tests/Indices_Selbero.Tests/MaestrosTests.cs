@@ -127,6 +127,12 @@ namespace Indices_Selbero.Tests
 
             Assert.True(Ciu.Elimina());
             Assert.Single(Ciu.DevComunas("Comuna", "").Rows);
+
+            // Un código de ciudad con letras también da sus comunas.
+            Assert.True(new ClassCiudades { C_Tabla = "Ciudad", C_CiuCiuCodigo = "V1", C_CiuCiuNombre = "VALPARAISO", C_CiuRegCodigo = "5" }.Graba());
+            Assert.True(new ClassCiudades { C_Tabla = "Comuna", C_CiuComCodigo = "5101", C_CiuComNombre = "VALPARAISO", C_CiuCiuCodigo = "V1" }.Graba());
+            Ciu.LlenaComboComReg(ref Combo, "5");
+            Assert.Equal("VALPARAISO", ((DataTable)Combo.DataSource).Rows.Cast<DataRow>().Single()["DES"]);
         }
 
         [Fact]
