@@ -737,53 +737,56 @@ namespace Indices_Selbero
 
             string NomArch = Ruta + "\\" + ClassParametros.RutCliente.ToString() + ".HEL";
             Subruti sub = new Subruti();
-            FileStream ParaGrabar = new FileStream(NomArch, System.IO.FileMode.Create, System.IO.FileAccess.Write);
-            DataTable Rst = sub.Tabla("PROVEED", "", ClassParametros.ConexionDbf);
-            DataTable TablaCua = sub.Tabla("MAEP_10", " WHERE MAEPRUT=" + ClassParametros.RutCliente.ToString(), ClassParametros.ConexionDbf);
-           
-            long[] Monto = { 0, 0, 0, 0, 0, 0 };
-            string Tabla = EncabDetalle.Encabezamiento.ToString();
-            
-            System.IO.StreamWriter Grabar = new System.IO.StreamWriter(ParaGrabar);
-            StringBuilder LineaADetalle = new StringBuilder();
-            string ttct = "", TrtCadHoja = "";
-           
-
-            DataTable DsTb = Ds.Tables[Tabla];
-            string [,]Matriz = { { "" } };
-            string[] DatoG= new string[32];
-            if (DsTb.Rows.Count > 0)
+            // The file is closed also when a row fails.
+            using (FileStream ParaGrabar = new FileStream(NomArch, System.IO.FileMode.Create, System.IO.FileAccess.Write))
             {
-                for (int i = 0; i < DsTb.Rows.Count; i++)
+                DataTable Rst = sub.Tabla("PROVEED", "", ClassParametros.ConexionDbf);
+                DataTable TablaCua = sub.Tabla("MAEP_10", " WHERE MAEPRUT=" + ClassParametros.RutCliente.ToString(), ClassParametros.ConexionDbf);
+           
+                long[] Monto = { 0, 0, 0, 0, 0, 0 };
+                string Tabla = EncabDetalle.Encabezamiento.ToString();
+            
+                System.IO.StreamWriter Grabar = new System.IO.StreamWriter(ParaGrabar);
+                StringBuilder LineaADetalle = new StringBuilder();
+                string ttct = "", TrtCadHoja = "";
+           
+
+                DataTable DsTb = Ds.Tables[Tabla];
+                string [,]Matriz = { { "" } };
+                string[] DatoG= new string[32];
+                if (DsTb.Rows.Count > 0)
                 {
-                    if (DsTb.Rows[i]["Rut"].ToString().Trim().Length > 0)
+                    for (int i = 0; i < DsTb.Rows.Count; i++)
                     {
-                        TrtCadHoja = DsTb.Rows[i]["Rut"].ToString().Replace(".", "").Replace("-", "").Replace(" ", "").Replace(",", "");
+                        if (DsTb.Rows[i]["Rut"].ToString().Trim().Length > 0)
+                        {
+                            TrtCadHoja = DsTb.Rows[i]["Rut"].ToString().Replace(".", "").Replace("-", "").Replace(" ", "").Replace(",", "");
 
 
-                        ttct = TrtCadHoja.Substring(0, TrtCadHoja.Length - 1);
-                        int Rut = Convert.ToInt32(ttct);
-                        // Busqueda por resultado del reemplazo
-                        DataRow[]Filas = Rst.Select("MAEPRUT=" + Rut.ToString());
+                            ttct = TrtCadHoja.Substring(0, TrtCadHoja.Length - 1);
+                            int Rut = Convert.ToInt32(ttct);
+                            // Busqueda por resultado del reemplazo
+                            DataRow[]Filas = Rst.Select("MAEPRUT=" + Rut.ToString());
                        
 
-                        DatoG = new string[33];
-                        sub.LlenaMatriz(ref DatoG,  "");
-                        // ********** ENCABEZAMIENTO REGISTRO 1 ******************
+                            DatoG = new string[33];
+                            sub.LlenaMatriz(ref DatoG,  "");
+                            // ********** ENCABEZAMIENTO REGISTRO 1 ******************
                        
-                        DatoG = DatosHonSii(ref DsTb, i, true, true,ref Rst);
-                        LineaADetalle = sub.LlenaStb(DatoG);
-                        Grabar.WriteLine(LineaADetalle.ToString());
+                            DatoG = DatosHonSii(ref DsTb, i, true, true,ref Rst);
+                            LineaADetalle = sub.LlenaStb(DatoG);
+                            Grabar.WriteLine(LineaADetalle.ToString());
 
-                        // ************** DETALLE  REGISTRO 2  *******************
-                        DatoG = DatosHonSii(ref DsTb, i, false, true,ref Rst);
-                        LineaADetalle = sub.LlenaStb(DatoG);
-                        Grabar.WriteLine(LineaADetalle.ToString());
+                            // ************** DETALLE  REGISTRO 2  *******************
+                            DatoG = DatosHonSii(ref DsTb, i, false, true,ref Rst);
+                            LineaADetalle = sub.LlenaStb(DatoG);
+                            Grabar.WriteLine(LineaADetalle.ToString());
+                        }
                     }
                 }
+                //Cierra el archivo
+                Grabar.Close();
             }
-            //Cierra el archivo
-            Grabar.Close();
            
             return "Se generó archivo " + NomArch;
         }
@@ -1130,6 +1133,7 @@ namespace Indices_Selbero
                 FacCuenta = 0;
                 FacCc = 0;
                 FacRetenc = 0;
+                FacRetpres = 0;
                 FacAPago = 0;
             }
 
@@ -1152,6 +1156,7 @@ namespace Indices_Selbero
                 DetNet = Convert.ToInt64(Dt.Rows[Registro]["DetNet"].ToString());
                 int.TryParse(Dt.Rows[Registro]["DetRutRef"].ToString(),out DetRutRef);
                 long.TryParse(Dt.Rows[Registro]["DetDocRef"].ToString(), out DetDocRef);
+                long.TryParse(Dt.Rows[Registro]["DetTot"].ToString(), out DetTot);
                 // PREDETERMINADOS
                 DetTipoDoc = FacTipoDoc;
                 DetAfec = FacAfe;
@@ -1343,11 +1348,9 @@ namespace Indices_Selbero
                 for (int i = 0; i < TablaDetalle.Rows.Count; i++)
                 {
                     // LlenaDetalle copies row i into the Det fields and then ISqlStr(false)
-                    // serializes them. DetTot is not reloaded from the row, so every line gets the
-                    // value DetTot already held. Ok is overwritten on each pass, so only the last
-                    // line's result is returned.
+                    // serializes them. A line that fails makes the result false.
                     LlenaDetalle(TablaDetalle, i);
-                    Ok = BaseDato.Graba(BaseDato.SqlGraba(Tabla[1], ISqlStr(false), TipoGrabacion.INSERT.ToString(), Were, false));
+                    Ok &= BaseDato.Graba(BaseDato.SqlGraba(Tabla[1], ISqlStr(false), TipoGrabacion.INSERT.ToString(), Were, false));
                     // Records the last account used for this provider on every line. The header
                     // account is then saved separately with the second argument false.
                     Clientes.C_CRut = DetRutPro;
@@ -1393,7 +1396,7 @@ namespace Indices_Selbero
         /// <returns></returns>
         public bool TraspasoLibro()
         {
-            bool Ok = false;
+            bool Ok = true;
             Subruti Sub = new Subruti();
             string Libro = Sub.NombreLibro(Libros.Honorarios.ToString(), FacMes.ToString(), FacAno.ToString());
             ClassDocSii Doc = new ClassDocSii();
@@ -1462,7 +1465,7 @@ namespace Indices_Selbero
                         TablaDetalle.Rows.Add(Fila);
                     }
                 }
-                GrabaBoleta();
+                Ok &= GrabaBoleta();
             }
             return Ok;
         }
@@ -1702,7 +1705,7 @@ namespace Indices_Selbero
         public double[] PorcRet(DateTime Fecha)
         {
             double[] retencion = { 10, 0.1, 0 };
-            DateTime [,]Rangos = new DateTime[9, 2]
+            DateTime [,]Rangos = new DateTime[10, 2]
             {
                 {new DateTime(1900,1,1),new DateTime(2019,12,31)}
                 ,{new DateTime(2020,1,1),new DateTime(2020,12,31)}
@@ -1713,10 +1716,10 @@ namespace Indices_Selbero
                 ,{new DateTime(2025,1,1),new DateTime(2025,12,31)}
                 ,{new DateTime(2026,1,1),new DateTime(2026,12,31)}
                 ,{new DateTime(2027,1,1),new DateTime(2027,12,31)}
+                ,{new DateTime(2028,1,1),DateTime.MaxValue}
             };
 
-            // This table has one more row than Rangos. The loop runs only over Rangos, so the last
-            // row is never reached.
+            // One row of rates for each row of Rangos; the last applies from 2028 on.
             double[,] Porcentaje = new double[10,3]
             {
               { 10.0,0.1000,0 }

@@ -721,52 +721,55 @@ namespace Indices_Selbero
             Subruti Sub = new Subruti();
 
 
-            FileStream ArchFinal = new System.IO.FileStream(PathFinal, System.IO.FileMode.Create, System.IO.FileAccess.Write);
-
-            DataTable DtProv = Sub.Tabla("PROVEED", "", ClassParametros.ConexionDbf);
-            DataTable MaePro = Sub.Tabla("MAEP_10", " WHERE MAEPRUT=" + ClassParametros.RutCliente.ToString(), ClassParametros.ConexionDbf);
-
-            int RutNum;
-            long[] Totales = new long[6];
-            string Origen = EncabDetalle.Encabezamiento.ToString();
-
-            System.IO.StreamWriter sw = new System.IO.StreamWriter(ArchFinal);
-            StringBuilder Salida = new StringBuilder();
-            string Rut = "", RutA = "";
-
-            DataTable Dt1 = Ds.Tables[Origen];
-            string[,] ConIva = new string[,] { { "" } };
-            string[] StrMatriz = new string[32];
-
-            if (Dt1.Rows.Count > 0)
+            // The file is closed also when a row fails.
+            using (FileStream ArchFinal = new System.IO.FileStream(PathFinal, System.IO.FileMode.Create, System.IO.FileAccess.Write))
             {
-                //Buscamos partidas del Archivo 
-                for (int i = 0; i < Dt1.Rows.Count; i++)
+
+                DataTable DtProv = Sub.Tabla("PROVEED", "", ClassParametros.ConexionDbf);
+                DataTable MaePro = Sub.Tabla("MAEP_10", " WHERE MAEPRUT=" + ClassParametros.RutCliente.ToString(), ClassParametros.ConexionDbf);
+
+                int RutNum;
+                long[] Totales = new long[6];
+                string Origen = EncabDetalle.Encabezamiento.ToString();
+
+                System.IO.StreamWriter sw = new System.IO.StreamWriter(ArchFinal);
+                StringBuilder Salida = new StringBuilder();
+                string Rut = "", RutA = "";
+
+                DataTable Dt1 = Ds.Tables[Origen];
+                string[,] ConIva = new string[,] { { "" } };
+                string[] StrMatriz = new string[32];
+
+                if (Dt1.Rows.Count > 0)
                 {
-                    if (Dt1.Rows[i]["Rut"].ToString().Trim().Length > 0)
+                    //Buscamos partidas del Archivo 
+                    for (int i = 0; i < Dt1.Rows.Count; i++)
                     {
+                        if (Dt1.Rows[i]["Rut"].ToString().Trim().Length > 0)
+                        {
 
-                        Rut = Dt1.Rows[i]["Rut"].ToString().Replace(".", "").Replace("-", "").Replace(" ", "").Replace(",", "");
-                        RutA = Rut.Substring(0, Rut.Length - 1);
-                        RutNum = Convert.ToInt32(RutA);
+                            Rut = Dt1.Rows[i]["Rut"].ToString().Replace(".", "").Replace("-", "").Replace(" ", "").Replace(",", "");
+                            RutA = Rut.Substring(0, Rut.Length - 1);
+                            RutNum = Convert.ToInt32(RutA);
 
-                        System.Data.DataRow[] DtPro = DtProv.Select("MAEPRUT=" + RutNum.ToString());
+                            System.Data.DataRow[] DtPro = DtProv.Select("MAEPRUT=" + RutNum.ToString());
 
-                        StrMatriz = new string[33];
+                            StrMatriz = new string[33];
                 
-                        Sub.LlenaMatriz(ref StrMatriz, "");
-                        StrMatriz = DatosHonSii(ref Dt1, i,true,true,ref DtProv);
+                            Sub.LlenaMatriz(ref StrMatriz, "");
+                            StrMatriz = DatosHonSii(ref Dt1, i,true,true,ref DtProv);
 
-                        Salida = Sub.LlenaStb(StrMatriz);
-                        sw.WriteLine(Salida.ToString());
-                        StrMatriz = DatosHonSii(ref Dt1, i, false, true, ref DtProv);
+                            Salida = Sub.LlenaStb(StrMatriz);
+                            sw.WriteLine(Salida.ToString());
+                            StrMatriz = DatosHonSii(ref Dt1, i, false, true, ref DtProv);
                         
-                        Salida = Sub.LlenaStb(StrMatriz);
-                        sw.WriteLine(Salida.ToString());
+                            Salida = Sub.LlenaStb(StrMatriz);
+                            sw.WriteLine(Salida.ToString());
+                        }
                     }
                 }
+                sw.Close();
             }
-            sw.Close();
             return "Se generó archivo " + PathFinal;
         }
 
@@ -1111,6 +1114,7 @@ namespace Indices_Selbero
                 DetNet = Convert.ToInt64(Dt.Rows[Registro]["DetNet"].ToString());
                 int.TryParse(Dt.Rows[Registro]["DetRutRef"].ToString(), out DetRutRef);
                 Int64.TryParse(Dt.Rows[Registro]["DetDocRef"].ToString(), out DetDocRef);
+                Int64.TryParse(Dt.Rows[Registro]["DetTot"].ToString(), out DetTot);
                 DetTipoDoc = FacTipoDoc;
                 DetAfec = FacAfe;
                 DetRutEmpresa = FacRutEmpresa;
@@ -1293,7 +1297,8 @@ namespace Indices_Selbero
                 for (int i = 0; i < TablaDetalle.Rows.Count; i++)
                 {
                     LlenaDetalle(TablaDetalle, i);
-                    Hay = Bd.Graba(Bd.SqlGraba(Tabla[1], ISqlStr(false), TipoGrabacion.INSERT.ToString(), Were, false));
+                    // A line that fails makes the result false.
+                    Hay &= Bd.Graba(Bd.SqlGraba(Tabla[1], ISqlStr(false), TipoGrabacion.INSERT.ToString(), Were, false));
 
                     Cls.C_CRut = DetRutPro;
                     Cls.UltimaCta_ = DetCuenta.ToString();
@@ -1330,7 +1335,7 @@ namespace Indices_Selbero
 
         public bool TraspasoLibro()
         {
-            bool Hay = false;
+            bool Hay = true;
             Subruti Sub = new Subruti();
 
             string Libro = Sub.NombreLibro(Libros.Honorarios.ToString(), FacMes.ToString(), FacAno.ToString());
@@ -1402,7 +1407,7 @@ namespace Indices_Selbero
                     }
                 }
      
-                GrabaBoleta();
+                Hay &= GrabaBoleta();
             }
             return Hay;
         }
@@ -1660,6 +1665,7 @@ namespace Indices_Selbero
                                                   { new DateTime(2025, 1, 1), new DateTime(2025, 12, 31) },
                                                   { new DateTime(2026, 1, 1), new DateTime(2026, 12, 31) },
                                                   { new DateTime(2027, 1, 1), new DateTime(2027, 12, 31) },
+                                                  { new DateTime(2028, 1, 1), DateTime.MaxValue },
             };
             double[,] Porc = new double[,] { {10,0.1, 0 }, {10.75,0.1075, 0.8925 }, { 11.5, 0.115,0.885}, { 12.25,0.1225,0.875 }, 
                                              { 13,0.13,0.87}, { 13.75,0.1375,0.8625}, { 14.5,0.145,0.855}, {15.25,0.1525,0.8475 }, 

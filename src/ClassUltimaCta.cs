@@ -177,6 +177,7 @@ namespace Indices_Selbero
             else
             {
                 ClassParametros.Mensaje = "no se pudo eliminar";
+                Resultado = false;
             }
             return Resultado;
         }
@@ -378,6 +379,7 @@ namespace Indices_Selbero
                 UltProveedor = 0; 
                 UltClieCobrar = 0; 
                 UltHonorXpagar = 0; 
+                UltIngresos = 0;
                 if (Rw.Length > 0)
                 {
                     int.TryParse(Rw[0]["UltCompra"].ToString(), out UltCompra);
@@ -466,6 +468,8 @@ namespace Indices_Selbero
                         Retorno = UltProveedor;
                         break;
                     case "Ventas":
+                    // Sales and income share the same receivable account.
+                    case "Ingresos":
                         Retorno = UltClieCobrar;
                         break;
                     case "Honorarios":
@@ -490,6 +494,7 @@ namespace Indices_Selbero
             UltProveedor = 0;
             UltClieCobrar = 0;
             UltHonorXpagar = 0;
+            UltIngresos = 0;
             if (DtUl.Rows.Count > 0)
             {
                 int.TryParse(Dt.Rows[0]["UltCompra"].ToString(), out UltCompra);

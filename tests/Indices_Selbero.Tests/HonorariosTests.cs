@@ -64,7 +64,13 @@ namespace Indices_Selbero.Tests
             Assert.Equal(0, Hon.Cuadratura()[4]);
             Assert.True(Hon.GrabaBoleta());
             Assert.Equal(30001, Hon.FacFolio_);
-            Assert.True(Boleta(56).GrabaBoleta());
+            ClassHonorarios ConPrestamo = Boleta(56);
+            ConPrestamo.FacRetenc_ = 13750; ConPrestamo.FacRetpres_ = 1000;
+            Assert.True(ConPrestamo.GrabaBoleta());
+            // Leer una boleta que no está deja el préstamo solidario en 0.
+            ConPrestamo.FacNumero_ = 99;
+            ConPrestamo.RecuperaBoleta();
+            Assert.Equal(0L, ConPrestamo.FacRetpres_);
 
             ClassHonorarios Leida = new ClassHonorarios(Rut, "3", "2024", false) { FacRutPro_ = Proveedor, FacAfe_ = 1, FacNumero_ = 56 };
             Leida.RecuperaBoleta();
@@ -136,6 +142,16 @@ namespace Indices_Selbero.Tests
             Assert.Equal("HONORARIOS|HONORARIOS", string.Join("|", Libro.Tables["Detalle"].Rows.Cast<DataRow>().Select(R => R["NOMCTA"])));
             Assert.Equal("TIENDA", Libro.Tables["Detalle"].Rows[0]["NOMCC"]);
             Assert.Equal(100000L, Libro.Tables["Detalle"].Compute("SUM(DCOTOT)", ""));
+            // Cada línea se graba con su propio total.
+            ClassHonorarios Totales = new ClassHonorarios(Rut, "4", "2024", false) { FacRutPro_ = Proveedor, FacDv_ = "5", FacAfe_ = 1, FacNumero_ = 57 };
+            Totales.RecuperaBoleta();
+            Totales.FacTotal_ = 100000; Totales.FacGlosa_ = "Totales"; Totales.DetCuenta_ = 4010100;
+            Totales.DetTot_ = 60000;
+            Totales.AgregaLinea();
+            Totales.DetTot_ = 40000;
+            Totales.AgregaLinea();
+            Assert.True(Totales.GrabaBoleta());
+            Assert.Equal(100000L, new ClassHonorarios(Rut, "4", "2024", false).LibroHonorarios().Tables["Detalle"].Compute("SUM(DCOTOT)", ""));
 
             LibroDbf(Datos);
             ClassHonorarios EnDbf = new ClassHonorarios(Rut, "3", "2024", true);
@@ -201,15 +217,27 @@ namespace Indices_Selbero.Tests
         public void LasUltimasCuentasSeGrabanYSeRescatanDeLosLibros()
         {
             string Datos = Maestros();
-            ClassUltimaCta Ultima = new ClassUltimaCta { UltEmpresa_ = Prueba.Rut, UltCliente_ = 11111111, UltCompra_ = 1010500, UltProveedor_ = 2010100 };
+            ClassUltimaCta Ultima = new ClassUltimaCta { UltEmpresa_ = Prueba.Rut, UltCliente_ = 11111111, UltCompra_ = 1010500, UltProveedor_ = 2010100, UltClieCobrar_ = 1030100, UltIngresos_ = 3010100 };
             Assert.True(Ultima.Graba());
             Ultima = new ClassUltimaCta { UltEmpresa_ = Prueba.Rut, UltCliente_ = 11111111 };
             Ultima.Recupera();
             Assert.Equal(1010500, Ultima.UltCompra_);
-            Assert.Equal(new[] { 1010500, 0, 0, 2010100, 0, 0, 0 }, Ultima.UltimasCtas());
+            Assert.Equal(new[] { 1010500, 0, 0, 2010100, 1030100, 0, 3010100 }, Ultima.UltimasCtas());
             Assert.Equal(2010100, Ultima.UltimasCtas("Compras", false));
+            // Ingresos comparte la cuenta por cobrar de Ventas.
+            Assert.Equal(1030100, Ultima.UltimasCtas("Ingresos", false));
             DataTable Empresa = Ultima.RecuperaEmpresa();
             Assert.Equal(1010500, Ultima.UltimasCtas("Compras", true, ref Empresa));
+            // Una contraparte sin fila no hereda la cuenta de ingresos de la anterior.
+            ClassUltimaCta Otra = new ClassUltimaCta { UltEmpresa_ = Prueba.Rut, UltCliente_ = 11111111 };
+            Otra.Recupera();
+            Otra.UltCliente_ = 22222222;
+            Assert.Equal(0, Otra.UltimasCtas("Ingresos", true, ref Empresa));
+            Otra.UltCliente_ = 11111111;
+            Otra.Recupera();
+            Otra.UltCliente_ = 22222222;
+            Otra.Recupera();
+            Assert.Equal(0, Otra.UltIngresos_);
             Assert.Equal(2010100, Ultima.UltimaCtaDr("Compras", false, 11111111, 9));
             Assert.Equal(9, Ultima.UltimaCtaDr("Compras", false, 22222222, 9));
             Assert.True(Ultima.Elimina());
@@ -302,6 +330,10 @@ namespace Indices_Selbero.Tests
             DateTime Fecha = new DateTime(2025, 3, 10);
             Assert.Equal(new long[] { 14500, 3000 }, new ClassHonorarios(Rut, "3", "2025", false).RetPresSolidario(100000, 17500, 82500, Fecha));
             Assert.Equal(new long[] { 14500, 3000 }, new ClassIngHonorarios(Rut, "3", "2025", false).RetPresSolidario(100000, 17500, 82500, Fecha));
+            // Desde 2028 rige la última tasa, 17 %.
+            Fecha = new DateTime(2028, 3, 10);
+            Assert.Equal(new long[] { 17000, 0 }, new ClassHonorarios(Rut, "3", "2028", false).RetPresSolidario(100000, 17000, 83000, Fecha));
+            Assert.Equal(new long[] { 17000, 0 }, new ClassIngHonorarios(Rut, "3", "2028", false).RetPresSolidario(100000, 17000, 83000, Fecha));
         }
 
         [Fact]
