@@ -438,8 +438,8 @@ namespace Indices_Selbero
                         {
                             Montos[0] = 0;
                             long.TryParse(filaC[x]["DetNet"].ToString(), out Montos[0]);
-                            // Both DetNet and DetTot are added into the same sum, which is then
-                            // compared with the gross.
+                            // A line holds its amount in DetNet or in DetTot, the other being 0, so
+                            // both are added, as the book's DCOTOT and the centralization add them.
                             Montos[1] = Montos[1] + Montos[0];
                             Montos[0] = 0;
                             long.TryParse(filaC[x]["DetTot"].ToString(), out Montos[0]);
