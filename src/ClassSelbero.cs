@@ -60,110 +60,102 @@ namespace Indices_Selbero
 		/// </summary>
 		public DataSet EstadTstore(string Archivo, string Productos)
 		{
-			DataSet dataSet = new DataSet();
-			Subruti subruti = new Subruti();
-			FileInfo fileInfo = new FileInfo(Archivo);
-			DataTable dataTable = subruti.RecuperaEstruExcel(Archivo);
-			DataTable dataTable2 = subruti.RecuperaHojaExcel(Archivo, dataTable.Rows[0]["TABLE_NAME"].ToString());
-			dataTable = subruti.RecuperaEstruExcel(Productos);
-			DataTable dataTable3 = subruti.RecuperaHojaExcel(Productos, dataTable.Rows[0]["TABLE_NAME"].ToString());
-			DataTable dataTable4 = new DataTable();
-			dataTable4.Columns.Add("Codigo", typeof(long));
-			dataTable4.Columns.Add("Desc", typeof(string));
-			int num = 1;
-			while (num <= 12)
+			DataSet Ds = new DataSet();
+			Subruti Sb = new Subruti();
+			DataTable DtHojas = Sb.RecuperaEstruExcel(Archivo);
+			DataTable DtVentas = Sb.RecuperaHojaExcel(Archivo, DtHojas.Rows[0]["TABLE_NAME"].ToString());
+			DtHojas = Sb.RecuperaEstruExcel(Productos);
+			DataTable DtProductos = Sb.RecuperaHojaExcel(Productos, DtHojas.Rows[0]["TABLE_NAME"].ToString());
+			DataTable DtPorMes = new DataTable();
+			DtPorMes.Columns.Add("Codigo", typeof(long));
+			DtPorMes.Columns.Add("Desc", typeof(string));
+			for (int Mes = 1; Mes <= 12; Mes++)
 			{
-				dataTable4.Columns.Add("Mes" + subruti.mesp(num), typeof(long));
-				num++;
+				DtPorMes.Columns.Add("Mes" + Sb.mesp(Mes), typeof(long));
 			}
-			dataTable4.Columns.Add("Total", typeof(long));
-			int num2 = 1;
-			while (num2 <= 12)
+			DtPorMes.Columns.Add("Total", typeof(long));
+			for (int Mes = 1; Mes <= 12; Mes++)
 			{
-				dataTable4.Columns.Add("MesC" + subruti.mesp(num2), typeof(long));
-				num2++;
+				DtPorMes.Columns.Add("MesC" + Sb.mesp(Mes), typeof(long));
 			}
-			dataTable4.Columns.Add("Totalc", typeof(long));
-			DateTime t = new DateTime(1900, 1, 1);
-			long[] array = new long[13];
-			long[] array2 = new long[13];
+			DtPorMes.Columns.Add("Totalc", typeof(long));
+			DateTime Fecha;
+			long[] Acumulado;
+			long[] Valor;
 			checked
 			{
-				for (int num3 = 0; num3 < dataTable2.Rows.Count; num3++)
+				for (int i = 0; i < DtVentas.Rows.Count; i++)
 				{
-					t = new DateTime(1900, 1, 1);
 					// Rows whose FECHA does not parse keep year 1900 and are ignored. Months from
 					// all years add into the same twelve columns.
-					if (!DateTime.TryParse(dataTable2.Rows[num3]["FECHA"].ToString(), out t))
+					if (!DateTime.TryParse(DtVentas.Rows[i]["FECHA"].ToString(), out Fecha))
 					{
-						t = new DateTime(1900, 1, 1);
+						Fecha = new DateTime(1900, 1, 1);
 					}
-					if (t.Year != 1900)
+					if (Fecha.Year != 1900)
 					{
 						// Fresh arrays per row so that values left over from an earlier row never
 						// add into this one.
-						array = new long[13];
-						array2 = new long[13];
+						Acumulado = new long[13];
+						Valor = new long[13];
 						unchecked
 						{
-							long.TryParse(dataTable2.Rows[num3]["TOTAL"].ToString(), out array2[t.Month]);
+							long.TryParse(DtVentas.Rows[i]["TOTAL"].ToString(), out Valor[Fecha.Month]);
 							// The product code is put unquoted into the filter against a long
 							// column, so a blank or non-numeric PRODUCTO makes Select throw.
-							DataRow[] array3 = dataTable4.Select("Codigo=" + dataTable2.Rows[num3]["PRODUCTO"].ToString());
-							if (array3.Length > 0)
+							DataRow[] Filas = DtPorMes.Select("Codigo=" + DtVentas.Rows[i]["PRODUCTO"].ToString());
+							if (Filas.Length > 0)
 							{
-								long.TryParse(array3[0]["Mes" + subruti.mesp(t.Month)].ToString(), out array[t.Month]);
-								array3[0]["Mes" + subruti.mesp(t.Month)] = array[t.Month] + array2[t.Month];
-								array[t.Month] = 0L;
-								array2[t.Month] = 0L;
-								long.TryParse(dataTable2.Rows[num3]["CANTIDAD"].ToString(), out array2[t.Month]);
-								long.TryParse(array3[0]["MesC" + subruti.mesp(t.Month)].ToString(), out array[t.Month]);
-								array3[0]["MesC" + subruti.mesp(t.Month)] = array[t.Month] + array2[t.Month];
+								long.TryParse(Filas[0]["Mes" + Sb.mesp(Fecha.Month)].ToString(), out Acumulado[Fecha.Month]);
+								Filas[0]["Mes" + Sb.mesp(Fecha.Month)] = Acumulado[Fecha.Month] + Valor[Fecha.Month];
+								Acumulado[Fecha.Month] = 0L;
+								Valor[Fecha.Month] = 0L;
+								long.TryParse(DtVentas.Rows[i]["CANTIDAD"].ToString(), out Valor[Fecha.Month]);
+								long.TryParse(Filas[0]["MesC" + Sb.mesp(Fecha.Month)].ToString(), out Acumulado[Fecha.Month]);
+								Filas[0]["MesC" + Sb.mesp(Fecha.Month)] = Acumulado[Fecha.Month] + Valor[Fecha.Month];
 							}
 							else
 							{
-								DataRow dataRow = dataTable4.NewRow();
+								DataRow Dr = DtPorMes.NewRow();
 								// A new product row only fills the month of this sale; the other
 								// months stay DBNull, which TryParse reads as 0 when totals are
 								// built.
-								dataRow["Codigo"] = Convert.ToInt64(dataTable2.Rows[num3]["PRODUCTO"].ToString());
-								dataRow["Mes" + subruti.mesp(t.Month)] = array2[t.Month];
-								array2[t.Month] = 0L;
-								long.TryParse(dataTable2.Rows[num3]["CANTIDAD"].ToString(), out array2[t.Month]);
-								dataRow["MesC" + subruti.mesp(t.Month)] = array2[t.Month];
-								dataTable4.Rows.Add(dataRow);
+								Dr["Codigo"] = Convert.ToInt64(DtVentas.Rows[i]["PRODUCTO"].ToString());
+								Dr["Mes" + Sb.mesp(Fecha.Month)] = Valor[Fecha.Month];
+								Valor[Fecha.Month] = 0L;
+								long.TryParse(DtVentas.Rows[i]["CANTIDAD"].ToString(), out Valor[Fecha.Month]);
+								Dr["MesC" + Sb.mesp(Fecha.Month)] = Valor[Fecha.Month];
+								DtPorMes.Rows.Add(Dr);
 							}
 						}
 					}
 				}
-				for (int num4 = 0; num4 < dataTable4.Rows.Count; num4++)
+				for (int i = 0; i < DtPorMes.Rows.Count; i++)
 				{
 					// Description is looked up by code as text, so the sheet's PRODUCTO must match
 					// the code without leading zeros.
-					DataRow[] array4 = dataTable3.Select("PRODUCTO='" + dataTable4.Rows[num4]["Codigo"].ToString() + "'");
-					if (array4.Length > 0)
+					DataRow[] FilasProd = DtProductos.Select("PRODUCTO='" + DtPorMes.Rows[i]["Codigo"].ToString() + "'");
+					if (FilasProd.Length > 0)
 					{
-						dataTable4.Rows[num4]["Desc"] = array4[0]["DESCRIPCION"].ToString();
+						DtPorMes.Rows[i]["Desc"] = FilasProd[0]["DESCRIPCION"].ToString();
 					}
-					array = new long[13];
-					array2 = new long[13];
-					int num5 = 1;
-					while (num5 <= 12)
+					Acumulado = new long[13];
+					Valor = new long[13];
+					for (int Mes = 1; Mes <= 12; Mes++)
 					{
-						long.TryParse(dataTable4.Rows[num4]["Mes" + subruti.mesp(num5)].ToString(), out array[num5]);
-						long.TryParse(dataTable4.Rows[num4]["MesC" + subruti.mesp(num5)].ToString(), out array2[num5]);
-						num5++;
+						long.TryParse(DtPorMes.Rows[i]["Mes" + Sb.mesp(Mes)].ToString(), out Acumulado[Mes]);
+						long.TryParse(DtPorMes.Rows[i]["MesC" + Sb.mesp(Mes)].ToString(), out Valor[Mes]);
 					}
-					dataTable4.Rows[num4]["Total"] = subruti.Totmatriz(array);
-					dataTable4.Rows[num4]["Totalc"] = subruti.Totmatriz(array2);
+					DtPorMes.Rows[i]["Total"] = Sb.Totmatriz(Acumulado);
+					DtPorMes.Rows[i]["Totalc"] = Sb.Totmatriz(Valor);
 				}
-				dataTable4.TableName = "VentasPorMes";
-				dataTable2.TableName = "VentasPorDoc";
-				dataTable3.TableName = "Productos";
-				dataSet.Tables.Add(dataTable4);
-				dataSet.Tables.Add(dataTable2);
-				dataSet.Tables.Add(dataTable3);
-				return dataSet;
+				DtPorMes.TableName = "VentasPorMes";
+				DtVentas.TableName = "VentasPorDoc";
+				DtProductos.TableName = "Productos";
+				Ds.Tables.Add(DtPorMes);
+				Ds.Tables.Add(DtVentas);
+				Ds.Tables.Add(DtProductos);
+				return Ds;
 			}
 		}
 
@@ -176,272 +168,252 @@ namespace Indices_Selbero
 		{
 			checked
 			{
-				long[] array = new long[5];
-				DataSet dataSet = new DataSet();
-				DataView dataView = new DataView();
-				DataTable dataTable = new DataTable();
-				DataTable dataTable2 = new DataTable();
-				string text = "";
-				string cual = Cual;
-				int cantArtic;
-				if (cual == "1")
+				long[] Valores = new long[5];
+				DataSet DsRanking = new DataSet();
+				DataView Dv;
+				DataTable DtRanking;
+				DataTable DtOrdenada;
+				string Texto = "";
+				if (Cual == "1")
 				{
-					dataView = new DataView(Ds.Tables["VentasPorMes"]);
-					dataView.Sort = "Total desc";
-					dataTable = new DataTable();
-					dataTable.Columns.Add("Producto", typeof(string));
-					dataTable.Columns.Add("Descripción", typeof(string));
-					dataTable.Columns.Add("Venta", typeof(long));
-					dataTable.Columns.Add("Cantidad", typeof(long));
-					dataTable2 = dataView.ToTable();
-					cantArtic = 0;
-					while (cantArtic < dataTable2.Rows.Count)
+					Dv = new DataView(Ds.Tables["VentasPorMes"]);
+					Dv.Sort = "Total desc";
+					DtRanking = new DataTable();
+					DtRanking.Columns.Add("Producto", typeof(string));
+					DtRanking.Columns.Add("Descripción", typeof(string));
+					DtRanking.Columns.Add("Venta", typeof(long));
+					DtRanking.Columns.Add("Cantidad", typeof(long));
+					DtOrdenada = Dv.ToTable();
+					for (int i = 0; i < DtOrdenada.Rows.Count; i++)
 					{
-						text = dataTable2.Rows[cantArtic]["Codigo"].ToString();
-						array = new long[5];
-						long.TryParse(dataTable2.Rows[cantArtic]["Total"].ToString(), out array[2]);
-						long.TryParse(dataTable2.Rows[cantArtic]["Totalc"].ToString(), out array[3]);
-						DataRow[] array2;
+						Texto = DtOrdenada.Rows[i]["Codigo"].ToString();
+						Valores = new long[5];
+						long.TryParse(DtOrdenada.Rows[i]["Total"].ToString(), out Valores[2]);
+						long.TryParse(DtOrdenada.Rows[i]["Totalc"].ToString(), out Valores[3]);
+						DataRow[] Filas;
 						// Rank positions 0..CantArtic-1 keep their own row, so the first CantArtic
 						// products are listed. Every later product is folded into a single "Otros"
 						// row.
-						if (cantArtic < CantArtic)
+						if (i < CantArtic)
 						{
-							array2 = dataTable.Select("Producto='" + dataTable2.Rows[cantArtic]["Codigo"].ToString() + "'");
+							Filas = DtRanking.Select("Producto='" + DtOrdenada.Rows[i]["Codigo"].ToString() + "'");
 						}
 						else
 						{
-							array2 = dataTable.Select("Producto='Otros'");
-							text = "Otros";
+							Filas = DtRanking.Select("Producto='Otros'");
+							Texto = "Otros";
 						}
-						if (array2.Length > 0)
+						if (Filas.Length > 0)
 						{
-							array[0] = 0L;
-							array[1] = 0L;
-							long.TryParse(array2[0]["Venta"].ToString(), out array[0]);
-							long.TryParse(array2[0]["Cantidad"].ToString(), out array[1]);
-							array2[0]["Venta"] = array[0] + array[2];
-							array2[0]["Cantidad"] = array[1] + array[3];
+							Valores[0] = 0L;
+							Valores[1] = 0L;
+							long.TryParse(Filas[0]["Venta"].ToString(), out Valores[0]);
+							long.TryParse(Filas[0]["Cantidad"].ToString(), out Valores[1]);
+							Filas[0]["Venta"] = Valores[0] + Valores[2];
+							Filas[0]["Cantidad"] = Valores[1] + Valores[3];
 						}
 						else
 						{
-							DataRow dataRow = dataTable.NewRow();
-							dataRow["Producto"] = text;
-							dataRow["Venta"] = array[2];
-							dataRow["Cantidad"] = array[3];
-							dataTable.Rows.Add(dataRow);
+							DataRow Dr = DtRanking.NewRow();
+							Dr["Producto"] = Texto;
+							Dr["Venta"] = Valores[2];
+							Dr["Cantidad"] = Valores[3];
+							DtRanking.Rows.Add(Dr);
 						}
-						cantArtic++;
 					}
-					cantArtic = 0;
-					while (cantArtic < dataTable.Rows.Count)
+					for (int i = 0; i < DtRanking.Rows.Count; i++)
 					{
-						DataRow[] array3 = Ds.Tables["Productos"].Select("PRODUCTO='" + dataTable.Rows[cantArtic]["Producto"].ToString() + "'");
-						if (array3.Length > 0)
+						DataRow[] FilasProd = Ds.Tables["Productos"].Select("PRODUCTO='" + DtRanking.Rows[i]["Producto"].ToString() + "'");
+						if (FilasProd.Length > 0)
 						{
-							dataTable.Rows[cantArtic]["Descripción"] = array3[0]["DESCRIPCION"].ToString();
+							DtRanking.Rows[i]["Descripción"] = FilasProd[0]["DESCRIPCION"].ToString();
 						}
-						cantArtic++;
 					}
-					dataTable.TableName = "RankingPorVenta";
-					dataSet.Tables.Add(dataTable);
+					DtRanking.TableName = "RankingPorVenta";
+					DsRanking.Tables.Add(DtRanking);
 				}
-				else if (cual == "2")
+				else if (Cual == "2")
 				{
-					dataView = new DataView(Ds.Tables["VentasPorMes"]);
-					dataView.Sort = "Totalc desc";
-					dataTable = new DataTable();
-					dataTable.Columns.Add("Producto", typeof(string));
-					dataTable.Columns.Add("Descripción", typeof(string));
-					dataTable.Columns.Add("Venta", typeof(long));
-					dataTable.Columns.Add("Cantidad", typeof(long));
-					dataTable2 = dataView.ToTable();
-					cantArtic = 0;
-					while (cantArtic < dataTable2.Rows.Count)
+					Dv = new DataView(Ds.Tables["VentasPorMes"]);
+					Dv.Sort = "Totalc desc";
+					DtRanking = new DataTable();
+					DtRanking.Columns.Add("Producto", typeof(string));
+					DtRanking.Columns.Add("Descripción", typeof(string));
+					DtRanking.Columns.Add("Venta", typeof(long));
+					DtRanking.Columns.Add("Cantidad", typeof(long));
+					DtOrdenada = Dv.ToTable();
+					for (int i = 0; i < DtOrdenada.Rows.Count; i++)
 					{
-						text = dataTable2.Rows[cantArtic]["Codigo"].ToString();
-						array = new long[5];
-						long.TryParse(dataTable2.Rows[cantArtic]["Total"].ToString(), out array[2]);
-						long.TryParse(dataTable2.Rows[cantArtic]["Totalc"].ToString(), out array[3]);
-						DataRow[] array4;
-						if (cantArtic < CantArtic)
+						Texto = DtOrdenada.Rows[i]["Codigo"].ToString();
+						Valores = new long[5];
+						long.TryParse(DtOrdenada.Rows[i]["Total"].ToString(), out Valores[2]);
+						long.TryParse(DtOrdenada.Rows[i]["Totalc"].ToString(), out Valores[3]);
+						DataRow[] Filas;
+						if (i < CantArtic)
 						{
-							array4 = dataTable.Select("Producto='" + dataTable2.Rows[cantArtic]["Codigo"].ToString() + "'");
+							Filas = DtRanking.Select("Producto='" + DtOrdenada.Rows[i]["Codigo"].ToString() + "'");
 						}
 						else
 						{
-							array4 = dataTable.Select("Producto='Otros'");
-							text = "Otros";
+							Filas = DtRanking.Select("Producto='Otros'");
+							Texto = "Otros";
 						}
-						if (array4.Length > 0)
+						if (Filas.Length > 0)
 						{
-							array[0] = 0L;
-							array[1] = 0L;
-							long.TryParse(array4[0]["Venta"].ToString(), out array[0]);
-							long.TryParse(array4[0]["Cantidad"].ToString(), out array[1]);
-							array4[0]["Venta"] = array[0] + array[2];
-							array4[0]["Cantidad"] = array[1] + array[3];
+							Valores[0] = 0L;
+							Valores[1] = 0L;
+							long.TryParse(Filas[0]["Venta"].ToString(), out Valores[0]);
+							long.TryParse(Filas[0]["Cantidad"].ToString(), out Valores[1]);
+							Filas[0]["Venta"] = Valores[0] + Valores[2];
+							Filas[0]["Cantidad"] = Valores[1] + Valores[3];
 						}
 						else
 						{
-							DataRow dataRow2 = dataTable.NewRow();
-							dataRow2["Producto"] = text;
-							dataRow2["Venta"] = array[2];
-							dataRow2["Cantidad"] = array[3];
-							dataTable.Rows.Add(dataRow2);
+							DataRow Dr = DtRanking.NewRow();
+							Dr["Producto"] = Texto;
+							Dr["Venta"] = Valores[2];
+							Dr["Cantidad"] = Valores[3];
+							DtRanking.Rows.Add(Dr);
 						}
-						cantArtic++;
 					}
-					cantArtic = 0;
-					while (cantArtic < dataTable.Rows.Count)
+					for (int i = 0; i < DtRanking.Rows.Count; i++)
 					{
-						DataRow[] array5 = Ds.Tables["Productos"].Select("PRODUCTO='" + dataTable.Rows[cantArtic]["Producto"].ToString() + "'");
-						if (array5.Length > 0)
+						DataRow[] FilasProd = Ds.Tables["Productos"].Select("PRODUCTO='" + DtRanking.Rows[i]["Producto"].ToString() + "'");
+						if (FilasProd.Length > 0)
 						{
-							dataTable.Rows[cantArtic]["Descripción"] = array5[0]["DESCRIPCION"].ToString();
+							DtRanking.Rows[i]["Descripción"] = FilasProd[0]["DESCRIPCION"].ToString();
 						}
-						cantArtic++;
 					}
-					dataTable.TableName = "RankingPorVenta";
-					dataSet.Tables.Add(dataTable);
+					DtRanking.TableName = "RankingPorVenta";
+					DsRanking.Tables.Add(DtRanking);
 				}
-				else if (cual == "3")
+				else if (Cual == "3")
 				{
-					DataTable dataTable3 = Ds.Tables["VentasPorMes"].Copy();
-					dataTable3.Columns.Add("Precio", typeof(long));
-					long[] array6 = new long[4];
-					dataTable = new DataTable();
-					dataTable.Columns.Add("Producto", typeof(string));
-					dataTable.Columns.Add("Descripción", typeof(string));
-					dataTable.Columns.Add("Venta", typeof(long));
-					dataTable.Columns.Add("Cantidad", typeof(long));
-					cantArtic = 0;
-					while (cantArtic < dataTable3.Rows.Count)
+					DataTable DtConPrecio = Ds.Tables["VentasPorMes"].Copy();
+					DtConPrecio.Columns.Add("Precio", typeof(long));
+					long[] ParaPrecio = new long[4];
+					DtRanking = new DataTable();
+					DtRanking.Columns.Add("Producto", typeof(string));
+					DtRanking.Columns.Add("Descripción", typeof(string));
+					DtRanking.Columns.Add("Venta", typeof(long));
+					DtRanking.Columns.Add("Cantidad", typeof(long));
+					for (int i = 0; i < DtConPrecio.Rows.Count; i++)
 					{
-						long.TryParse(dataTable3.Rows[cantArtic]["Total"].ToString(), out array6[0]);
-						long.TryParse(dataTable3.Rows[cantArtic]["Totalc"].ToString(), out array6[1]);
+						long.TryParse(DtConPrecio.Rows[i]["Total"].ToString(), out ParaPrecio[0]);
+						long.TryParse(DtConPrecio.Rows[i]["Totalc"].ToString(), out ParaPrecio[1]);
 						// Unit price is integer division of amount by quantity. Example: 1000 / 3
 						// gives 333. A product whose quantity total is 0 gets price 0.
-						long.TryParse((array6[1] == 0L ? 0L : array6[0] / array6[1]).ToString(), out array6[2]);
-						dataTable3.Rows[cantArtic]["Precio"] = array6[2];
-						cantArtic++;
+						long.TryParse((ParaPrecio[1] == 0L ? 0L : ParaPrecio[0] / ParaPrecio[1]).ToString(), out ParaPrecio[2]);
+						DtConPrecio.Rows[i]["Precio"] = ParaPrecio[2];
 					}
-					DataView dataView2 = new DataView(dataTable3);
-					dataView2.Sort = "Precio desc";
-					dataTable2 = dataView2.ToTable();
-					cantArtic = 0;
-					while (cantArtic < dataTable2.Rows.Count)
+					DataView DvPrecio = new DataView(DtConPrecio);
+					DvPrecio.Sort = "Precio desc";
+					DtOrdenada = DvPrecio.ToTable();
+					for (int i = 0; i < DtOrdenada.Rows.Count; i++)
 					{
-						text = dataTable2.Rows[cantArtic]["Codigo"].ToString();
-						array = new long[5];
-						long.TryParse(dataTable2.Rows[cantArtic]["Precio"].ToString(), out array[2]);
-						long.TryParse(dataTable2.Rows[cantArtic]["Totalc"].ToString(), out array[3]);
-						DataRow[] array7;
-						if (cantArtic < CantArtic)
+						Texto = DtOrdenada.Rows[i]["Codigo"].ToString();
+						Valores = new long[5];
+						long.TryParse(DtOrdenada.Rows[i]["Precio"].ToString(), out Valores[2]);
+						long.TryParse(DtOrdenada.Rows[i]["Totalc"].ToString(), out Valores[3]);
+						DataRow[] Filas;
+						if (i < CantArtic)
 						{
-							array7 = dataTable.Select("Producto='" + dataTable2.Rows[cantArtic]["Codigo"].ToString() + "'");
+							Filas = DtRanking.Select("Producto='" + DtOrdenada.Rows[i]["Codigo"].ToString() + "'");
 						}
 						else
 						{
-							array7 = dataTable.Select("Producto='Otros'");
-							text = "Otros";
+							Filas = DtRanking.Select("Producto='Otros'");
+							Texto = "Otros";
 						}
-						if (array7.Length > 0)
+						if (Filas.Length > 0)
 						{
-							array[0] = 0L;
-							array[1] = 0L;
-							long.TryParse(array7[0]["Venta"].ToString(), out array[0]);
-							long.TryParse(array7[0]["Cantidad"].ToString(), out array[1]);
+							Valores[0] = 0L;
+							Valores[1] = 0L;
+							long.TryParse(Filas[0]["Venta"].ToString(), out Valores[0]);
+							long.TryParse(Filas[0]["Cantidad"].ToString(), out Valores[1]);
 							// For price ranking, Venta keeps the latest price instead of a sum, so
 							// the "Otros" row ends up with the lowest price seen while Cantidad
 							// still adds up.
-							array7[0]["Venta"] = array[2];
-							array7[0]["Cantidad"] = array[1] + array[3];
+							Filas[0]["Venta"] = Valores[2];
+							Filas[0]["Cantidad"] = Valores[1] + Valores[3];
 						}
 						else
 						{
-							DataRow dataRow3 = dataTable.NewRow();
-							dataRow3["Producto"] = text;
-							dataRow3["Venta"] = array[2];
-							dataRow3["Cantidad"] = array[3];
-							dataTable.Rows.Add(dataRow3);
+							DataRow Dr = DtRanking.NewRow();
+							Dr["Producto"] = Texto;
+							Dr["Venta"] = Valores[2];
+							Dr["Cantidad"] = Valores[3];
+							DtRanking.Rows.Add(Dr);
 						}
-						cantArtic++;
 					}
-					cantArtic = 0;
-					while (cantArtic < dataTable.Rows.Count)
+					for (int i = 0; i < DtRanking.Rows.Count; i++)
 					{
-						DataRow[] array8 = Ds.Tables["Productos"].Select("PRODUCTO='" + dataTable.Rows[cantArtic]["Producto"].ToString() + "'");
-						if (array8.Length > 0)
+						DataRow[] FilasProd = Ds.Tables["Productos"].Select("PRODUCTO='" + DtRanking.Rows[i]["Producto"].ToString() + "'");
+						if (FilasProd.Length > 0)
 						{
-							dataTable.Rows[cantArtic]["Descripción"] = array8[0]["DESCRIPCION"].ToString();
+							DtRanking.Rows[i]["Descripción"] = FilasProd[0]["DESCRIPCION"].ToString();
 						}
-						cantArtic++;
 					}
-					dataTable.TableName = "RankingPorVenta";
-					dataSet.Tables.Add(dataTable);
+					DtRanking.TableName = "RankingPorVenta";
+					DsRanking.Tables.Add(DtRanking);
 				}
-				else if (cual == "4")
+				else if (Cual == "4")
 				{
-					DataTable dataTable4 = Ds.Tables["Productos"].Copy();
-					dataTable = new DataTable();
-					dataTable.Columns.Add("Producto", typeof(string));
-					dataTable.Columns.Add("Descripción", typeof(string));
-					dataTable.Columns.Add("Venta", typeof(long));
-					dataTable.Columns.Add("Cantidad", typeof(long));
-					double num = 0.0;
-					bool flag = true;
-					cantArtic = 0;
-					while (cantArtic < dataTable4.Rows.Count)
+					DataTable DtProductos = Ds.Tables["Productos"].Copy();
+					DtRanking = new DataTable();
+					DtRanking.Columns.Add("Producto", typeof(string));
+					DtRanking.Columns.Add("Descripción", typeof(string));
+					DtRanking.Columns.Add("Venta", typeof(long));
+					DtRanking.Columns.Add("Cantidad", typeof(long));
+					double Costo = 0.0;
+					bool Incluir = true;
+					for (int i = 0; i < DtProductos.Rows.Count; i++)
 					{
-						flag = true;
+						Incluir = true;
 						// With SoloConStock, products whose STOCK is missing, non-numeric or below
 						// 1 are left out.
 						if (SoloConStock)
 						{
-							array[0] = 0L;
-							long.TryParse(dataTable4.Rows[cantArtic]["STOCK"].ToString(), out array[0]);
-							if (array[0] < 1L)
+							Valores[0] = 0L;
+							long.TryParse(DtProductos.Rows[i]["STOCK"].ToString(), out Valores[0]);
+							if (Valores[0] < 1L)
 							{
-								flag = false;
+								Incluir = false;
 							}
 						}
-						if (flag)
+						if (Incluir)
 						{
 							// Only products with no row in VentasPorMes are listed; Venta holds
 							// the rounded average cost rather than a sale amount.
-							DataRow[] array9 = Ds.Tables["VentasPorMes"].Select("Codigo='" + dataTable4.Rows[cantArtic]["PRODUCTO"].ToString() + "'");
-							if (array9.Length == 0)
+							DataRow[] FilasVenta = Ds.Tables["VentasPorMes"].Select("Codigo='" + DtProductos.Rows[i]["PRODUCTO"].ToString() + "'");
+							if (FilasVenta.Length == 0)
 							{
-								array[0] = 0L;
-								text = dataTable4.Rows[cantArtic]["COSTO PROMEDIO"].ToString().Replace(",", ".");
+								Valores[0] = 0L;
+								Texto = DtProductos.Rows[i]["COSTO PROMEDIO"].ToString().Replace(",", ".");
 								// Parsing uses the original text with the current culture, so the
-								// comma-to-dot version in text is not what gets read.
-								double.TryParse(dataTable4.Rows[cantArtic]["COSTO PROMEDIO"].ToString(), out num);
-								array[0] = Convert.ToInt64(num);
-								DataRow dataRow4 = dataTable.NewRow();
-								dataRow4["Producto"] = dataTable4.Rows[cantArtic]["PRODUCTO"].ToString();
-								dataRow4["Venta"] = array[0];
-								dataRow4["Cantidad"] = dataTable4.Rows[cantArtic]["STOCK"].ToString();
-								dataTable.Rows.Add(dataRow4);
+								// comma-to-dot version in Texto is not what gets read.
+								double.TryParse(DtProductos.Rows[i]["COSTO PROMEDIO"].ToString(), out Costo);
+								Valores[0] = Convert.ToInt64(Costo);
+								DataRow Dr = DtRanking.NewRow();
+								Dr["Producto"] = DtProductos.Rows[i]["PRODUCTO"].ToString();
+								Dr["Venta"] = Valores[0];
+								Dr["Cantidad"] = DtProductos.Rows[i]["STOCK"].ToString();
+								DtRanking.Rows.Add(Dr);
 							}
 						}
-						cantArtic++;
 					}
-					cantArtic = 0;
-					while (cantArtic < dataTable.Rows.Count)
+					for (int i = 0; i < DtRanking.Rows.Count; i++)
 					{
-						DataRow[] array10 = Ds.Tables["Productos"].Select("PRODUCTO='" + dataTable.Rows[cantArtic]["Producto"].ToString() + "'");
-						if (array10.Length > 0)
+						DataRow[] FilasProd = Ds.Tables["Productos"].Select("PRODUCTO='" + DtRanking.Rows[i]["Producto"].ToString() + "'");
+						if (FilasProd.Length > 0)
 						{
-							dataTable.Rows[cantArtic]["Descripción"] = array10[0]["DESCRIPCION"].ToString();
+							DtRanking.Rows[i]["Descripción"] = FilasProd[0]["DESCRIPCION"].ToString();
 						}
-						cantArtic++;
 					}
-					dataTable.TableName = "RankingPorVenta";
-					dataSet.Tables.Add(dataTable);
+					DtRanking.TableName = "RankingPorVenta";
+					DsRanking.Tables.Add(DtRanking);
 				}
-				return dataSet;
+				return DsRanking;
 			}
 		}
 
@@ -452,40 +424,37 @@ namespace Indices_Selbero
 		/// </summary>
 		public DataTable EstadistVtex(string Cual, string ArchVtex, string Hoja)
 		{
-			ClassBaseDatos classBaseDatos = new ClassBaseDatos();
-			Subruti subruti = new Subruti();
-			StringBuilder stringBuilder = new StringBuilder();
-			OleDbConnection connection = new OleDbConnection(subruti.ConexionExcel(ArchVtex));
+			Subruti Sb = new Subruti();
+			StringBuilder Sql = new StringBuilder();
+			OleDbConnection Conexion = new OleDbConnection(Sb.ConexionExcel(ArchVtex));
 			// [SKU Name] in brackets is the column whose names are looked up below.
-			string selectCommandText = "select distinct ID_SKU,[SKU Name] FROM [" + Hoja + "]";
-			OleDbDataAdapter oleDbDataAdapter = new OleDbDataAdapter(selectCommandText, connection);
-			DataTable dataTable = new DataTable();
-			DataTable dataTable2 = new DataTable();
-			oleDbDataAdapter.Fill(dataTable2);
-			string cual = Cual;
-			if (cual == "1")
+			OleDbDataAdapter Da = new OleDbDataAdapter("select distinct ID_SKU,[SKU Name] FROM [" + Hoja + "]", Conexion);
+			DataTable Dt = new DataTable();
+			DataTable DtNombres = new DataTable();
+			Da.Fill(DtNombres);
+			if (Cual == "1")
 			{
-				stringBuilder.Append("SELECT ID_SKU,sum(Quantity_SKU),sum([SKU Total Price]) FROM [" + Hoja + "] group by ID_SKU");
+				Sql.Append("SELECT ID_SKU,sum(Quantity_SKU),sum([SKU Total Price]) FROM [" + Hoja + "] group by ID_SKU");
 			}
-			oleDbDataAdapter.SelectCommand.CommandText = stringBuilder.ToString();
-			dataTable.Locale = new CultureInfo("es-CL");
-			oleDbDataAdapter.Fill(dataTable);
-			dataTable.Columns.Add("Nombre", typeof(string));
+			Da.SelectCommand.CommandText = Sql.ToString();
+			Dt.Locale = new CultureInfo("es-CL");
+			Da.Fill(Dt);
+			Dt.Columns.Add("Nombre", typeof(string));
 			checked
 			{
-				for (int num = 0; num < dataTable.Rows.Count; num++)
+				for (int i = 0; i < Dt.Rows.Count; i++)
 				{
 					// Blank SKUs are skipped because the unquoted filter below needs a value.
-					if (dataTable.Rows[num]["ID_SKU"].ToString().Trim().Length > 0)
+					if (Dt.Rows[i]["ID_SKU"].ToString().Trim().Length > 0)
 					{
-						DataRow[] array = dataTable2.Select("ID_SKU=" + dataTable.Rows[num]["ID_SKU"].ToString());
-						if (array.Length > 0)
+						DataRow[] Filas = DtNombres.Select("ID_SKU=" + Dt.Rows[i]["ID_SKU"].ToString());
+						if (Filas.Length > 0)
 						{
-							dataTable.Rows[num]["Nombre"] = array[0]["SKU Name"].ToString();
+							Dt.Rows[i]["Nombre"] = Filas[0]["SKU Name"].ToString();
 						}
 					}
 				}
-				return dataTable;
+				return Dt;
 			}
 		}
 
@@ -495,55 +464,52 @@ namespace Indices_Selbero
 		/// </summary>
 		public DataTable EstadProd(string Codigo, string ArchVtex, string Hoja)
 		{
-			Subruti subruti = new Subruti();
-			StringBuilder stringBuilder = new StringBuilder();
-			OleDbConnection connection = new OleDbConnection(subruti.ConexionExcel(ArchVtex));
-			string selectCommandText = "select * FROM [" + Hoja + "] where ID_SKU=?";
-			OleDbDataAdapter oleDbDataAdapter = new OleDbDataAdapter(selectCommandText, connection);
-			long codigoSku = 0L;
-			long.TryParse(Codigo, out codigoSku);
+			Subruti Sb = new Subruti();
+			OleDbConnection Conexion = new OleDbConnection(Sb.ConexionExcel(ArchVtex));
+			OleDbDataAdapter Da = new OleDbDataAdapter("select * FROM [" + Hoja + "] where ID_SKU=?", Conexion);
+			long CodigoSku = 0L;
+			long.TryParse(Codigo, out CodigoSku);
 			// A Codigo that is not a number is queried as SKU 0.
-			oleDbDataAdapter.SelectCommand.Parameters.AddWithValue("?", codigoSku);
-			DataTable dataTable = new DataTable();
-			oleDbDataAdapter.Fill(dataTable);
-			dataTable.Columns.Add("Fecha", typeof(DateTime));
+			Da.SelectCommand.Parameters.AddWithValue("?", CodigoSku);
+			DataTable Dt = new DataTable();
+			Da.Fill(Dt);
+			Dt.Columns.Add("Fecha", typeof(DateTime));
 			checked
 			{
-				long[] array = new long[3];
-				DataTable dataTable2 = new DataTable();
-				dataTable2.Columns.Add("MesAño", typeof(int));
-				dataTable2.Columns.Add("Cant", typeof(long));
-				dataTable2.Columns.Add("Monto", typeof(long));
-				DateTime t = new DateTime(1900, 1, 1);
-				for (int i = 0; i < dataTable.Rows.Count; i++)
+				long[] Valores;
+				DataTable DtMeses = new DataTable();
+				DtMeses.Columns.Add("MesAño", typeof(int));
+				DtMeses.Columns.Add("Cant", typeof(long));
+				DtMeses.Columns.Add("Monto", typeof(long));
+				DateTime Fecha;
+				for (int i = 0; i < Dt.Rows.Count; i++)
 				{
-					t = new DateTime(1900, 1, 1);
 					// Rows with an unreadable Creation Date are grouped under 190001.
-					if (!DateTime.TryParse(dataTable.Rows[i]["Creation Date"].ToString(), out t))
+					if (!DateTime.TryParse(Dt.Rows[i]["Creation Date"].ToString(), out Fecha))
 					{
-						t = new DateTime(1900, 1, 1);
+						Fecha = new DateTime(1900, 1, 1);
 					}
-					array = new long[4];
-					long.TryParse(dataTable.Rows[i]["Quantity_SKU"].ToString(), out array[0]);
-					long.TryParse(dataTable.Rows[i]["SKU Total Price"].ToString(), out array[1]);
-					DataRow[] array2 = dataTable2.Select("MesAño=" + t.Year.ToString() + subruti.mesp(t.Month));
-					if (array2.Length == 0)
+					Valores = new long[4];
+					long.TryParse(Dt.Rows[i]["Quantity_SKU"].ToString(), out Valores[0]);
+					long.TryParse(Dt.Rows[i]["SKU Total Price"].ToString(), out Valores[1]);
+					DataRow[] Filas = DtMeses.Select("MesAño=" + Fecha.Year.ToString() + Sb.mesp(Fecha.Month));
+					if (Filas.Length == 0)
 					{
-						DataRow dataRow = dataTable2.NewRow();
-						dataRow["MesAño"] = Convert.ToInt32(t.Year.ToString() + subruti.mesp(t.Month));
-						dataRow["Cant"] = array[0];
-						dataRow["Monto"] = array[1];
-						dataTable2.Rows.Add(dataRow);
+						DataRow Dr = DtMeses.NewRow();
+						Dr["MesAño"] = Convert.ToInt32(Fecha.Year.ToString() + Sb.mesp(Fecha.Month));
+						Dr["Cant"] = Valores[0];
+						Dr["Monto"] = Valores[1];
+						DtMeses.Rows.Add(Dr);
 					}
 					else
 					{
-						long.TryParse(array2[0]["Cant"].ToString(), out array[2]);
-						long.TryParse(array2[0]["Monto"].ToString(), out array[3]);
-						array2[0]["Cant"] = array[0] + array[2];
-						array2[0]["Monto"] = array[1] + array[3];
+						long.TryParse(Filas[0]["Cant"].ToString(), out Valores[2]);
+						long.TryParse(Filas[0]["Monto"].ToString(), out Valores[3]);
+						Filas[0]["Cant"] = Valores[0] + Valores[2];
+						Filas[0]["Monto"] = Valores[1] + Valores[3];
 					}
 				}
-				return dataTable2;
+				return DtMeses;
 			}
 		}
 
@@ -551,122 +517,117 @@ namespace Indices_Selbero
 		{
 			checked
 			{
-				Subruti subruti = new Subruti();
-				StringBuilder stringBuilder = new StringBuilder();
-				DataTable dataTable = new DataTable();
-				dataTable.Columns.Add("Nro", typeof(long));
-				dataTable.Columns.Add("TipoDoc", typeof(int));
-				dataTable.Columns.Add("Folio", typeof(long));
-				dataTable.Columns.Add("Fecha", typeof(DateTime));
-				dataTable.Columns.Add("Total", typeof(long));
-				dataTable.Columns.Add("Neto", typeof(long));
-				dataTable.Columns.Add("IVA", typeof(long));
-				dataTable.Columns.Add("Rut", typeof(int));
-				dataTable.Columns.Add("Rs", typeof(string));
-				dataTable.Columns.Add("Venc", typeof(DateTime));
-				dataTable.Columns.Add("Exento", typeof(long));
-				dataTable.Columns.Add("Cc", typeof(int));
-				DataRow dataRow = null;
-				string text = "";
-				using (StreamReader streamReader = new StreamReader(Archivo))
+				DataTable Dt = new DataTable();
+				Dt.Columns.Add("Nro", typeof(long));
+				Dt.Columns.Add("TipoDoc", typeof(int));
+				Dt.Columns.Add("Folio", typeof(long));
+				Dt.Columns.Add("Fecha", typeof(DateTime));
+				Dt.Columns.Add("Total", typeof(long));
+				Dt.Columns.Add("Neto", typeof(long));
+				Dt.Columns.Add("IVA", typeof(long));
+				Dt.Columns.Add("Rut", typeof(int));
+				Dt.Columns.Add("Rs", typeof(string));
+				Dt.Columns.Add("Venc", typeof(DateTime));
+				Dt.Columns.Add("Exento", typeof(long));
+				Dt.Columns.Add("Cc", typeof(int));
+				string Rut = "";
+				using (StreamReader Lector = new StreamReader(Archivo))
 				{
-					string s = "";
-					int[] array = new int[7];
-					long[] array2 = new long[4];
-					DateTime[] array3 = new DateTime[]
+					string Linea = "";
+					int[] Numeros = new int[7];
+					DateTime[] Fechas = new DateTime[]
 					{
 						new DateTime(1900, 1, 1),
 						new DateTime(1900, 1, 1)
 					};
-					while (!streamReader.EndOfStream)
+					while (!Lector.EndOfStream)
 					{
 						// Nro is the 1-based physical line number in the file, counted before
 						// filtering, so skipped lines leave gaps in Nro.
-						array[4]++;
-						s = streamReader.ReadLine();
-						array3[0] = new DateTime(1900, 1, 1);
-						array3[1] = new DateTime(1900, 1, 1);
+						Numeros[4]++;
+						Linea = Lector.ReadLine();
+						Fechas[0] = new DateTime(1900, 1, 1);
+						Fechas[1] = new DateTime(1900, 1, 1);
 						// Only lines whose column 116 / column 122 pair is one of these six
 						// combinations become rows; every other line is skipped but still counted in
 						// Nro.
-						if ((R(s, 116, 116) == "1" && R(s, 122, 122) == "1") || (R(s, 116, 116) == "2" && R(s, 122, 122) == "2") || (R(s, 116, 116) == "A" && R(s, 122, 122) == "1") || (R(s, 116, 116) == "B" && R(s, 122, 122) == "1") || (R(s, 116, 116) == "N" && R(s, 122, 122) == "2") || (R(s, 116, 116) == "4" && R(s, 122, 122) == "1"))
+						if ((R(Linea, 116, 116) == "1" && R(Linea, 122, 122) == "1") || (R(Linea, 116, 116) == "2" && R(Linea, 122, 122) == "2") || (R(Linea, 116, 116) == "A" && R(Linea, 122, 122) == "1") || (R(Linea, 116, 116) == "B" && R(Linea, 122, 122) == "1") || (R(Linea, 116, 116) == "N" && R(Linea, 122, 122) == "2") || (R(Linea, 116, 116) == "4" && R(Linea, 122, 122) == "1"))
 						{
-							array[0] = 0;
-							array[1] = 0;
-							array[2] = 0;
-							array[3] = 0;
-							int.TryParse(R(s, 33, 34), out array[1]);
-							int.TryParse(R(s, 30, 31), out array[0]);
-							int.TryParse(R(s, 36, 39), out array[2]);
+							Numeros[0] = 0;
+							Numeros[1] = 0;
+							Numeros[2] = 0;
+							Numeros[3] = 0;
+							int.TryParse(R(Linea, 33, 34), out Numeros[1]);
+							int.TryParse(R(Linea, 30, 31), out Numeros[0]);
+							int.TryParse(R(Linea, 36, 39), out Numeros[2]);
 							// The issue date is built as year/month/day from columns 36-39, 33-34 and
 							// 30-31 and parsed with the current culture; a line whose date does not
 							// parse produces no row.
-							if (DateTime.TryParse(array[2].ToString() + "/" + array[1].ToString() + "/" + array[0].ToString(), out array3[0]))
+							if (DateTime.TryParse(Numeros[2].ToString() + "/" + Numeros[1].ToString() + "/" + Numeros[0].ToString(), out Fechas[0]))
 							{
-								dataRow = dataTable.NewRow();
-								dataRow["Nro"] = array[4];
+								DataRow Dr = Dt.NewRow();
+								Dr["Nro"] = Numeros[4];
 								// Branches are tested in order, so a "1" in column 116 always lands in
 								// the first branch and the "1" test in the second branch never matches
 								// on its own.
-								if (R(s, 116, 116) == "1" || R(s, 116, 116) == "A")
+								if (R(Linea, 116, 116) == "1" || R(Linea, 116, 116) == "A")
 								{
-									dataRow["TipoDoc"] = 33;
+									Dr["TipoDoc"] = 33;
 								}
-								else if (R(s, 116, 116) == "1" || R(s, 116, 116) == "B")
+								else if (R(Linea, 116, 116) == "1" || R(Linea, 116, 116) == "B")
 								{
-									dataRow["TipoDoc"] = 39;
+									Dr["TipoDoc"] = 39;
 								}
-								else if (R(s, 116, 116) == "4" && R(s, 122, 122) == "1")
+								else if (R(Linea, 116, 116) == "4" && R(Linea, 122, 122) == "1")
 								{
-									dataRow["TipoDoc"] = 56;
+									Dr["TipoDoc"] = 56;
 								}
 								else
 								{
-									dataRow["TipoDoc"] = 61;
+									Dr["TipoDoc"] = 61;
 								}
-								dataRow["Folio"] = R(s, 1, 9).Trim();
-								array[0] = 0;
-								array[1] = 0;
-								array[2] = 0;
-								int.TryParse(R(s, 44, 45), out array[1]);
-								int.TryParse(R(s, 41, 42), out array[0]);
-								int.TryParse(R(s, 47, 50), out array[2]);
+								Dr["Folio"] = R(Linea, 1, 9).Trim();
+								Numeros[0] = 0;
+								Numeros[1] = 0;
+								Numeros[2] = 0;
+								int.TryParse(R(Linea, 44, 45), out Numeros[1]);
+								int.TryParse(R(Linea, 41, 42), out Numeros[0]);
+								int.TryParse(R(Linea, 47, 50), out Numeros[2]);
 								// Fecha is the issue date; Venc falls back to it, and the second date
 								// from columns 41-50 replaces it only when its day, month and year are
 								// not all zero and it parses.
-								array3[1] = array3[0];
-								if (array[0] + array[1] + array[2] > 0 && !DateTime.TryParse(array[2].ToString() + "/" + array[1].ToString() + "/" + array[0].ToString(), out array3[1]))
+								Fechas[1] = Fechas[0];
+								if (Numeros[0] + Numeros[1] + Numeros[2] > 0 && !DateTime.TryParse(Numeros[2].ToString() + "/" + Numeros[1].ToString() + "/" + Numeros[0].ToString(), out Fechas[1]))
 								{
-									array3[1] = array3[0];
+									Fechas[1] = Fechas[0];
 								}
-								dataRow["Fecha"] = array3[0];
+								Dr["Fecha"] = Fechas[0];
 								// The raw substrings are stored in long columns, so DataTable converts
 								// them on assignment and throws when a field holds text that is not a
 								// number.
-								dataRow["Total"] = R(s, 82, 92);
-								dataRow["Neto"] = R(s, 52, 62);
-								dataRow["IVA"] = R(s, 67, 77);
+								Dr["Total"] = R(Linea, 82, 92);
+								Dr["Neto"] = R(Linea, 52, 62);
+								Dr["IVA"] = R(Linea, 67, 77);
 								// Dots and dash are removed and the last character (the check digit)
 								// is dropped. Example: " 12.345.678-9" becomes "123456789", and Rut
 								// gets 12345678. An empty field makes Substring throw.
-								text = R(s, 11, 22).Replace(".", "").Replace("-", "").Trim();
-								dataRow["Rut"] = text.Substring(0, text.Length - 1);
-								dataRow["Rs"] = R(s, 174, 219).Trim();
-								dataRow["Venc"] = array3[1];
-								dataRow["Cc"] = 200;
-								text = R(s, 161, 166);
+								Rut = R(Linea, 11, 22).Replace(".", "").Replace("-", "").Trim();
+								Dr["Rut"] = Rut.Substring(0, Rut.Length - 1);
+								Dr["Rs"] = R(Linea, 174, 219).Trim();
+								Dr["Venc"] = Fechas[1];
+								Dr["Cc"] = 200;
 								// Cost centre is 200 unless columns 161-166 hold one of these two
 								// codes, which map to 601.
-								if (R(s, 161, 166) == "035100" || R(s, 161, 166) == "035000")
+								if (R(Linea, 161, 166) == "035100" || R(Linea, 161, 166) == "035000")
 								{
-									dataRow["Cc"] = 601;
+									Dr["Cc"] = 601;
 								}
-								dataTable.Rows.Add(dataRow);
+								Dt.Rows.Add(Dr);
 							}
 						}
 					}
 				}
-				return dataTable;
+				return Dt;
 			}
 		}
 
@@ -681,16 +642,16 @@ namespace Indices_Selbero
 			{
 				Desde--;
 				Hasta--;
-				string result = "";
+				string Texto = "";
 				if (Tex.Length > Desde)
 				{
 					if (Tex.Length - 1 < Hasta)
 					{
 						Hasta = Tex.Length - 1;
 					}
-					result = Tex.Substring(Desde, Hasta - Desde + 1);
+					Texto = Tex.Substring(Desde, Hasta - Desde + 1);
 				}
-				return result;
+				return Texto;
 			}
 		}
 	}
