@@ -519,7 +519,6 @@ namespace Indices_Selbero
             DtRescate.Columns.Add("Cc", typeof(string));
             string[] Nro = { "N°" };
             string[] Emision = { "Fecha" };
-            string[] Vencimiento = { "Fecha" };
             string[] Rut = { "Rut" };
             string[] Rs = { "Nombre o Razón\u00A0Social" };
             string[] Brutos = { "Brutos" };
@@ -648,7 +647,6 @@ namespace Indices_Selbero
         {
             long[] Monto = { 0, 0, 0 };
             Subruti Sub = new Subruti();
-            string[,] Are = { { "" } };
             string TrtCadHoja = Dt1.Rows[i]["Rut"].ToString().Replace(".", "").Replace("-", "").Replace(" ", "").Replace(",", "");
             // The last character of the cleaned RUT is the check digit and is dropped. An empty
             // RUT makes Substring throw.
@@ -831,7 +829,6 @@ namespace Indices_Selbero
         /// </summary>
         private string DevuelveWere(bool Encab)
         {
-            Subruti Sub = new Subruti();
             string Extraer = "";
             if (Encab)
             {
@@ -857,7 +854,6 @@ namespace Indices_Selbero
         public bool Elimina()
         {
             bool Ok = true;
-            Subruti Sub = new Subruti();
             InsUpd = TipoGrabacion.DELETE.ToString();
             Were = Werep(true);
             ClassBaseDatos BaseDato = new ClassBaseDatos();
@@ -1190,7 +1186,6 @@ namespace Indices_Selbero
             ClassBaseDatos BaseDato = new ClassBaseDatos();
            
             Were = "";
-            StringBuilder Match = new StringBuilder();
             // The match uses the client from ClassParametros together with provider, SII type,
             // document type, affect flag and number, the same keys Werep builds.
             Ok = BaseDato.ExisteRegistro("SELECT COUNT(FacRutPro) FROM " + Tabla[0] + Werep(true));
@@ -1312,7 +1307,6 @@ namespace Indices_Selbero
         public bool GrabaBoleta()
         {
             bool Ok = true;
-            Subruti Sub = new Subruti();
             ClassBaseDatos BaseDato = new ClassBaseDatos();
             
             if (SiExisteDocumento())
@@ -1397,15 +1391,11 @@ namespace Indices_Selbero
         public bool TraspasoLibro()
         {
             bool Ok = true;
-            Subruti Sub = new Subruti();
-            string Libro = Sub.NombreLibro(Libros.Honorarios.ToString(), FacMes.ToString(), FacAno.ToString());
-            ClassDocSii Doc = new ClassDocSii();
             DataSet DsDbf = RecupArchivos(Libros.Honorarios.ToString(),FacMes.ToString(), FacAno.ToString(),true);
             string Enca = EncabDetalle.Encabezamiento.ToString();
             string Deta = EncabDetalle.Detalle.ToString();
             DataRow[] Filas;
             DataRow Fila;
-            DataTable Tabla = new DataTable();
             long[] Monto = { 0, 0, 0, 0, 0 };
 
             
@@ -1597,7 +1587,6 @@ namespace Indices_Selbero
         public bool GrabaModifGlosa()
         {
             bool Ok = true;
-            Subruti Sub = new Subruti();
             ClassBaseDatos BaseDato = new ClassBaseDatos();
             string[,] Sql = { { "FacGlosa", FacGlosa.ToString(), TipoCampo(FacGlosa.GetType().ToString()) } };
             Ok = BaseDato.Graba(BaseDato.SqlGraba(Tabla[0], Sql, TipoGrabacion.UPDATE.ToString(), Werep(true), false));
@@ -1626,7 +1615,6 @@ namespace Indices_Selbero
         public bool GrabaModifVencim()
         {
             bool Ok = true;
-            Subruti Sub = new Subruti();
             ClassBaseDatos BaseDato = new ClassBaseDatos();
             string[,] Sql = { { "FacFechaVen", FacFechaVen.ToString(), TipoCampo(FacFechaVen.GetType().ToString()) } };
             Ok = BaseDato.Graba(BaseDato.SqlGraba(Tabla[0], Sql, TipoGrabacion.UPDATE.ToString(), Werep(true), false));
@@ -1640,7 +1628,6 @@ namespace Indices_Selbero
         public bool GrabaModifDetalle(bool TodaFacProv)
         {
             bool Ok = true;
-            Subruti Sub = new Subruti();
             ClassBaseDatos BaseDato = new ClassBaseDatos();
             string WereW = Werep(false);
             if (TodaFacProv)

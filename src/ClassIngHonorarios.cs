@@ -527,7 +527,6 @@ namespace Indices_Selbero
             Salida.Columns.Add("Cc", typeof(string));
             string[] Nro = new string[] { "N°" };
             string[] Tipo = new string[] { "Fecha Boleta" };
-            string[] FemiSii = new string[] { "Fecha Boleta" };
             string[] Rut = new string[] { "Rut" };
             string[] Rs = new string[] { "Nombre o Razón\u00A0Social" };
             string[] Bruto = new string[] { "Brutos" };
@@ -642,7 +641,6 @@ namespace Indices_Selbero
         {
             long[] Datos = new long[3];
             Subruti Sub = new Subruti();
-            string[,] ConIva = new string[,] { { "" } };
 
             //transformamos rut a numeric
             string Rut = Dt1.Rows[i]["Rut"].ToString().Replace(".", "").Replace("-", "").Replace(" ", "").Replace(",", "");
@@ -812,7 +810,6 @@ namespace Indices_Selbero
         private string DevuelveWere(bool Encab)
 
         {
-            Subruti Sub= new Subruti();
             string Sen = "";
             if (Encab)
             {
@@ -1144,7 +1141,6 @@ namespace Indices_Selbero
             Existe = false;
             ClassBaseDatos Bd = new ClassBaseDatos();
             Were = "";
-            StringBuilder Sen = new StringBuilder();
             Si=Bd .ExisteRegistro("SELECT COUNT(FacRutPro) FROM "+Tabla[0]  + Werep(true));
 
             if (!Si)
@@ -1266,7 +1262,6 @@ namespace Indices_Selbero
         public bool GrabaBoleta()
         {
             bool Hay=true;
-            Subruti Sub = new Subruti();
             ClassBaseDatos Bd = new ClassBaseDatos();
 
             if (SiExisteDocumento())
@@ -1336,10 +1331,6 @@ namespace Indices_Selbero
         public bool TraspasoLibro()
         {
             bool Hay = true;
-            Subruti Sub = new Subruti();
-
-            string Libro = Sub.NombreLibro(Libros.Honorarios.ToString(), FacMes.ToString(), FacAno.ToString());
-            ClassDocSii Docs = new ClassDocSii();
 
             DataSet Ds = RecupArchivos(Libros.Honorarios.ToString(), FacMes.ToString(), FacAno.ToString(), true);
             string Encab = EncabDetalle.Encabezamiento.ToString();
@@ -1347,8 +1338,6 @@ namespace Indices_Selbero
             DataRow[] DetFila;
             DataRow dr;
 
-
-            DataTable Dt1 = new DataTable();
 
 
             long[] Datos = new long[5];
@@ -1539,7 +1528,6 @@ namespace Indices_Selbero
         {
             bool Hay = true;
 
-            Subruti Sub = new Subruti();
             ClassBaseDatos Bd = new ClassBaseDatos();
             string[,] IpSql;
 
@@ -1574,7 +1562,6 @@ namespace Indices_Selbero
         {
             bool Hay = true;
 
-            Subruti Sub = new Subruti();
             ClassBaseDatos Bd = new ClassBaseDatos();
             string[,] IpSql;
 
@@ -1587,7 +1574,6 @@ namespace Indices_Selbero
         public bool GrabaModifDetalle (bool TodaFacProv)
         {
             bool Hay = true;
-            Subruti Sub = new Subruti();
             ClassBaseDatos Bd = new ClassBaseDatos();
             string Con = Werep(false);
             if (TodaFacProv)
