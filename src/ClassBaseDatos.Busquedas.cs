@@ -62,7 +62,6 @@ namespace Indices_Selbero
         public string Nombres(string Tabla, string Busqueda)
         {
             string Nom = "";
-            StringBuilder sb = new StringBuilder("SELECT ");
             if (Busqueda.Trim().Length > 0)
             {
                 switch (Tabla)

@@ -15,7 +15,6 @@ namespace Indices_Selbero {
         /// is the order shown to the user.
         /// </summary>
         public string[] RegCombo(string Tabla ) {
-            Subruti sru = new Subruti();
             string[] Registros = new string[0];
 
             //El primer elemento es el nombre del campo y el resto son los valores.
@@ -165,7 +164,6 @@ namespace Indices_Selbero {
             } else
                 if (ClassParametros.BaseDatosDefecto == TipoBd.Access.ToString()) { //si la Base es Access
                     OleDbConnection GConexion = new OleDbConnection(ClassParametros.ConexionSisconta);
-                    OleDbCommand Cmd = new OleDbCommand("", GConexion);
                     GConexion.Open();
                     SchemaDeTablas = GConexion.GetOleDbSchemaTable(System.Data.OleDb.OleDbSchemaGuid.Tables, new object[] { null, null, null, "TABLE" });
                     GConexion.Close();
@@ -599,7 +597,6 @@ namespace Indices_Selbero {
             if (Cta) { BaseDatos = Tablas.PLCUENT.ToString(); } else { BaseDatos = Tablas.CentroCosto.ToString(); }
             DataTable DtLocal = TablaConFiltro(new StringBuilder("Select * from " + BaseDatos), "");
             DataRow[] R;
-            StringBuilder Cad = new StringBuilder();
             for (int i = 0; i < Dt.Rows.Count; i++) {
                 if (Cta) { R = DtLocal.Select("PCTCODI=" + Dt.Rows[i][CampoCtaCc].ToString()); } else { R = DtLocal.Select("CcCodigo=" + Dt.Rows[i][CampoCtaCc].ToString()); }
                 if (R.Length > 0) {
@@ -626,7 +623,6 @@ namespace Indices_Selbero {
                 if (Dbf) { Cl.RecuperaDbf(); DtLocal = Cl.CcDbf_; } else { DtLocal = Cl.RecuperaToda(false); }
             }
             DataRow[] R;
-            StringBuilder Cad = new StringBuilder();
             for (int i = 0; i < Dt.Rows.Count; i++) {
                 if (Cta) { R = DtLocal.Select("PCTCODI=" + Dt.Rows[i][CampoCtaCc].ToString()); } else { if (Dbf) { R = DtLocal.Select("COSCODI=" + Dt.Rows[i][CampoCtaCc].ToString()); } else { R = DtLocal.Select("CcCodigo=" + Dt.Rows[i][CampoCtaCc].ToString()); } } // desde base
                 if (R.Length > 0) {

@@ -125,9 +125,7 @@ namespace Indices_Selbero
            string Cadena = "";
            StringBuilder SQl = new StringBuilder();
            StringBuilder Valores = new StringBuilder();
-           CultureInfo Cu = new CultureInfo("es-CL", false);
 
-           TextInfo Ti = Cu.TextInfo;
            DateTime fecha=new DateTime(); 
 
            switch (Tipo)
@@ -381,8 +379,6 @@ namespace Indices_Selbero
        public bool EliminaRegistro(string Tabla,string Were)
        {
            bool Bien = true;
-
-           Subruti Sb = new Subruti();
 
            StringBuilder SQL= new StringBuilder(SqlGraba(Tabla, new string[1, 0], TipoGrabacion.DELETE.ToString(),Were,false));           
 

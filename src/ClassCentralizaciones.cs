@@ -265,7 +265,6 @@ namespace Indices_Selbero
         {
             Boolean Ok = true;
 
-            Subruti Sub = new Subruti();
             // This must run before SqlGraba because it sets both InsUpd and the where clause Wr
             // that SqlGraba uses.
             ExisteRegistro();
@@ -335,7 +334,6 @@ namespace Indices_Selbero
             Boolean Ok = false;
             int[] Fecha = new int[] { Convert.ToInt32(Año), Convert.ToInt32(Mes) };
 
-            ClassBaseDatos Bd = new ClassBaseDatos();
             Subruti Sr = new Subruti();
 
             ClassClientes Cm = new ClassClientes();
@@ -382,8 +380,6 @@ namespace Indices_Selbero
             long[] Tot = new long[12];
             long[] Tdte = new long[8];
             long[] Tbol = new long[8];
-
-            string[] GlsPago = new string[] { "Centralizacion sueldos", "Centralizacion sueldos", "Centralizacion sueldos" };
 
             ClassFacturas VarFac = new ClassFacturas(ClassParametros.RutCliente.ToString(), Mes, Año, Libros.Compras.ToString(), false);
             double[] Vf = new double[2];

@@ -224,7 +224,6 @@ namespace Indices_Selbero
         {
             bool Retorno = true;
             ExisteRegistro();
-            Subruti Sbr = new Subruti();
             ClassBaseDatos Bd = new ClassBaseDatos();
             StringBuilder SentenciaNueva = new StringBuilder(Bd.SqlGraba(Tabla,ISqlStr(Tabla), InsUpd, Were, false));
             Retorno = Bd.Graba(SentenciaNueva.ToString());
@@ -377,7 +376,6 @@ namespace Indices_Selbero
         public bool Elimina()
         {
             bool SiOk = true;
-            Subruti Sbr = new Subruti();
             InsUpd = TipoGrabacion.DELETE.ToString();
             Werep();
             ClassBaseDatos Bd = new ClassBaseDatos();
@@ -415,7 +413,6 @@ namespace Indices_Selbero
         }
         public void CargaDesdeXls()
         {
-            ClassBaseDatos Bd = new ClassBaseDatos();
             Subruti Sbr = new Subruti();
             DataTable TblTemporal = new DataTable();
             if (Sbr.ExisteArchivoNoDbf(true, "comunas.xls"))

@@ -98,7 +98,6 @@ namespace Indices_Selbero
 
             Olecone = new OleDbConnection();
             OleComm = new OleDbCommand("", Olecone);
-            OleDbDataAdapter MiAdapt = new OleDbDataAdapter("", "");
 
             // This first value is replaced inside CargaCarpetaUsuario by the per-user folder
             // before the method returns.
@@ -196,7 +195,6 @@ namespace Indices_Selbero
         public void CargaClassParametros()
         {
             Subruti Sub=new Subruti();
-            ClassBaseDatos ClBd=new ClassBaseDatos();
 
             ClassParametros.BaseDatosNombre = "BaseDatosSisconta.mdb";
 

@@ -335,7 +335,6 @@ namespace Indices_Selbero
         {
             Boolean Valor = true;
             ExisteRegistro();
-            Subruti Sb = new Subruti();
             ClassBaseDatos Ca = new ClassBaseDatos();
             Valor = Ca.Graba(Ca.SqlGraba(Tabla, ISqlStr(Tabla), InsUpd, Were, true));
             return Valor;

@@ -120,7 +120,6 @@ namespace Indices_Selbero
             bool Resultado = true;
             // Must run before SqlGraba: it sets both InsUpd and Were, which the call below reads.
             ExisteRegistro();
-            Subruti sb=new Subruti();
             ClassBaseDatos cbd = new ClassBaseDatos();
             Resultado= cbd.Graba(cbd.SqlGraba(Tabla, ISqlStr(Tabla), InsUpd, Were, true));
             return Resultado;
@@ -212,7 +211,6 @@ namespace Indices_Selbero
         /// </summary>
         public void RescataUltimo(bool DesdeLibros, string Dmes, string Daño)
         {
-            Subruti Sb = new Subruti();
             string[] NomLibros = {Libros.Compras.ToString(), Libros.Ventas.ToString(),Libros.Honorarios.ToString()};
             DataSet Ds = new DataSet();
             DataTable Dt = new DataTable();
@@ -486,7 +484,6 @@ namespace Indices_Selbero
         /// </summary>
         public void LlenaClase()
         {
-            Subruti Sb = new Subruti();
             DataTable Dt = DtUl;
             UltHonorarios = 0;
             UltCompra = 0;
