@@ -71,7 +71,6 @@ namespace Indices_Selbero
         public Boolean Elimina()
         {
             Boolean Resultado = true;
-            Subruti Rutina = new Subruti();
             InsUpd = TipoGrabacion.DELETE.ToString();
             Werep();
             ClassBaseDatos Clase = new ClassBaseDatos();
@@ -111,7 +110,6 @@ namespace Indices_Selbero
         {
             Boolean Ret = true;
             ExisteRegistro();
-            Subruti Subr = new Subruti();
             ClassBaseDatos Clase = new ClassBaseDatos();
             StringBuilder SqlString = new StringBuilder(Clase.SqlGraba(Tabla, ISqlStr(Tabla), this.InsUpd, Were, false));
             Ret = Clase.Graba(SqlString.ToString());

@@ -53,7 +53,6 @@ namespace Indices_Selbero
         public bool Elimina()
         {
             bool IsResult = true;
-            Subruti oSub = new Subruti();
             InsUpd = TipoGrabacion.DELETE.ToString();
             Werep(true);
             ClassBaseDatos oClaseBaseDatos = new ClassBaseDatos();
@@ -122,8 +121,6 @@ namespace Indices_Selbero
             // This has to run before SqlGraba, because it fills InsUpd and Were. Skipping it would
             // send whatever an earlier call left in those fields.
             ExisteRegistro();
-
-            Subruti oSub = new Subruti();
 
             ClassBaseDatos oClaseBaseDatos = new ClassBaseDatos();
             StringBuilder Sql = new StringBuilder(oClaseBaseDatos.SqlGraba(Tabla, ISqlStr(Tabla), InsUpd, Were, false));

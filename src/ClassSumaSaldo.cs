@@ -638,8 +638,6 @@ namespace Indices_Selbero
             #region Graba()
             bool IsResult = true;
 
-            Subruti oSub = new Subruti();
-
             ExisteRegistro();
 
             ClassBaseDatos oClaseBaseDatos = new ClassBaseDatos();

@@ -59,7 +59,6 @@ namespace Indices_Selbero
             bool Resp = true;
             // Must run first: it sets InsUpd and Were for the statement built below.
             ExisteRegistro();
-            Subruti Sub = new Subruti();
             ClassBaseDatos BD = new ClassBaseDatos();
             
             if (InsUpd == TipoGrabacion.INSERT.ToString())
@@ -75,7 +74,6 @@ namespace Indices_Selbero
         {
             bool Resp = true;
 
-            Subruti Sub = new Subruti();
             InsUpd = TipoGrabacion.DELETE.ToString();
             Werep();
             ClassBaseDatos BD = new ClassBaseDatos();
@@ -237,7 +235,6 @@ namespace Indices_Selbero
             FileInfo thisFileInfo = new FileInfo(Archivo);
             DataTable StruExcel = Funciones.RecuperaEstruExcel(Archivo);
             DataTable DtHoja = Funciones.RecuperaHojaExcel(Archivo, StruExcel.Rows[0]["TABLE_NAME"].ToString());
-            DateTime Desde = new DateTime(1900, 1, 1);
             
             VtEmpresa = ClassParametros.RutCliente;
             VtCc = Convert.ToInt32(Cc);

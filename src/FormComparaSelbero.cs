@@ -87,7 +87,6 @@ namespace Indices_Selbero
 
         private void btnPreciosTransferencia_Click(object sender, EventArgs e)
         {
-            Subruti Sb = new Subruti();
             OleDbDataAdapter Da = new OleDbDataAdapter("", ClassParametros.ConexionCliente);
 
             DataTable DtLibro = new DataTable();
@@ -99,7 +98,6 @@ namespace Indices_Selbero
             DtLibro.Columns.Add("LCOMOUF", typeof(double));
             DtLibro.Columns.Add("LCOTOTA", typeof(long));
 
-            ClassFacturas Cf = new ClassFacturas();
             ClassBaseDatos Bd = new ClassBaseDatos();
 
             int Año;
@@ -313,7 +311,6 @@ namespace Indices_Selbero
             // data.
             Ds = Ct.EstadTstore(texArchIngreso.Text, texArchSalida.Text);
 
-            Subruti Sb = new Subruti();
             dataGridView2.DataSource = Ds.Tables["VentasPorMes"];
             dataGridView3.DataSource = Ds.Tables["VentasPorDoc"];
               this.Cursor=Cursors.Default;

@@ -27,7 +27,6 @@ namespace Indices_Selbero
 
         private void btnClase_Click(object sender, EventArgs e)
         {
-            string[] names = Enum.GetNames(typeof(Tablas));
             ClassBaseDatos Bd = new ClassBaseDatos();
             // Campos is read here as one row per column, with the name in slot 0 and a type
             // keyword in slot 1. SelectedValue is the DES text, so the table is passed by name.
