@@ -16,8 +16,7 @@ namespace Indices_Selbero
 		/// </summary>
 		public DataTable ClieOfired()
 		{
-			DataTable ClieOfired;
-			ClieOfired = new DataTable();
+			DataTable ClieOfired = new DataTable();
 			// Rows.Add below fills values by position, so the order of these Columns.Add calls
 			// fixes the meaning of every literal row. Inserting, removing or reordering a column
 			// shifts all the values after it into the wrong column. A value that cannot convert to
