@@ -5,7 +5,6 @@ using System.Text;
 using System.Data;
 using System.Data.SqlClient;
 using System.Data.OleDb;
-using System.Globalization;
 
 namespace Indices_Selbero
 {
